@@ -1,0 +1,51 @@
+using System.Windows.Forms;
+using BELSAZO.CAD.Commands;
+using VDrawI5;
+using BELSAZO.CAD.Config;
+using BELSAZO.CAD.Utility;
+
+using BELSAZO.MAF.Base;
+using BELSAZO.MAF.AbstractGUI;
+using BELSAZO.MAF.BCGUI;
+
+namespace BELSAZO.CAD.Command
+{
+    public class CmdFileClose : AbstractDrawCmd 
+    {
+        public CmdFileClose() 
+        {
+            strID = "Close";
+        }
+
+        /// <summary>
+        /// A modified document prompts Yes, No or Cancel. Only Yes saves, falling back to Save As
+        /// when Save returns false.
+        /// </summary>
+        public override bool Execute() 
+        {
+            if (axvdpro.ActiveDocument.IsModified())
+            {
+                DialogResult dlgResult = DialogResult.Cancel;
+                dlgResult = MessageBox.Show(null,
+                                            AbstractCmd.stringParserService.Parse("${res:DIALOG.Save.Text}"),
+                                            AbstractCmd.stringParserService.Parse("${res:MainWindow.DialogName}"),
+                                            MessageBoxButtons.YesNoCancel,
+                                            MessageBoxIcon.Warning
+                                          );
+                if (dlgResult == DialogResult.Yes)
+                {
+                    bool bFlag = axvdpro.ActiveDocument.Save();
+                    if (false == bFlag)
+                    {
+                        CmdFileSaveAs.SaveAs(axvdpro);
+                    }
+                }
+
+            }
+            // The window is closed after any answer, Cancel included.
+            WorkbenchSingleton.Workbench.ActiveWorkbenchWindow.CloseWindow( true );
+            
+            return true;
+        }
+    }
+}
