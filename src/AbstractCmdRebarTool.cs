@@ -5,7 +5,6 @@ using AxVDrawLib5;
 
 using BELSAZO.CAD;
 using System.Windows.Forms;
-using BELSAZO.DrawLib.Common;
 
 namespace BELSAZO.CAD.Command
 {

@@ -1,12 +1,9 @@
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using ICSharpCode.Core;
 using BELSAZO.DrawLib;
 using VDrawI5;
 using BELSAZO.CAD.Property;
 using BELSAZO.CAD;
-using BELSAZO.CAD.Manager;
-using BELSAZO.CAD.Gui.PropertyGrid;
 using BELSAZO.Common;
 using BELSAZO.CAD.Command;
 

@@ -2,12 +2,9 @@ using VDrawI5;
 using AxVDrawLib5;
 using System.Collections;
 using System.Windows.Forms;
-using BELSAZO.MAF.AbstractGUI.UIRelation.Service;
 using BELSAZO.CAD;
 using System.Xml.Serialization;
 using BELSAZO.CAD.Property;
-using BELSAZO.MAF.AbstractGUI.Comm;
-using BELSAZO.CAD.Gui.Form;
 
 namespace BELSAZO.CAD.Command
 {

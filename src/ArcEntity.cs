@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using VDrawI5;
 using BELSAZO.MAF.AddInSystem;
 using BELSAZO.MAF.AbstractGUI;
-using BELSAZO.MAF.BCGUI;
 using BELSAZO.Common.Geometry2D;
 using BELSAZO.CAD.Gui;
 using BELSAZO.CAD.Property;

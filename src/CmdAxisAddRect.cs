@@ -6,7 +6,6 @@ using Geom2D = BELSAZO.Common.Geometry2D;
 using VDLib = BELSAZO.DrawLib;
 using BELSAZO.MAF.AbstractGUI;
 using BELSAZO.CAD.Property;
-using BELSAZO.CAD.BaseType;
 
 namespace BELSAZO.CAD.Command
 {

@@ -1,14 +1,12 @@
 using System;
-using Msg = BELSAZO.CAD.Gui.MessageDispatch;
+using Msg = BELSAZO.CAD.Command.Msg;
 using AxVDrawLib5;
 using VDrawI5;
 using System.Drawing;
 using System.Windows.Forms;
 using BELSAZO.CAD;
-using BELSAZO.CAD.Dialog;
 using BELSAZO.CAD.Gui;
 using BELSAZO.Common.Geometry2D;
-using BELSAZO.CAD.Base;
 
 namespace BELSAZO.CAD.Command
 {

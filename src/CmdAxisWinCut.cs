@@ -1,6 +1,5 @@
 using VDrawI5;
 using AxVDrawLib5;
-using BELSAZO.CAD.Framework;
 using System.Collections;
 namespace BELSAZO.CAD.Command
 {

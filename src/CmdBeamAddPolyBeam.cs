@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using AxVDrawLib5;
-using BELSAZO.CAD.Gui.bim.Beam;
-using BELSAZO.CAD.Gui.Ctrl;
 using BELSAZO.Common.Geometry2D;
 using BELSAZO.DrawLib;
 using VDrawI5;
@@ -11,7 +9,6 @@ using BELSAZO.MAF.AbstractGUI;
 using BELSAZO.CAD;
 using BELSAZO.CAD.Command;
 using BELSAZO.CAD.Gui.beam;
-using BELSAZO.CAD.BelsazoAddIn.Draw;
 
 namespace BELSAZO.CAD.Command
 {

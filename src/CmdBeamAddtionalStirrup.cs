@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 using Microsoft.Win32;
-using Crownwood.Magic.Docking;
 using System.Diagnostics;
-using ICSharpCode.Core;
 using BELSAZO.MAF.AbstractGUI;
 using BELSAZO.CAD;
 using BELSAZO.CAD.Command;
@@ -17,11 +15,6 @@ using BELSAZO.Common.Geometry2D;
 using VDrawI5;
 using AxVDrawLib5;
 
-using BELSAZO.MAF.BCGUI;
-using BELSAZO.CAD.Gui.VDrawComplex;
-using ICSharpCode.Core.Services;
-using BELSAZO.CAD.Flport;
-using BELSAZO.CAD.Command.DA;
 
 namespace BELSAZO.CAD.Command
 {

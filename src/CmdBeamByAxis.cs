@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using BELSAZO.Common.Utilities;
 using BELSAZO.Common.Geometry2D;
 using BELSAZO.Common.Types;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using VDrawI5;
 using AxVDrawLib5;
-using BELSAZO.CAD.Framework;
 namespace BELSAZO.CAD.Command
 {
     /// <summary>

@@ -1,8 +1,6 @@
 using VDrawI5;
-using BELSAZO.CAD.Module;
 using AxVDrawLib5;
 using System.Windows.Forms;
-using BELSAZO.CAD.Module.Common;
 using BELSAZO.MAF.AddInSystem.Services;
 
 namespace BELSAZO.CAD.Command

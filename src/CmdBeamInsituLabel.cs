@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using BELSAZO.Common.Geometry2D;
-using BELSAZO.CAD.ModelElement;
 using BELSAZO.CAD.Gui.Column;
-using BELSAZO.CAD.Resource;
 using VDrawI5;
 using AxVDrawLib5;
 using System.Text.RegularExpressions;

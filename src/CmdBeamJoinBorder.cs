@@ -96,7 +96,7 @@ namespace BELSAZO.CAD.Command
         private void Notice(string str)
         {
             str = this.ConvertPrompt(str);
-            BELSAZO.MAF.AddInSystem.Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(str + "\n");
+            Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(str + "\n");
         }
         #endregion
 

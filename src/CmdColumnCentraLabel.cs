@@ -298,7 +298,7 @@ namespace BELSAZO.CAD.Command
             }
 
             //绘制调试线
-            e.render.Select_Pen(BELSAZO.CAD.Gui.Common.DynamicDrawPen, BELSAZO.CAD.Gui.Common.nDynamicDrawColor, 0);
+            e.render.Select_Pen(Common.DynamicDrawPen, Common.nDynamicDrawColor, 0);
             // For style 6 before the third pick, the preview draws a straight line from the first
             // point to the cursor.
             if (choosedNum == 1 || (choosedNum == 6 && isThreePoint !=true))

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using BELSAZO.CAD.Property;
 using BELSAZO.DrawLib;
 using BELSAZO.Common.Geometry2D;
-using BELSAZO.Common.Drawing2D;
-using BELSAZO.Common.Geometry3D;
 using VDrawI5;
 
 namespace BELSAZO.CAD.Command

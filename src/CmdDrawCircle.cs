@@ -4,7 +4,6 @@ using BELSAZO.CAD.Gui;
 using System.Drawing;
 using VDrawI5;
 using AxVDrawLib5;
-using BELSAZO.CAD.Framework;
 namespace BELSAZO.CAD.Command
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using ICSharpCode.Core;
 using BELSAZO.DrawLib;
 using VDrawI5;
 using BELSAZO.CAD.Command;

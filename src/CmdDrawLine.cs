@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using BELSAZO.CAD.Gui;
 using VDrawI5;
 using AxVDrawLib5;
-using BELSAZO.CAD.Framework;
 using System.Collections;
 
 namespace BELSAZO.CAD.Command

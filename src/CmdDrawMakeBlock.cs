@@ -1,12 +1,10 @@
 using System.Drawing;
 
 
-using Msg = BELSAZO.CAD.Gui.MessageDispatch;
+using Msg = BELSAZO.CAD.Command.Msg;
 using VDrawI5;
 using AxVDrawLib5;
 using BELSAZO.CAD;
-using BELSAZO.CAD.Dialog;
-using Competition;
 using System.Windows.Forms;
 using BELSAZO.CAD.Gui.Block;
 using BELSAZO.CAD.Gui;

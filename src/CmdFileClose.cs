@@ -1,12 +1,9 @@
 using System.Windows.Forms;
-using BELSAZO.CAD.Commands;
 using VDrawI5;
 using BELSAZO.CAD.Config;
-using BELSAZO.CAD.Utility;
 
 using BELSAZO.MAF.Base;
 using BELSAZO.MAF.AbstractGUI;
-using BELSAZO.MAF.BCGUI;
 
 namespace BELSAZO.CAD.Command
 {

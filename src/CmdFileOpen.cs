@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.IO;
 
 
-using BELSAZO.MAF.BCGUI;
 using BELSAZO.MAF.Base;
 using BELSAZO.MAF.AbstractGUI;
 using BELSAZO.CAD.Gui;

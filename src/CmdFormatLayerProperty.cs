@@ -2,18 +2,11 @@ using System.Windows.Forms;
 
 using AxVDrawLib5;
 using BELSAZO.CAD;
-using BELSAZO.CAD.Dialog;
 using BELSAZO.CAD.Property;
 using BELSAZO.CAD.Gui;
-using BELSAZO.CAD.Base;
-using BELSAZO.CAD.CommandCollector;
-using BELSAZO.CAD.StringParser;
 using BELSAZO.CAD.Property.Layer;
-using Msg = BELSAZO.CAD.Gui.MessageDispatch;
+using Msg = BELSAZO.CAD.Command.Msg;
 using VDrawI5;
-using Competition;
-using BELSAZO.UI.Ribbon;
-using BELSAZO.Common.Plugin;
 using BELSAZO.Common;
 
 namespace BELSAZO.CAD.Command

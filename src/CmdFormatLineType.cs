@@ -3,7 +3,6 @@ using VDrawI5;
 using BELSAZO.CAD.Command;
 using BELSAZO.CAD;
 using BELSAZO.CAD.Gui;
-using MAF;
 
 namespace BELSAZO.CAD.Command
 {

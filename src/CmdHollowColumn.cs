@@ -1,7 +1,5 @@
 using AxVDrawLib5;
 using VDrawI5;
-using BELSAZO.CAD.Module;
-using BELSAZO.CAD.Business;
 
 namespace BELSAZO.CAD.Command
 {

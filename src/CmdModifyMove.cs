@@ -1,10 +1,7 @@
 using System.Windows.Forms;
-using ICSharpCode.Core;
 using BELSAZO.DrawLib;
 using VDrawI5;
 using BELSAZO.CAD;
-using BELSAZO.CAD.Manager;
-using BELSAZO.CAD.Gui.PropertyGrid;
 using BELSAZO.Common;
 using BELSAZO.CAD.Gui;
 

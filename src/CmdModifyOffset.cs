@@ -4,7 +4,6 @@ using AxVDrawLib5;
 using VDrawI5;
 using BELSAZO.CAD;
 using BELSAZO.CAD.Gui;
-using MAF;
 
 namespace BELSAZO.CAD.Command
 {

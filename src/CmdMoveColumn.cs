@@ -1,7 +1,5 @@
-using BELSAZO.CAD.Framework;
 using VDrawI5;
 using AxVDrawLib5;
-using BELSAZO.CAD.CADCommon;
 namespace BELSAZO.CAD.Command
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using AxVDrawLib5;
-using BELSAZO.CAD.Gui.CustomUI;
 using BELSAZO.Common.Geometry2D;
 using BELSAZO.DrawLib;
 using VDrawI5;

@@ -1,6 +1,5 @@
 using System;
 using AxVDrawLib5;
-using BELSAZO.CAD.Gui.CustomUI;
 using BELSAZO.CAD.Gui.Rebar;
 using BELSAZO.CAD.Property;
 using BELSAZO.Common.Geometry2D;

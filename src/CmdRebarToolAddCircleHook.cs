@@ -6,7 +6,6 @@ using AxVDrawLib5;
 
 using BELSAZO.CAD;
 using System.Windows.Forms;
-using BELSAZO.DrawLib.Common;
 
 namespace BELSAZO.CAD.Command
 { 

@@ -6,7 +6,6 @@ using BELSAZO.CAD;
 using BELSAZO.Common.Geometry2D;
 using BELSAZO.CAD.Command.Msg;
 using BELSAZO.CAD.Command;
-using BELSAZO.CAD.Basic;
 using BELSAZO.CAD.Gui;
 
 namespace BELSAZO.CAD.Command

@@ -1,10 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 using VDrawI5;
-using BELSAZO.CAD.Commands;
 using BELSAZO.CAD.Config;
 using BELSAZO.MAF.Base;
-using BELSAZO.MAF.BCGUI;
 using BELSAZO.CAD.Messages;
 
 namespace BELSAZO.CAD.Command

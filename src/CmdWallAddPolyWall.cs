@@ -10,10 +10,8 @@ using BELSAZO.CAD.Gui;
 using BELSAZO.CAD.Gui.Wall;
 using BELSAZO.CAD.Property;
 using BELSAZO.MAF.AddInSystem;
-using BELSAZO.Common.Utility;
 using BELSAZO.MAF.AbstractGUI;
 using System.Windows.Forms;
-using BELSAZO.CAD.CommandAction;
 
 namespace BELSAZO.CAD.Command
 {

@@ -1,6 +1,5 @@
 using System;
 using BELSAZO.DrawLib;
-using BELSAZO.CAD.Libraries;
 using BELSAZO.CAD.Gui.Wall;
 using BELSAZO.CAD.Property;
 

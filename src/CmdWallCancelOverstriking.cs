@@ -1,8 +1,5 @@
-using BELSAZO.CAD.Module;
 using VDrawI5;
 using BELSAZO.CAD.Gui;
-using BELSAZO.CAD.Module.Dialog;
-using BELSAZO.CAD.Module.Common;
 using BELSAZO.MAF.AddInSystem.Services;
 
 namespace BELSAZO.CAD.Command

@@ -3,11 +3,8 @@ using System.Windows.Forms;
 using VDrawI5;
 using AxVDrawLib5;
 using BELSAZO.CAD.Gui;
-using BELSAZO.CAD.ModelElement.Enum;
 using BELSAZO.CAD.Command;
 using BELSAZO.MAF.Base;
-using BELSAZO.CAD.ModelElement;
-using BELSAZO.CAD.MainFrame;
 
 
 namespace BELSAZO.CAD.Command

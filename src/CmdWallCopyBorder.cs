@@ -1,9 +1,6 @@
-using BELSAZO.CAD.CommandComponent;
-using BELSAZO.CAD.Forms;
 using VDrawI5;
 using AxVDrawLib5;
 using BELSAZO.DrawLib;
-using BELSAZO.DrawLib.Entities;
 namespace BELSAZO.CAD.Command
 {
     /// <summary>

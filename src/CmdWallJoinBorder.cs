@@ -2,10 +2,8 @@ using System;
 using BELSAZO.DrawLib;
 using BELSAZO.CAD;
 using BELSAZO.CAD.Command;
-using BELSAZO.CAD.Restriction;
 using VDrawI5;
 using BELSAZO.Common.Geometry2D;
-using BELSAZO.CAD.Element;
 
 namespace BELSAZO.CAD.Command
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using ICSharpCode.Core;
 using BELSAZO.CAD.Command;
 using VDrawI5;
 

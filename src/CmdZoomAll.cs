@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Crownwood.Magic.Docking;
-using ICSharpCode.Core;
 using BELSAZO.MAF.AbstractGUI;
 using BELSAZO.CAD;
 using BELSAZO.CAD.Command;
@@ -11,11 +9,6 @@ using BELSAZO.Common;
 using BELSAZO.Common.Geometry2D;
 using VDrawI5;
 
-using BELSAZO.MAF.BCGUI;
-using BELSAZO.CAD.Gui.VDrawComplex;
-using ICSharpCode.Core.Services;
-using BELSAZO.CAD.Flport;
-using BELSAZO.CAD.Command.DA;
 
 namespace BELSAZO.CAD.Command
 {
