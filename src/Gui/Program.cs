@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+using BELSAZO.MAF.AddInSystem.Services;
+using BELSAZO.MAF.Base.Services.StatusBar;
+using BELSAZO.CAD.Command;
+
+namespace BELSAZO.CAD.Gui
+{
+    public static class Program
+    {
+        [STAThread]
+        public static void Main()
+        {
+            Application.EnableVisualStyles();
+            RegisterServices();
+            new AutoStartCADCommands().Run();
+        }
+
+        /// <summary>
+        /// Adds the services that the commands fetch in their static initialisers.
+        /// </summary>
+        public static void RegisterServices()
+        {
+            ServiceManager.Services.AddService(typeof(StringParserService), new StringParserService());
+            ServiceManager.Services.AddService(typeof(IStatusBarService), new DefaultStatusBarService());
+        }
+    }
+}
