@@ -31,6 +31,14 @@ namespace BELSAZO.Tests
         }
 
         /// <summary>
+        /// The English text of a resource key.
+        /// </summary>
+        public static string Text(string strKey)
+        {
+            return ((BELSAZO.MAF.AddInSystem.Services.StringParserService)BELSAZO.MAF.AddInSystem.Services.ServiceManager.Services.GetService(typeof(BELSAZO.MAF.AddInSystem.Services.StringParserService))).Parse(strKey);
+        }
+
+        /// <summary>
         /// Opens a new drawing and returns its control.
         /// </summary>
         public static AxVDraw NewDrawing()

@@ -23,7 +23,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "abc", "10,0", "");
-            Assert.Contains(Cad.History.ToString(), "Need point");
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.Need Point Or Parameter}"), Cad.History.ToString());
             Assert.Single(Cad.Figures());
         }
 
