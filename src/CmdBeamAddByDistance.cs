@@ -227,10 +227,10 @@ namespace BELSAZO.CAD.Command
             ptRef.y = ((double[])obj)[1] + Math.Sin(dAngle * Math.PI / 180.0 + Math.PI / 2.0);
 
             //交点为ptTemp
-            Point2D ptTemp;
+            Point2D ptTemp = Point2D.ZERO;
             GeometryEngine2D.CrossLineLine(new Line2D(ptLine, ptReference),
                                      new Line2D(ptIn, ptRef),
-                                     out ptTemp);
+                                     ref ptTemp);
 
 
             // 起点 = 交点 + 增量
@@ -264,10 +264,10 @@ namespace BELSAZO.CAD.Command
             ptRef.y = ((double[])obj)[1] + Math.Sin(dAngle * Math.PI / 180.0 + Math.PI / 2.0);
 
             //交点为ptTemp
-            Point2D ptTemp;
+            Point2D ptTemp = Point2D.ZERO;
             GeometryEngine2D.CrossLineLine(new Line2D(ptIn, ptRef),
                                             new Line2D(ptLine, ptReference),
-                                            out ptTemp);
+                                            ref ptTemp);
 
             // 终点 = 交点
             ptEnd = new double[3];

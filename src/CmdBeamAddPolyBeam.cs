@@ -533,7 +533,7 @@ namespace BELSAZO.CAD.Command
 
             Point2D center = new Point2D();
             //计算圆弧圆心
-            if (!GeometryEngine2D.CenterOfCircle(p1, p2, p3, out center))
+            if (!GeometryEngine2D.CenterOfCircle(p1, p2, p3, ref center))
                 return null;
 
             double dradius, dalph, dbeta, dphai;

@@ -467,7 +467,7 @@ namespace BELSAZO.CAD.Command
 
 			VDrawI5.vdFigure figure;
 			
-			Point2D Instance1, Instance2;
+			Point2D Instance1 = Point2D.ZERO, Instance2 = Point2D.ZERO;
 
 			VDrawI5.vdLine line = SearchRope as VDrawI5.vdLine;
 			VDrawI5.vdArc arc = SearchRope as VDrawI5.vdArc;
@@ -489,7 +489,7 @@ namespace BELSAZO.CAD.Command
 							VDrawI5.vdLine line1 = (VDrawI5.vdLine)figure;
 							Point2D point3 = new Point2D(((double[])line1.StartPoint)[0], ((double[])line1.StartPoint)[1]);
 							Point2D point4 = new Point2D(((double[])line1.EndPoint)[0], ((double[])line1.EndPoint)[1]);
-							if(GeometryEngine2D.CrossSegSeg(point1, point2, point3, point4, out Instance1) == CrossState.Cross)
+							if(GeometryEngine2D.CrossSegSeg(point1, point2, point3, point4, ref Instance1) == CrossState.Cross)
 							{
 								Pointlist.Add(Instance1);
 							}
@@ -509,7 +509,7 @@ namespace BELSAZO.CAD.Command
 							if(arc1.EndAngle < arc1.StartAngle) SweepAng = SweepAng + System.Math.PI * 2;
 							trackarc.SweepAng = SweepAng;
 							
-							int nCount = GeometryEngine2D.CrossSegArc(point1, point2, trackarc, out Instance1, out Instance2);
+							int nCount = GeometryEngine2D.CrossSegArc(point1, point2, trackarc, ref Instance1, ref Instance2);
 							if(nCount == 1)		// 一个交点
 							{
 								Pointlist.Add(Instance1);
@@ -550,7 +550,7 @@ namespace BELSAZO.CAD.Command
 						Point2D LineStart = new Point2D(((double[])line1.StartPoint)[0], ((double[])line1.StartPoint)[1]);
 						Point2D LineEnd = new Point2D(((double[])line1.EndPoint)[0], ((double[])line1.EndPoint)[1]);
 						
-						int nCount = GeometryEngine2D.CrossSegArc(LineStart, LineEnd, trackarc, out Instance1, out Instance2);
+						int nCount = GeometryEngine2D.CrossSegArc(LineStart, LineEnd, trackarc, ref Instance1, ref Instance2);
 						if(nCount == 1)		// 一个交点
 						{
 							Pointlist.Add(Instance1);
@@ -575,7 +575,7 @@ namespace BELSAZO.CAD.Command
 						if(arc1.EndAngle < arc1.StartAngle) SweepAng = SweepAng + System.Math.PI * 2;
 						WaitCrossarc.SweepAng = SweepAng;
 
-						int nCount = GeometryEngine2D.CrossArcArc(trackarc, WaitCrossarc, out Instance1, out Instance2);
+						int nCount = GeometryEngine2D.CrossArcArc(trackarc, WaitCrossarc, ref Instance1, ref Instance2);
 						if(nCount == 1)		// 一个交点
 						{
 							Pointlist.Add(Instance1);
@@ -613,12 +613,12 @@ namespace BELSAZO.CAD.Command
 
 			//添加交点后使用ArcSort方法得到在终点前成上的交点
 			Resultlist.Clear();
-			Point2D Inst1;
-			double MinDis;
-			int PointPos;
+			Point2D Inst1 = Point2D.ZERO;
+			double MinDis = 0;
+			int PointPos = 0;
 			for(int i = 0; i < Pointlist.Count; i++)
 			{
-				if(1 == GeometryEngine2D.Point2Arc(Pointlist[i], Arc, TransitRad, out Inst1, out MinDis, out PointPos))
+				if(1 == GeometryEngine2D.Point2Arc(Pointlist[i], Arc, TransitRad, ref Inst1, ref MinDis, ref PointPos))
 				{
 					// 当点与弧线的位置为中间时，才进行弧线的排序，
 					// 这样解决了有些小弧线不用计算弧线与边线相交位置的问题

@@ -490,7 +490,7 @@ namespace BELSAZO.CAD.Command
                     LineEntity le1 = (LineEntity)listLineEntity[i];
                     LineEntity le2 = (LineEntity)listLineEntity[j];
 
-                    Point2D ptInter;
+                    Point2D ptInter = Point2D.ZERO;
                     // 方向一： 方向相同，左侧相交，右侧相交
                     //          方向相同，左侧不相交，右侧不相交
                     //          方向相同，左侧相交，右侧不相交
@@ -507,13 +507,13 @@ namespace BELSAZO.CAD.Command
                     // Each call overwrites ptInter, so only the four result codes are used; the
                     // actual crossing point is computed again from the axis lines below.
                     int nResult1 = GeometryEngine2D.CrossSegSeg( le1.ptUpLineStart, le1.ptUpLineEnd,
-                        le2.ptUpLineStart, le2.ptUpLineEnd, out ptInter );
+                        le2.ptUpLineStart, le2.ptUpLineEnd, ref ptInter );
                     int nResult2 = GeometryEngine2D.CrossSegSeg( le1.ptUpLineStart, le1.ptUpLineEnd,
-                        le2.ptDownLineStart, le2.ptDownLineEnd, out ptInter );
+                        le2.ptDownLineStart, le2.ptDownLineEnd, ref ptInter );
                     int nResult3 = GeometryEngine2D.CrossSegSeg( le1.ptDownLineStart, le1.ptDownLineEnd,
-                        le2.ptUpLineStart, le2.ptUpLineEnd, out ptInter );
+                        le2.ptUpLineStart, le2.ptUpLineEnd, ref ptInter );
                     int nResult4 = GeometryEngine2D.CrossSegSeg( le1.ptDownLineStart, le1.ptDownLineEnd,
-                        le2.ptDownLineStart, le2.ptDownLineEnd, out ptInter );
+                        le2.ptDownLineStart, le2.ptDownLineEnd, ref ptInter );
 
                     // A pair counts only when all four edge pairs cross, or when the hits form one
                     // of the balanced patterns where both edges of one beam meet, or miss, the
@@ -529,7 +529,7 @@ namespace BELSAZO.CAD.Command
                         // 求交点
                         GeometryEngine2D.CrossLineLine( new Line2D( le1.ptStart, le1.ptEnd ),
                             new Line2D( le2.ptStart, le2.ptEnd ),
-                            out ptInter );
+                            ref ptInter );
 
                         // 旋转角度一
                         double angle1 = GeometryEngine2D.Degree( le1.ptStart, le1.ptEnd );
@@ -555,8 +555,8 @@ namespace BELSAZO.CAD.Command
         /// <param name="listArcEntity"></param>
         void LineArcEntityCross( System.Collections.ArrayList listLineEntity, System.Collections.ArrayList listArcEntity, ref System.Collections.ArrayList listPL, ref System.Collections.ArrayList listCross, ref System.Collections.ArrayList listAngle1, ref System.Collections.ArrayList listAngle2 )
         {
-            Point2D ptInter1, ptInter2;
-            Point2D p11, p12, p13, p14, p21, p22, p23, p24;
+            Point2D ptInter1 = Point2D.ZERO, ptInter2 = Point2D.ZERO;
+            Point2D p11 = Point2D.ZERO, p12 = Point2D.ZERO, p13 = Point2D.ZERO, p14 = Point2D.ZERO, p21 = Point2D.ZERO, p22 = Point2D.ZERO, p23 = Point2D.ZERO, p24 = Point2D.ZERO;
             foreach ( LineEntity le in listLineEntity )
             {
                 foreach ( ArcEntity arc in listArcEntity )
@@ -578,9 +578,9 @@ namespace BELSAZO.CAD.Command
                     Arc2D arc2 = new Arc2D( arc.ptCenter, arc.InnerRadius, arc.DownStartAngle, arcRange );
 
                     int nResult1 = GeometryEngine2D.CrossSegArc( le.ptUpLineStart, le.ptUpLineEnd, arc1,
-                        out p11, out p12 );
+                        ref p11, ref p12 );
                     int nResult2 = GeometryEngine2D.CrossSegArc( le.ptUpLineStart, le.ptUpLineEnd, arc2,
-                        out p13, out p14 );
+                        ref p13, ref p14 );
 
                     // Rebuilds the same two edge arcs as above before testing the other straight
                     // edge; the values are the same each time.
@@ -598,9 +598,9 @@ namespace BELSAZO.CAD.Command
                     arc2 = new Arc2D( arc.ptCenter, arc.InnerRadius, arc.DownStartAngle, arcRange );
 
                     int nResult3 = GeometryEngine2D.CrossSegArc( le.ptDownLineStart, le.ptDownLineEnd, arc1,
-                        out p21, out p22 );
+                        ref p21, ref p22 );
                     int nResult4 = GeometryEngine2D.CrossSegArc( le.ptDownLineStart, le.ptDownLineEnd, arc2,
-                        out p23, out p24 );
+                        ref p23, ref p24 );
 
                     arcRange = arc.EndAngle - arc.StartAngle;
                     if ( arc.EndAngle < arc.StartAngle )
@@ -612,7 +612,7 @@ namespace BELSAZO.CAD.Command
                     arc1 = new Arc2D( arc.ptCenter, 0.5 * ( arc.OuterRadius + arc.InnerRadius ), arc.StartAngle, arcRange );
                     GeometryEngine2D.CrossLineCircle( new Line2D( le.ptStart, le.ptEnd ),
                         arc1.Center, arc1.Radius,
-                        out ptInter1, out ptInter2 );
+                        ref ptInter1, ref ptInter2 );
 
                     // The result codes give how many points each edge pair meets at; a single-hit
                     // pattern places the stirrup at the candidate nearest p11.
@@ -698,8 +698,8 @@ namespace BELSAZO.CAD.Command
                     ArcEntity ae1 = (ArcEntity)listArcEntity[i];
                     ArcEntity ae2 = (ArcEntity)listArcEntity[j];
 
-                    Point2D ptInter1, ptInter2;
-                    Point2D p11, p12, p13, p14, p21, p22, p23, p24;
+                    Point2D ptInter1 = Point2D.ZERO, ptInter2 = Point2D.ZERO;
+                    Point2D p11 = Point2D.ZERO, p12 = Point2D.ZERO, p13 = Point2D.ZERO, p14 = Point2D.ZERO, p21 = Point2D.ZERO, p22 = Point2D.ZERO, p23 = Point2D.ZERO, p24 = Point2D.ZERO;
 
                     double arcRange = ae1.UpEndAngle - ae1.UpStartAngle;
                     if ( ae1.UpEndAngle < ae1.UpStartAngle )
@@ -715,7 +715,7 @@ namespace BELSAZO.CAD.Command
                     }
                     Arc2D arc2 = new Arc2D( ae2.ptCenter, ae2.OuterRadius, ae2.UpStartAngle, arcRange );
                     int nResult1 = GeometryEngine2D.CrossArcArc( arc1, arc2,
-                        out p11, out p12 );
+                        ref p11, ref p12 );
 
                     arcRange = ae1.UpEndAngle - ae1.UpStartAngle;
                     if ( ae1.UpEndAngle < ae1.UpStartAngle )
@@ -731,7 +731,7 @@ namespace BELSAZO.CAD.Command
                     }
                     arc2 = new Arc2D( ae2.ptCenter, ae2.InnerRadius, ae2.DownStartAngle, arcRange );
                     int nResult2 = GeometryEngine2D.CrossArcArc( arc1, arc2,
-                        out p13, out p14 );
+                        ref p13, ref p14 );
 
                     arcRange = ae1.DownEndAngle - ae1.DownStartAngle;
                     if ( ae1.DownEndAngle < ae1.DownStartAngle )
@@ -747,7 +747,7 @@ namespace BELSAZO.CAD.Command
                     }
                     arc2 = new Arc2D( ae2.ptCenter, ae2.OuterRadius, ae2.UpStartAngle, arcRange );
                     int nResult3 = GeometryEngine2D.CrossArcArc( arc1, arc2,
-                        out p21, out p22 );
+                        ref p21, ref p22 );
 
                     arcRange = ae1.DownEndAngle - ae1.DownStartAngle;
                     if ( ae1.DownEndAngle < ae1.DownStartAngle )
@@ -763,7 +763,7 @@ namespace BELSAZO.CAD.Command
                     }
                     arc2 = new Arc2D( ae2.ptCenter, ae2.InnerRadius, ae2.DownStartAngle, arcRange );
                     int nResult4 = GeometryEngine2D.CrossArcArc( arc1, arc2,
-                        out p23, out p24 );
+                        ref p23, ref p24 );
 
                     arcRange = ae1.EndAngle - ae1.StartAngle;
                     if ( ae1.EndAngle < ae1.StartAngle )
@@ -782,7 +782,7 @@ namespace BELSAZO.CAD.Command
                     // one is kept depends on the hit pattern below.
                     GeometryEngine2D.CrossCircleCircle( arc1.Center, arc1.Radius,
                         arc3.Center, arc3.Radius,
-                        out ptInter1, out ptInter2 );
+                        ref ptInter1, ref ptInter2 );
 
                     if ( ( nResult1 == 1 && nResult2 == 1 && nResult3 == 1 && nResult4 == 1 ) ||
                         ( nResult1 == 1 && nResult2 == 1 && nResult3 == 0 && nResult4 == 0 ) ||

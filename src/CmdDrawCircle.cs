@@ -376,10 +376,10 @@ namespace BELSAZO.CAD.Command
             pts = (double[])point3;
             pt3.x = pts[0];
             pt3.y = pts[1];
-            BELSAZO.Common.Geometry2D.Point2D center;
+            BELSAZO.Common.Geometry2D.Point2D center = new BELSAZO.Common.Geometry2D.Point2D();
             // CenterOfCircle reports failure, for example for collinear points, and the fields are
             // then left unchanged.
-            bool bL = BELSAZO.Common.Geometry2D.GeometryEngine2D.CenterOfCircle(pt1, pt2, pt3, out center);
+            bool bL = BELSAZO.Common.Geometry2D.GeometryEngine2D.CenterOfCircle(pt1, pt2, pt3, ref center);
             if (!bL)
             {
                 return;

@@ -4,7 +4,6 @@ using AxVDrawLib5;
 using VDrawI5;
 using BELSAZO.CAD.Gui.Column;
 using BELSAZO.Common.Geometry2D;
-using BELSAZO.Common.MathUtility;
 
 namespace BELSAZO.CAD.Command
 {

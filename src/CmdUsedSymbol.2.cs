@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using AxVDrawLib5;
-using BELSAZO.Common.MathUtility;
 using VDrawI5;
 
 namespace BELSAZO.CAD.Command
