@@ -103,10 +103,13 @@ namespace BELSAZO.Common.Geometry2D
                     bInside = !bInside;
                 }
                 // The region between the chord and its arc is added or cut out.
-                if (m_listBulge[i] != 0 && ((b - a) ^ (p - a)) * m_listBulge[i] < 0
-                    && GeometryEngine2D.Dist2P(p, GetArc(i).Center) < GetArc(i).Radius)
+                if (m_listBulge[i] != 0 && ((b - a) ^ (p - a)) * m_listBulge[i] < 0)
                 {
-                    bInside = !bInside;
+                    Arc2D arc = GetArc(i);
+                    if (GeometryEngine2D.Dist2P(p, arc.Center) < arc.Radius)
+                    {
+                        bInside = !bInside;
+                    }
                 }
             }
             return bInside ? 1 : 0;
