@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Windows.Forms;
+using AxVDrawLib5;
 using VDrawI5;
+using BELSAZO.Common.Geometry2D;
 
 namespace BELSAZO.CAD.Command
 {
@@ -30,5 +32,49 @@ namespace BELSAZO.CAD.Command
         /// </summary>
         public static ArrayList listFirstCorner = new ArrayList();
         public static ArrayList listSecondCorner = new ArrayList();
+
+        /// <summary>
+        /// Adds a line to the drawing and returns it.
+        /// </summary>
+        public static vdLine AddLine(AxVDraw vdraw, Point2D ptStart, Point2D ptEnd)
+        {
+            return vdraw.ActiveDocument.Entities.AddLine((double[])ptStart, (double[])ptEnd);
+        }
+
+        /// <summary>
+        /// The vertices of a polyline as an n x 3 VertexList.
+        /// </summary>
+        public static double[,] TransPLineToDouble(Polyline2D pline)
+        {
+            double[,] adVertex = new double[pline.VertexCount, 3];
+            for (int i = 0; i < pline.VertexCount; i++)
+            {
+                adVertex[i, 0] = pline.GetPoint(i).x;
+                adVertex[i, 1] = pline.GetPoint(i).y;
+            }
+            return adVertex;
+        }
+
+        /// <summary>
+        /// Adds a polyline to the drawing, closed and with arc segments as the geometry polyline
+        /// has them, and returns it. Bulges are stored as arc heights and set as 2h/chord.
+        /// </summary>
+        public static vdPolyline AddPolyLine(AxVDraw vdraw, Polyline2D pline)
+        {
+            vdPolyline polyline = vdraw.ActiveDocument.Entities.AddPolyLine(TransPLineToDouble(pline));
+            if (pline.IsClosed)
+            {
+                polyline.flag = VdConstPlineFlag.vdPLINE_CLOSED;
+            }
+            for (int i = 0; i < pline.VertexCount; i++)
+            {
+                double dChord = GeometryEngine2D.Dist2P(pline.GetPoint(i), pline.GetPoint(i + 1));
+                if (dChord > 0)
+                {
+                    polyline.SetBulge(i, 2 * pline.GetBulge(i) / dChord);
+                }
+            }
+            return polyline;
+        }
     }
 }

@@ -6,6 +6,7 @@ using BELSAZO.DrawLib.ViewControl;
 using BELSAZO.CAD.Command;
 using Msg = BELSAZO.CAD.Command.Msg;
 using BELSAZO.MAF.AddInSystem.Services;
+using BELSAZO.MAF.AddInSystem.AddIns.Codons;
 
 namespace BELSAZO.CAD.Gui
 {
@@ -66,14 +67,19 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// Starts the command of that ID.
+        /// Starts the command registered under that ID with the CommandService, else the command
+        /// of that ID.
         /// </summary>
         public void Run(string cmdId)
         {
-            ICADCmd cmd = GetCommand(cmdId);
-            if (cmd != null)
+            AbstractCommand command = ((CommandService)ServiceManager.Services.GetService(typeof(CommandService))).GetCommand(cmdId);
+            if (command == null)
             {
-                cmd.Run();
+                command = (AbstractCommand)GetCommand(cmdId);
+            }
+            if (command != null)
+            {
+                command.Run();
             }
         }
 

@@ -23,6 +23,7 @@ namespace BELSAZO.CAD.Gui
         {
             ServiceManager.Services.AddService(typeof(StringParserService), new StringParserService());
             ServiceManager.Services.AddService(typeof(IStatusBarService), new DefaultStatusBarService());
+            ServiceManager.Services.AddService(typeof(CommandService), new CommandService());
         }
     }
 }
