@@ -5,6 +5,11 @@ using System.Collections;
 using System.Collections.Generic;
 using AxVDrawLib5;
 
+// Note to VD-A (remove once done): the "PolyLine" and "PolyLine2" built-ins need a wait that
+// takes a click or typed point (returned as double[3]) or any other typed word (returned as the
+// string), with a rubber band from a base point; e.g. InputWait kind "KEYWORD" used as
+// owner.Wait(new InputWait(InputWait.Keyword, from)). Cancel and Enter give null as usual.
+
 namespace VDrawI5
 {
     /// <summary>

@@ -46,6 +46,14 @@ namespace VDrawI5
             get { return IsArc ? (Cw ? -1 : 1) * Math.Tan(Sweep / 4) : 0; }
         }
 
+        /// <summary>
+        /// The direction of travel at Q.
+        /// </summary>
+        internal double EndDirection
+        {
+            get { return IsArc ? Geometry.Normalize(Geometry.Angle(C, Q) + (Cw ? -Math.PI / 2 : Math.PI / 2)) : Geometry.Angle(P, Q); }
+        }
+
         internal static Segment Line(double[] p, double[] q)
         {
             Segment s = new Segment();

@@ -338,7 +338,7 @@ namespace VDrawI5
             }
             if (penWidth == null)
             {
-                penWidth = doc.ActivePenWidth;
+                penWidth = Math.Max(0, doc.ActivePenWidth);
             }
         }
 
