@@ -1,19 +1,305 @@
 // Stand-in for the third-party drawing control VectorDraw (namespaces VDrawI5 and AxVDrawLib5).
 // Not the real product: a small plain implementation of the members the program calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using AxVDrawLib5;
 
 namespace VDrawI5
 {
-  public class vdUtility {
-    public object GetAngle(object p) { return null; } public vdColor GetColorDlgEx(int a, int b, vdColor c, string s) { return null; }
-    public object GetCorner(object p) { return null; } public object GetDist(object p) { return null; } public vdFigure GetEntity(ref object p) { return null; }
-    public bool GetInt(ref int v) { return false; } public object GetLine(object p) { return null; } public int GetLineTypeDlg(int a, bool b) { return 0; }
-    public VdConstLineWeight GetLineWeightDlg(VdConstLineWeight w) { return w; } public object GetPoint() { return null; } public bool GetReal(ref double v) { return false; }
-    public bool GetString(ref string s) { return false; } public bool geom3PointCenter(object a, object b, object c, ref object r) { return false; }
-    public double geomAngle(object a, object b) { return 0; } public double geomDegreesToRad(double d) { return 0; } public double geomDistance(object a, object b) { return 0; }
-    public double geomFixAngle(double a) { return 0; } public object geomInters(short m, object a, object b, object c, object d) { return null; }
-    public object geomPolar(object p, double a, double d) { return null; } public double geomRadToDegrees(double r) { return 0; }
-  }
+    /// <summary>
+    /// The blocking input waits, the small pickers and the geometry helpers. Points are
+    /// double[3]; a missing z counts as 0. Angles are radians.
+    /// </summary>
+    public class vdUtility
+    {
+        private AxVDraw owner;
+
+        internal vdUtility(AxVDraw owner)
+        {
+            this.owner = owner;
+        }
+
+        /// <summary>
+        /// The point as double[3], or null when p is not a double[] of two or three values.
+        /// </summary>
+        internal static double[] ToPoint(object p)
+        {
+            double[] values = p as double[];
+            if (values == null || values.Length < 2)
+            {
+                return null;
+            }
+            return new double[] { values[0], values[1], values.Length > 2 ? values[2] : 0 };
+        }
+
+        internal static double Distance(double[] a, double[] b)
+        {
+            return Math.Sqrt((b[0] - a[0]) * (b[0] - a[0]) + (b[1] - a[1]) * (b[1] - a[1]) + (b[2] - a[2]) * (b[2] - a[2]));
+        }
+
+        internal static double FixAngle(double a)
+        {
+            a %= 2 * Math.PI;
+            return a < 0 ? a + 2 * Math.PI : a;
+        }
+
+        /// <summary>
+        /// Waits for a point; null on Enter, Esc or Cancel.
+        /// </summary>
+        public object GetPoint()
+        {
+            return owner.Wait(new InputWait(InputWait.Point, null));
+        }
+
+        /// <summary>
+        /// Waits for a point with a rubber-band line from p; a typed number is the distance along
+        /// the line to the cursor.
+        /// </summary>
+        public object GetLine(object p)
+        {
+            return owner.Wait(new InputWait(InputWait.Line, ToPoint(p)));
+        }
+
+        /// <summary>
+        /// Waits for the opposite corner of a rubber-band rectangle from p.
+        /// </summary>
+        public object GetCorner(object p)
+        {
+            return owner.Wait(new InputWait(InputWait.Corner, ToPoint(p)));
+        }
+
+        /// <summary>
+        /// Waits for a distance from p, typed or picked; a boxed double or null.
+        /// </summary>
+        public object GetDist(object p)
+        {
+            return owner.Wait(new InputWait(InputWait.Distance, ToPoint(p)));
+        }
+
+        /// <summary>
+        /// Waits for an angle from p, typed in degrees or picked; a boxed double in radians or
+        /// null.
+        /// </summary>
+        public object GetAngle(object p)
+        {
+            return owner.Wait(new InputWait(InputWait.Angle, ToPoint(p)));
+        }
+
+        /// <summary>
+        /// Waits until an entity is picked and returns it with its pick point in p; null when
+        /// cancelled.
+        /// </summary>
+        public vdFigure GetEntity(ref object p)
+        {
+            InputWait wait = new InputWait(InputWait.Entity, null);
+            vdFigure fig = owner.Wait(wait) as vdFigure;
+            if (fig != null)
+            {
+                p = wait.PickPoint;
+            }
+            return fig;
+        }
+
+        public bool GetReal(ref double v)
+        {
+            object value = owner.Wait(new InputWait(InputWait.Real, null));
+            if (value == null)
+            {
+                return false;
+            }
+            v = (double)value;
+            return true;
+        }
+
+        public bool GetInt(ref int v)
+        {
+            object value = owner.Wait(new InputWait(InputWait.Integer, null));
+            if (value == null)
+            {
+                return false;
+            }
+            v = (int)value;
+            return true;
+        }
+
+        /// <summary>
+        /// Waits for a typed line; on cancel s becomes null and false is returned.
+        /// </summary>
+        public bool GetString(ref string s)
+        {
+            s = owner.Wait(new InputWait(InputWait.Text, null)) as string;
+            return s != null;
+        }
+
+        /// <summary>
+        /// Shows a modal list and returns the chosen index, or -1 when cancelled.
+        /// </summary>
+        private static int PickFromList(string title, List<string> items, int selected)
+        {
+            using (Form form = new Form())
+            using (ListBox list = new ListBox())
+            using (Button ok = new Button())
+            using (Button cancel = new Button())
+            {
+                form.Text = title;
+                form.ClientSize = new System.Drawing.Size(260, 320);
+                form.FormBorderStyle = FormBorderStyle.FixedDialog;
+                form.StartPosition = FormStartPosition.CenterParent;
+                form.MinimizeBox = false;
+                form.MaximizeBox = false;
+                list.SetBounds(8, 8, 244, 268);
+                list.Items.AddRange(items.ToArray());
+                list.SelectedIndex = selected >= 0 && selected < items.Count ? selected : 0;
+                list.DoubleClick += delegate { form.DialogResult = DialogResult.OK; };
+                ok.Text = "OK";
+                ok.DialogResult = DialogResult.OK;
+                ok.SetBounds(96, 286, 75, 26);
+                cancel.Text = "Cancel";
+                cancel.DialogResult = DialogResult.Cancel;
+                cancel.SetBounds(177, 286, 75, 26);
+                form.Controls.AddRange(new Control[] { list, ok, cancel });
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                return form.ShowDialog() == DialogResult.OK ? list.SelectedIndex : -1;
+            }
+        }
+
+        /// <summary>
+        /// Picks a colour: ByLayer (256), ByBlock (0) or ACI 1 to 255. Returns a new vdColor, or
+        /// the current one when cancelled.
+        /// </summary>
+        public vdColor GetColorDlgEx(int a, int b, vdColor c, string s)
+        {
+            string[] names = { "ByBlock", "Red", "Yellow", "Green", "Cyan", "Blue", "Magenta", "White" };
+            List<string> items = new List<string> { "ByLayer" };
+            for (int i = 0; i < 256; i++)
+            {
+                items.Add(i < names.Length ? names[i] : "Color " + i);
+            }
+            int index = PickFromList("Select Color", items, c.ColorIndex == 256 ? 0 : c.ColorIndex + 1);
+            if (index < 0)
+            {
+                return c;
+            }
+            vdColor color = new vdColor();
+            color.ColorIndex = (short)(index == 0 ? 256 : index - 1);
+            return color;
+        }
+
+        /// <summary>
+        /// Picks a pen: ByLayer, ByBlock, the five built-in pens or a document line type (100 +
+        /// i). Returns the current pen when cancelled.
+        /// </summary>
+        public int GetLineTypeDlg(int a, bool b)
+        {
+            List<int> pens = new List<int> { (int)VdConstPen.VdPenByLayer, (int)VdConstPen.vdPenByBlock, 0, 1, 2, 3, 4 };
+            List<string> items = new List<string> { "ByLayer", "ByBlock", "Continuous", "Dash", "Dot", "DashDot", "DashDotDot" };
+            vdLineTypes lineTypes = owner.ActiveDocument.LineTypes;
+            for (int i = 0; i < lineTypes.Count; i++)
+            {
+                pens.Add(100 + i);
+                items.Add(lineTypes[i].Comments);
+            }
+            int index = PickFromList("Select Linetype", items, pens.IndexOf(a));
+            return index < 0 ? a : pens[index];
+        }
+
+        /// <summary>
+        /// Picks a line weight in hundredths of a millimetre (-1 is the default). Returns w when
+        /// cancelled.
+        /// </summary>
+        public VdConstLineWeight GetLineWeightDlg(VdConstLineWeight w)
+        {
+            int[] weights = { -1, 0, 5, 9, 13, 15, 18, 20, 25, 30, 35, 40, 50, 53, 60, 70, 80, 90, 100, 106, 120, 140, 158, 200, 211 };
+            List<string> items = new List<string>();
+            foreach (int weight in weights)
+            {
+                items.Add(weight < 0 ? "Default" : (weight / 100.0).ToString("0.00") + " mm");
+            }
+            int index = PickFromList("Select Lineweight", items, Array.IndexOf(weights, (int)w));
+            return index < 0 ? w : (VdConstLineWeight)weights[index];
+        }
+
+        /// <summary>
+        /// The angle of the direction from a to b, in [0, 2π).
+        /// </summary>
+        public double geomAngle(object a, object b)
+        {
+            double[] p = ToPoint(a);
+            double[] q = ToPoint(b);
+            return FixAngle(Math.Atan2(q[1] - p[1], q[0] - p[0]));
+        }
+
+        public double geomDistance(object a, object b)
+        {
+            return Distance(ToPoint(a), ToPoint(b));
+        }
+
+        public object geomPolar(object p, double a, double d)
+        {
+            double[] point = ToPoint(p);
+            return new double[] { point[0] + d * Math.Cos(a), point[1] + d * Math.Sin(a), point[2] };
+        }
+
+        /// <summary>
+        /// Where the unbounded lines a1-a2 and b1-b2 meet, or null when they are parallel.
+        /// </summary>
+        public object geomInters(short m, object a1, object a2, object b1, object b2)
+        {
+            double[] p = ToPoint(a1);
+            double[] p2 = ToPoint(a2);
+            double[] q = ToPoint(b1);
+            double[] q2 = ToPoint(b2);
+            double dx1 = p2[0] - p[0], dy1 = p2[1] - p[1], dx2 = q2[0] - q[0], dy2 = q2[1] - q[1];
+            double cross = dx1 * dy2 - dy1 * dx2;
+            if (Math.Abs(cross) <= 1e-12 * Math.Sqrt((dx1 * dx1 + dy1 * dy1) * (dx2 * dx2 + dy2 * dy2)))
+            {
+                return null;
+            }
+            double t = ((q[0] - p[0]) * dy2 - (q[1] - p[1]) * dx2) / cross;
+            return new double[] { p[0] + t * dx1, p[1] + t * dy1, p[2] };
+        }
+
+        /// <summary>
+        /// The centre of the circle through three points; false when they are collinear.
+        /// </summary>
+        public bool geom3PointCenter(object a, object b, object c, ref object r)
+        {
+            double[] p = ToPoint(a);
+            double[] q = ToPoint(b);
+            double[] s = ToPoint(c);
+            double d = 2 * (p[0] * (q[1] - s[1]) + q[0] * (s[1] - p[1]) + s[0] * (p[1] - q[1]));
+            if (Math.Abs(d) < 1e-12)
+            {
+                return false;
+            }
+            double p2 = p[0] * p[0] + p[1] * p[1], q2 = q[0] * q[0] + q[1] * q[1], s2 = s[0] * s[0] + s[1] * s[1];
+            r = new double[]
+            {
+                (p2 * (q[1] - s[1]) + q2 * (s[1] - p[1]) + s2 * (p[1] - q[1])) / d,
+                (p2 * (s[0] - q[0]) + q2 * (p[0] - s[0]) + s2 * (q[0] - p[0])) / d,
+                p[2]
+            };
+            return true;
+        }
+
+        /// <summary>
+        /// The angle brought into [0, 2π).
+        /// </summary>
+        public double geomFixAngle(double a)
+        {
+            return FixAngle(a);
+        }
+
+        public double geomDegreesToRad(double d)
+        {
+            return d * Math.PI / 180;
+        }
+
+        public double geomRadToDegrees(double r)
+        {
+            return r * 180 / Math.PI;
+        }
+    }
 }
