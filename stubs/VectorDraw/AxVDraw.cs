@@ -531,7 +531,7 @@ namespace AxVDrawLib5
         public vdxyz currentPoint;
         public vdRender render;
 
-        public _DVdrawEvents_CommandActionDrawEvent(vdxyz currentPoint, vdRender render)
+        internal _DVdrawEvents_CommandActionDrawEvent(vdxyz currentPoint, vdRender render)
         {
             this.currentPoint = currentPoint;
             this.render = render;
