@@ -181,6 +181,10 @@ namespace VDrawI5
             foreach (string line in lines)
             {
                 string[] parts = line.Split('\t');
+                if (line.Length == 0)
+                {
+                    continue;
+                }
                 if (inEntities)
                 {
                     Entities.AddItem(vdFigure.Load(line, this));
@@ -561,7 +565,7 @@ namespace VDrawI5
 
         /// <summary>
         /// Adds the live entities: "W" those whose box lies inside the window, "C" those whose box
-        /// meets it, "ALL" every one.
+        /// meets it, "ALL" every one. A missing corner selects nothing.
         /// </summary>
         public void Select(string mode, object p1, object p2)
         {
@@ -577,6 +581,10 @@ namespace VDrawI5
             bool all = mode.ToUpper() == "ALL";
             double[] a = all ? null : vdUtility.ToPoint(p1);
             double[] b = all ? null : vdUtility.ToPoint(p2);
+            if (!all && (a == null || b == null))
+            {
+                return found;
+            }
             foreach (vdFigure fig in document.Entities)
             {
                 if (fig.Deleted)
