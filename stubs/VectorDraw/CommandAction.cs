@@ -5,11 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using AxVDrawLib5;
 
-// Note to VD-A (remove once done): the "PolyLine" and "PolyLine2" built-ins need a wait that
-// takes a click or typed point (returned as double[3]) or any other typed word (returned as the
-// string), with a rubber band from a base point; e.g. InputWait kind "KEYWORD" used as
-// owner.Wait(new InputWait(InputWait.Keyword, from)). Cancel and Enter give null as usual.
-
 namespace VDrawI5
 {
     /// <summary>
@@ -20,6 +15,22 @@ namespace VDrawI5
     public class vdCommandAction
     {
         private const string PreviousSet = "VDRAW_PREVIOUS_SELSET";
+
+        private static readonly string[] PolyLinePrompts =
+        {
+            "Specify Start Point:", "Specify Next Point or [Arc,Close,Undo]:",
+            "Specify Second Point of Arc or [Angle,CEnter,Close,Line,Radius,Second pt,Undo]:", "Specify End Point of Arc:",
+            "Specify center point of arc:", "Specify endpoint of arc or [Angle]:", "Segment Angle  (+=ccw, -=cw):",
+            "Specify radius of arc:", "Specify End Point of Arc:", "Specify Included Angle of Arc:", "Specify End Point of Arc or [CEnter,Radius]:"
+        };
+
+        private static readonly string[] PolyLine2Prompts =
+        {
+            "PolyLine start point:", "Next Point or [Arc/CLose/Undo]:",
+            "Specify Second point of arc or[Center,Radius,Line,CLose,Tangetial,Undo]:", "Specify End point of arc:",
+            "Specify Center point of arc:", "Specify End point of arc or[Angle]:", "Segment Angle  (+=ccw, -=cw):",
+            "Specify radius of arc:", "Specify End point of arc:"
+        };
 
         private AxVDraw owner;
         private List<vdFigure> clipboard = new List<vdFigure>();
@@ -593,6 +604,10 @@ namespace VDrawI5
                     return CmdSelect("USER");
                 case "line2":
                     return DrawLines();
+                case "polyline":
+                    return DrawPolyLine(PolyLinePrompts);
+                case "polyline2":
+                    return DrawPolyLine(PolyLine2Prompts);
                 case "fillet":
                     return Fillet();
                 case "aaaaa1":
@@ -621,6 +636,190 @@ namespace VDrawI5
                 to = AskLine("Line next point:", from);
             }
             return true;
+        }
+
+        /// <summary>
+        /// A point, or a typed word in lower case, asked with the prompt; null on Enter or cancel.
+        /// </summary>
+        private object AskPointOrWord(string prompt, double[] from)
+        {
+            owner.Prompt(prompt);
+            object answer = owner.Wait(new InputWait(InputWait.Keyword, from));
+            return answer is string ? ((string)answer).Trim().ToLowerInvariant() : answer;
+        }
+
+        private double? AskReal(string prompt)
+        {
+            owner.Prompt(prompt);
+            double value = 0;
+            return owner.Utility.GetReal(ref value) ? value : (double?)null;
+        }
+
+        /// <summary>
+        /// True when the typed word is a short form of the option.
+        /// </summary>
+        private static bool Is(object word, string option)
+        {
+            string text = word as string;
+            return !string.IsNullOrEmpty(text) && option.StartsWith(text);
+        }
+
+        /// <summary>
+        /// A polyline through the picked points. "arc" switches to arcs: a point is the second
+        /// point of an arc through three points; the options give the arc by its centre, radius,
+        /// included angle or as tangent to the last segment. "line" switches back, "undo" drops
+        /// the last vertex, "close" closes and ends, Enter ends.
+        /// </summary>
+        private bool DrawPolyLine(string[] prompts)
+        {
+            double[] first = AskPoint(prompts[0]);
+            if (first == null)
+            {
+                return false;
+            }
+            List<double[]> vertices = new List<double[]> { first };
+            List<double> bulges = new List<double> { 0 };
+            bool arcs = false;
+            bool closed = false;
+            while (!closed)
+            {
+                double[] last = vertices[vertices.Count - 1];
+                object answer = AskPointOrWord(prompts[arcs ? 2 : 1], last);
+                double[] end = answer as double[];
+                double bulge = 0;
+                if (answer == null)
+                {
+                    break;
+                }
+                else if (Is(answer, "undo"))
+                {
+                    if (vertices.Count > 1)
+                    {
+                        vertices.RemoveAt(vertices.Count - 1);
+                        bulges.RemoveAt(bulges.Count - 1);
+                        bulges[bulges.Count - 1] = 0;
+                    }
+                    continue;
+                }
+                else if (Is(answer, arcs ? "line" : "arc"))
+                {
+                    arcs = !arcs;
+                    continue;
+                }
+                else if (arcs && end == null)
+                {
+                    end = ArcEnd(prompts, answer, vertices, bulges, out bulge);
+                }
+                else if (arcs)
+                {
+                    double[] third = AskLine(prompts[3], end);
+                    bulge = third == null ? 0 : ThreePointBulge(last, end, third);
+                    end = third;
+                }
+                closed = end == null && Is(answer, "close");
+                if (end != null)
+                {
+                    bulges[bulges.Count - 1] = bulge;
+                    vertices.Add(end);
+                    bulges.Add(0);
+                }
+            }
+            if (vertices.Count < 2)
+            {
+                return false;
+            }
+            vdPolyline polyline = Document.Entities.AddPolyLine(vertices.ToArray());
+            polyline.BulgeList = bulges.ToArray();
+            if (closed)
+            {
+                polyline.flag = VdConstPlineFlag.vdPLINECLOSED;
+            }
+            polyline.Invalidate();
+            return true;
+        }
+
+        /// <summary>
+        /// The end of an arc given by an option word, with its bulge; null when cancelled or the
+        /// word is not an arc option.
+        /// </summary>
+        private double[] ArcEnd(string[] prompts, object word, List<double[]> vertices, List<double> bulges, out double bulge)
+        {
+            bulge = 0;
+            double[] last = vertices[vertices.Count - 1];
+            double tangent = vertices.Count < 2 ? 0 : Segment.Bulged(vertices[vertices.Count - 2], last, bulges[bulges.Count - 2]).EndDirection;
+            double? angle = null;
+            if (Is(word, "angle") && prompts.Length > 9)
+            {
+                angle = AskReal(prompts[9]) * Math.PI / 180;
+                word = angle == null ? null : AskPointOrWord(prompts[10], last);
+                if (word is double[])
+                {
+                    bulge = Math.Tan(angle.Value / 4);
+                    return (double[])word;
+                }
+            }
+            if (Is(word, "center"))
+            {
+                double[] center = AskLine(prompts[4], last);
+                if (angle == null)
+                {
+                    object answer = center == null ? null : AskPointOrWord(prompts[5], center);
+                    angle = answer is double[] ? Geometry.Normalize(Geometry.Angle(center, (double[])answer) - Geometry.Angle(center, last))
+                        : Is(answer, "angle") ? AskReal(prompts[6]) * Math.PI / 180 : null;
+                }
+                if (center == null || angle == null)
+                {
+                    return null;
+                }
+                bulge = Math.Tan(angle.Value / 4);
+                return vdmatrix.Placement(center, angle.Value, 1, 1).Apply(last);
+            }
+            if (Is(word, "radius"))
+            {
+                object radius = AskValue(prompts[7], () => owner.Utility.GetDist(last));
+                double[] end = radius == null ? null : angle == null ? AskLine(prompts[8], last)
+                    : Geometry.Polar(last, tangent + angle.Value / 2, 2 * (double)radius * Math.Sin(Math.Abs(angle.Value) / 2));
+                if (end == null)
+                {
+                    return null;
+                }
+                double half = Math.Min(1, Geometry.Distance(last, end) / (2 * (double)radius));
+                bulge = angle == null ? Math.Tan(Math.Asin(half) / 2) : Math.Tan(angle.Value / 4);
+                return end;
+            }
+            if (Is(word, "tangetial") || Is(word, "tangential"))
+            {
+                double[] end = AskLine(prompts[3], last);
+                if (end != null)
+                {
+                    double turn = Geometry.Normalize(Geometry.Angle(last, end) - tangent + Math.PI) - Math.PI;
+                    bulge = Math.Tan(turn / 2);
+                }
+                return end;
+            }
+            if (Is(word, "second pt"))
+            {
+                double[] second = AskLine(prompts[2], last);
+                double[] end = second == null ? null : AskLine(prompts[3], second);
+                bulge = end == null ? 0 : ThreePointBulge(last, second, end);
+                return end;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The bulge of the arc from s through m to e: its included angle is twice the
+        /// supplement of the angle at m. 0 when the points lie on a line.
+        /// </summary>
+        private static double ThreePointBulge(double[] s, double[] m, double[] e)
+        {
+            double turn = (m[0] - s[0]) * (e[1] - m[1]) - (m[1] - s[1]) * (e[0] - m[0]);
+            if (Math.Abs(turn) < Geometry.Epsilon)
+            {
+                return 0;
+            }
+            double atMiddle = Math.Abs(Geometry.Normalize(Geometry.Angle(m, s) - Geometry.Angle(m, e) + Math.PI) - Math.PI);
+            return Math.Sign(turn) * Math.Tan((Math.PI - atMiddle) / 2);
         }
 
         /// <summary>
