@@ -240,6 +240,33 @@ namespace AxVDrawLib5
             return new double[] { horizontal ? p[0] : from[0], horizontal ? from[1] : p[1], p[2] };
         }
 
+        /// <summary>
+        /// With osnap on, the nearest grip of a live entity within eight pixels of p, else p.
+        /// </summary>
+        private double[] SnapPoint(double[] p)
+        {
+            double best = 8 / scale;
+            double[] found = p;
+            if (ActiveDocument.OsnapMode <= 0)
+            {
+                return p;
+            }
+            foreach (vdFigure fig in ActiveDocument.Entities)
+            {
+                double[,] grips = fig.Deleted ? null : fig.Grips as double[,];
+                for (int i = 0; grips != null && i < grips.GetLength(0); i++)
+                {
+                    double[] grip = { grips[i, 0], grips[i, 1], grips[i, 2] };
+                    if (vdUtility.Distance(p, grip) <= best)
+                    {
+                        best = vdUtility.Distance(p, grip);
+                        found = grip;
+                    }
+                }
+            }
+            return found;
+        }
+
         private int ViewWidth
         {
             get { return ClientSize.Width > 0 ? ClientSize.Width : 800; }
@@ -471,7 +498,7 @@ namespace AxVDrawLib5
                 Invalidate();
             }
             InputWait wait = waits.Count > 0 ? waits[waits.Count - 1] : null;
-            CursorPoint = OrthoPoint(wait == null ? null : wait.From, ToWorld(e.X, e.Y));
+            CursorPoint = SnapPoint(OrthoPoint(wait == null ? null : wait.From, ToWorld(e.X, e.Y)));
             if (wait != null)
             {
                 DrawPreview();
@@ -479,8 +506,8 @@ namespace AxVDrawLib5
         }
 
         /// <summary>
-        /// Left click gives the point to the pending wait, right click is Enter, the middle
-        /// button drags the view.
+        /// Left click gives the point (ortho, then osnap) to the pending wait, right click is
+        /// Enter, the middle button drags the view.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -494,7 +521,7 @@ namespace AxVDrawLib5
             InputWait wait = waits[waits.Count - 1];
             if (e.Button == MouseButtons.Left)
             {
-                wait.Click(OrthoPoint(wait.From, ToWorld(e.X, e.Y)), this);
+                wait.Click(SnapPoint(OrthoPoint(wait.From, ToWorld(e.X, e.Y))), this);
             }
             else if (e.Button == MouseButtons.Right)
             {
