@@ -100,10 +100,15 @@ namespace VDrawI5
             vertices[i] = Geometry.Point(p);
         }
 
+        /// <summary>
+        /// Inserts the point after vertex i: the callers' insert, remove and insert again at 0
+        /// puts a new first vertex before the old one.
+        /// </summary>
         public void InsertVertex(int i, object p)
         {
-            vertices.Insert(i, Geometry.Point(p));
-            bulges.Insert(i, 0);
+            int at = Math.Min(i + 1, vertices.Count);
+            vertices.Insert(at, Geometry.Point(p));
+            bulges.Insert(at, 0);
         }
 
         public void AppendVertex(object p)
