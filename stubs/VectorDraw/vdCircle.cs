@@ -26,7 +26,7 @@ namespace VDrawI5
         public VdConstFill FillMode { get; set; }
 
         /// <summary>
-        /// Kept for the callers; a filled circle is painted in its pen colour.
+        /// The colour of the fill; while it is ByLayer (unset) the fill takes the pen colour.
         /// </summary>
         public vdColor FillColor
         {
@@ -91,7 +91,17 @@ namespace VDrawI5
                     xy[2 * i] = center[0] + Radius * Math.Cos(i * Math.PI / 36);
                     xy[2 * i + 1] = center[1] + Radius * Math.Sin(i * Math.PI / 36);
                 }
+                bool own = fillColor.RGB >= 0 || fillColor.ColorIndex != 256;
+                if (own)
+                {
+                    // Select_Pen reads values above 256 as RGB; the added bit keeps black (0) there.
+                    r.Select_Pen(VdConstPen.VdPenSolid, fillColor.RGB >= 0 ? 0x1000000 | fillColor.RGB : fillColor.ColorIndex, 0);
+                }
                 r.FillPolygon(xy);
+                if (own)
+                {
+                    r.SelectFigurePen(this);
+                }
             }
             r.Drawcircle(center[0], center[1], center[2], Radius);
         }
@@ -109,6 +119,8 @@ namespace VDrawI5
             fields.Add(center);
             fields.Add(Radius);
             fields.Add((int)FillMode);
+            fields.Add(fillColor.ColorIndex);
+            fields.Add(fillColor.RGB);
         }
 
         internal override void LoadFields(FieldList fields)
@@ -116,6 +128,8 @@ namespace VDrawI5
             center = fields.NextPoint();
             Radius = fields.NextDouble();
             FillMode = (VdConstFill)fields.NextInt();
+            fillColor.ColorIndex = (short)fields.NextInt();
+            fillColor.RGB = fields.NextInt();
         }
     }
 }
