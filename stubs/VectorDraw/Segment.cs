@@ -65,10 +65,10 @@ namespace VDrawI5
         /// <summary>
         /// The counter-clockwise arc from sa to ea; equal angles give the full circle.
         /// </summary>
-        internal static Segment Arc(double[] c, double r, double sa, double ea, bool cw)
+        internal static Segment Arc(double[] c, double r, double sa, double ea)
         {
             double sweep = Geometry.Normalize(ea - sa);
-            return ArcSweep(c, r, sa, sweep < Geometry.Epsilon ? 2 * Math.PI : sweep, cw);
+            return ArcSweep(c, r, sa, sweep < Geometry.Epsilon ? 2 * Math.PI : sweep, false);
         }
 
         internal static Segment ArcSweep(double[] c, double r, double sa, double sweep, bool cw)

@@ -35,7 +35,7 @@ namespace VDrawI5
 
         internal override List<Segment> Segments()
         {
-            return new List<Segment> { Segment.Arc(center, Radius, StartAngle, EndAngle, false) };
+            return new List<Segment> { Segment.Arc(center, Radius, StartAngle, EndAngle) };
         }
 
         internal override bool SetRun(List<Segment> run)
