@@ -144,13 +144,14 @@ namespace VDrawI5
         }
 
         /// <summary>
-        /// An unattached clone with a new handle.
+        /// An unattached clone with a new handle, not highlighted.
         /// </summary>
         public object Copy()
         {
             vdFigure f = Clone();
             f.handle = ++lastHandle;
             f.Deleted = false;
+            f.HighLight = VdConstHighLight.vdhlOff;
             return f;
         }
 
