@@ -99,21 +99,30 @@ namespace VDrawI5
         }
 
         /// <summary>
-        /// The grip points as double[n,3]: the ends of the pieces.
+        /// The grip points as double[n,3]: the ends of the pieces (the start first), then their
+        /// middles and arc centres.
         /// </summary>
         public virtual object Grips
         {
             get
             {
                 List<double[]> points = new List<double[]>();
-                foreach (Segment s in Segments())
+                List<Segment> segments = Segments();
+                foreach (Segment s in segments)
                 {
                     points.Add(s.P);
                 }
-                List<Segment> segments = Segments();
                 if (segments.Count > 0 && !Closed)
                 {
                     points.Add(segments[segments.Count - 1].Q);
+                }
+                foreach (Segment s in segments)
+                {
+                    points.Add(s.At(0.5));
+                    if (s.IsArc)
+                    {
+                        points.Add(s.C);
+                    }
                 }
                 return Geometry.ToRows(points);
             }
