@@ -176,14 +176,14 @@ namespace BELSAZO.CAD.Gui
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            Common.bShiftKeyDown = e.Shift;
+            BELSAZO.CAD.Command.Common.bShiftKeyDown = e.Shift;
             if (e.KeyCode == Keys.Escape)
             {
-                Common.bCancel = true;
+                BELSAZO.CAD.Command.Common.bCancel = true;
                 CmdMgr.Instance.DefaultVDrawCmd("Esc");
                 e.Handled = true;
             }
-            else if (Array.IndexOf(Common.astrFinishInputSymbol, (int)e.KeyCode) >= 0)
+            else if (Array.IndexOf(BELSAZO.CAD.Command.Common.astrFinishInputSymbol, (int)e.KeyCode) >= 0)
             {
                 string strLine = textInput.Text;
                 textInput.Clear();
@@ -195,7 +195,7 @@ namespace BELSAZO.CAD.Gui
 
         protected override void OnKeyUp(KeyEventArgs e)
         {
-            Common.bShiftKeyDown = e.Shift;
+            BELSAZO.CAD.Command.Common.bShiftKeyDown = e.Shift;
             base.OnKeyUp(e);
         }
 
