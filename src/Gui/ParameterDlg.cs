@@ -54,7 +54,15 @@ namespace BELSAZO.CAD.Gui
         /// </summary>
         public virtual void InitializeLanguage()
         {
-            Text = GetText("Title");
+            SetTexts("Title");
+        }
+
+        /// <summary>
+        /// Sets all texts; the title from the item strTitleItem.
+        /// </summary>
+        protected void SetTexts(string strTitleItem)
+        {
+            Text = GetText(strTitleItem);
             foreach (KeyValuePair<Control, string> item in listTextItems)
             {
                 ComboBox comboBox = item.Key as ComboBox;

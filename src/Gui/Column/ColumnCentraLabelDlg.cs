@@ -43,8 +43,9 @@ namespace BELSAZO.CAD.Gui.Column
             AddWide(null, panel);
             textBoxContent = AddRow("Content", new TextBox());
             textBoxContent.Multiline = true;
+            textBoxContent.AcceptsReturn = true;
             textBoxContent.Height = 80;
-            textBoxContent.Lines = new string[] { "KZ1", "500x500", "12C20", "A8@100/200" };
+            textBoxContent.Lines = new string[] { "KZ1", "500x500", "12D20", "d8@100/200" };
             checkBoxMagnify = AddCheckBox("Magnify", true);
             AddOKCancel();
         }
