@@ -91,6 +91,14 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
+        /// Lays the rows out side by side in nPairs pairs of columns, for long dialogs.
+        /// </summary>
+        protected void SetColumnPairs(int nPairs)
+        {
+            table.ColumnCount = 2 * nPairs;
+        }
+
+        /// <summary>
         /// Adds a row: a label named by strItem, then the control, which fills the second column.
         /// </summary>
         protected T AddRow<T>(string strItem, T control) where T : Control
@@ -106,7 +114,7 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// Adds a control that spans both columns; its own text comes from strItem.
+        /// Adds a control with no label in front; its own text comes from strItem.
         /// </summary>
         protected T AddWide<T>(string strItem, T control) where T : Control
         {
@@ -114,8 +122,8 @@ namespace BELSAZO.CAD.Gui
             {
                 listTextItems.Add(new KeyValuePair<Control, string>(control, GetKey(strItem)));
             }
+            table.Controls.Add(new Label());
             table.Controls.Add(control);
-            table.SetColumnSpan(control, 2);
             return control;
         }
 
@@ -183,6 +191,25 @@ namespace BELSAZO.CAD.Gui
             double value;
             double.TryParse(textBox.Text, out value);
             return value;
+        }
+
+        /// <summary>
+        /// The point "x,y,z" in the box; missing or unreadable coordinates are 0.
+        /// </summary>
+        protected static double[] ToPoint(TextBox textBox)
+        {
+            double[] point = new double[3];
+            string[] astrParts = textBox.Text.Split(',');
+            for (int i = 0; i < astrParts.Length && i < 3; i++)
+            {
+                double.TryParse(astrParts[i], out point[i]);
+            }
+            return point;
+        }
+
+        protected static string PointText(double[] point)
+        {
+            return point[0] + "," + point[1] + "," + (point.Length > 2 ? point[2] : 0);
         }
 
         protected static int ToInt(TextBox textBox)

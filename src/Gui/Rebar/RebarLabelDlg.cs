@@ -11,8 +11,7 @@ namespace BELSAZO.CAD.Gui.Rebar
         public RebarLabelDlg(StringParserService stringParserService)
             : base(stringParserService, "RebarLabelDlg")
         {
-            Label label = AddWide("Description", new Label());
-            label.AutoSize = true;
+            AddWide("Description", new Label()).AutoSize = true;
             AddButton("DIALOG.Button.OK", DialogResult.OK, null);
             InitializeLanguage();
         }
