@@ -91,6 +91,7 @@ namespace BELSAZO.CAD.Gui.Column
 
         /// <summary>Draws the first line larger.</summary>
         public bool isMagnify { get { return checkBoxMagnify.Checked; } }
-        public string[] content { get { return textBoxContent.Lines; } }
+        /// <summary>The lines; one empty line when there is no text.</summary>
+        public string[] content { get { return textBoxContent.Lines.Length == 0 ? new string[] { "" } : textBoxContent.Lines; } }
     }
 }

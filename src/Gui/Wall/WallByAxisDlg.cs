@@ -54,8 +54,16 @@ namespace BELSAZO.CAD.Gui.Wall
             get { return true; }
         }
 
+        /// <summary>
+        /// The user's close only hides the dialog, which the command shows again later.
+        /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
+            base.OnFormClosing(e);
+            if (e.CloseReason != CloseReason.UserClosing)
+            {
+                return;
+            }
             e.Cancel = true;
             Hide();
             if (eventAbort != null)

@@ -26,6 +26,7 @@ namespace BELSAZO.CAD.Gui.beam
 
         /// <summary>Draws the first line larger.</summary>
         public bool IsMagnifyFirstRow { get { return checkBoxMagnify.Checked; } }
-        public string[] TotalContent { get { return textBoxContent.Lines; } }
+        /// <summary>The lines; one empty line when there is no text.</summary>
+        public string[] TotalContent { get { return textBoxContent.Lines.Length == 0 ? new string[] { "" } : textBoxContent.Lines; } }
     }
 }
