@@ -30,5 +30,10 @@ namespace BELSAZO.CAD.Command
         /// </summary>
         public static ArrayList listFirstCorner = new ArrayList();
         public static ArrayList listSecondCorner = new ArrayList();
+        /// <summary>
+        /// The weight of thick lines in model size: the design commands scale it like a length,
+        /// so at 1:100 it gives line weight 50 (0.50 mm).
+        /// </summary>
+        public static double dConstThickLineWeight = 5000;
     }
 }
