@@ -1,0 +1,193 @@
+using System.Collections.Generic;
+using VDrawI5;
+using Xunit;
+
+namespace BELSAZO.Tests
+{
+    public class DimensionTests
+    {
+        private static vdDimension[] Dimensions()
+        {
+            List<vdDimension> dims = new List<vdDimension>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                if (figure is vdDimension)
+                {
+                    dims.Add((vdDimension)figure);
+                }
+            }
+            return dims.ToArray();
+        }
+
+        private static double[] Point(object point)
+        {
+            double[] p = (double[])point;
+            return new double[] { p[0], p[1] };
+        }
+
+        [Fact]
+        public void AlignedDimensionMeasuresOnTheDimensionLayerAndRestoresTheLayer()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "30,40", "0,20");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(VdConstDimType.vdDimAligned, dim.dimType);
+            Assert.Equal(50, dim.DimLength, 6);
+            Assert.Equal("一般尺寸标注", dim.LayerName);
+            Assert.Equal("0", (string)Cad.VDraw.ActiveDocument.ActiveLayer);
+        }
+
+        [Fact]
+        public void LinearDimensionTurnsVerticalWhenPlacedBesideThePoints()
+        {
+            Cad.NewDrawing();
+            Cad.Type("XXBZH", "0,0", "100,30", "150,10");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(30, dim.DimLength, 6);
+            Assert.Equal("3000", dim.dimText);
+            Assert.Equal("一般尺寸标注", dim.LayerName);
+        }
+
+        [Fact]
+        public void AngularDimensionBetweenTwoCrossingLines()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "-100,0", "100,0", "");
+            Cad.Type("Line", "0,-60", "0,100", "");
+            Cad.Type("JDBZH", "50,0", "0,50", "-30,-30");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(VdConstDimType.VD_DIMANGULAR, dim.dimType);
+            Assert.Equal(90, dim.DimLength, 6);
+        }
+
+        [Fact]
+        public void RadialDimensionOfACircle()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Entities.AddCircle(new double[] { 0, 0, 0 }, 50);
+            Cad.Type("BJBZH", "50,0", "80,80");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(VdConstDimType.VDDIM_RADIAL, dim.dimType);
+            Assert.Equal(50, dim.DimLength, 6);
+            Assert.Equal(new double[] { 35.355, 35.355 }, Point(dim.DefPoint1), new Tolerance(0.001));
+        }
+
+        [Fact]
+        public void DiameterDimensionOfACircle()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Entities.AddCircle(new double[] { 0, 0, 0 }, 50);
+            Cad.Type("ZHJBZH", "0,50", "0,80");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(VdConstDimType.VDDIM_DIAMETRIC, dim.dimType);
+            Assert.Equal(100, dim.DimLength, 6);
+        }
+
+        [Fact]
+        public void ArcLengthDimensionOfAnArc()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 50, 0, System.Math.PI / 2);
+            Cad.Type("HCHBZH", "35.3553,35.3553", "60,60");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(VdConstDimType.vdDimArcLength, dim.dimType);
+            Assert.Equal(string.Format("{0:N0}", 7854), dim.dimText);
+            Assert.Equal("ArcLength", dim.XProperties.FindName("dimName").Value);
+        }
+
+        [Fact]
+        public void ParallelChainOfThreeSharesOneLine()
+        {
+            Cad.NewDrawing();
+            Cad.Type("PXBZH", "500,500", "0,0", "100,0", "50,20", "150,0", "250,0", "");
+            vdDimension[] dims = Dimensions();
+            Assert.Equal(new string[] { "10000", "5000", "10000" }, System.Array.ConvertAll(dims, d => d.dimText));
+            Assert.Equal(new double[] { 100, 0 }, Point(dims[0].DefPoint2));
+            Assert.Equal(new double[] { 150, 0 }, Point(dims[2].DefPoint1));
+        }
+
+        [Fact]
+        public void TwoDimensionsWithACommonEndAreCombined()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "100,0", "50,20");
+            Cad.Type("DQBZH", "100,0", "250,0", "175,20");
+            Cad.Type("BZHHB", "50,20", "175,20");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(new double[] { 250, 0 }, Point(dim.DefPoint2));
+            Assert.Equal("25000", dim.dimText);
+        }
+
+        [Fact]
+        public void DimensionIsDividedIntoThree()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "300,0", "150,20");
+            Cad.Type("BZHDK", "150,20", "n", "3");
+            vdDimension[] dims = Dimensions();
+            Assert.Equal(3, dims.Length);
+            Assert.All(dims, d => Assert.Equal("10000", d.dimText));
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdDimDivide.notice.success}"), Cad.History.ToString());
+        }
+
+        [Fact]
+        public void PickingALineWhereADimensionIsWantedIsRefused()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            List<string> prompts = new List<string>();
+            System.Action<string> record = delegate(string s) { prompts.Add(s); };
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += record;
+            Cad.Type("BZHDK", "50,0", "");
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged -= record;
+            string strPick = Cad.Text("${res:CMD.Prompt.CmdDimDivide.Pick a Rotated dim or Aligned dim}");
+            Assert.Equal(2, prompts.FindAll(s => s == strPick).Count);
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdDimDivide.notice.cancel-fail to pick dim}"), Cad.History.ToString());
+            Assert.Single(Cad.Figures());
+        }
+
+        [Fact]
+        public void DimensionTextIsReplaced()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "100,0", "50,20");
+            Cad.Type("GCHCZH", "ABC", "50,20");
+            Assert.Equal("ABC", Assert.Single(Dimensions()).dimText);
+        }
+
+        [Fact]
+        public void DefinitionPointsAreMovedOntoTheJustifyLine()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "100,0", "50,20");
+            Cad.Type("CHDQQ", "40,-10", "50,20", "");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(new double[] { 0, -10 }, Point(dim.DefPoint1));
+            Assert.Equal(new double[] { 100, -10 }, Point(dim.DefPoint2));
+        }
+
+        [Fact]
+        public void WidthJustifyMovesTheNearerEndToThePoint()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "100,0", "50,20");
+            Cad.Type("KDQQ", "130,5", "50,20", "");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(new double[] { 0, 0 }, Point(dim.DefPoint1));
+            Assert.Equal(new double[] { 130, 0 }, Point(dim.DefPoint2));
+        }
+
+        [Fact]
+        public void AngularDimensionTurnsIntoArcLengthAndBack()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 50, 0, System.Math.PI / 2);
+            Cad.Type("JDBZH", "35.3553,35.3553", "60,60");
+            Cad.Type("JDHCH", "60,60");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal("79", dim.dimText);
+            Cad.Type("JDHCH", "60,60");
+            Assert.Equal(string.Empty, dim.dimText);
+        }
+    }
+}
