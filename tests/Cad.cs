@@ -58,6 +58,33 @@ namespace BELSAZO.Tests
         }
 
         /// <summary>
+        /// Answers the next modal dialog of type T that the program shows: sets its members with
+        /// fill, then closes it with OK (or with Cancel when fill is null).
+        /// </summary>
+        public static void AnswerDialog<T>(System.Action<T> fill) where T : System.Windows.Forms.Form
+        {
+            System.EventHandler onIdle = null;
+            onIdle = delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    T dialog = form as T;
+                    if (dialog != null && dialog.Visible && dialog.Modal)
+                    {
+                        System.Windows.Forms.Application.Idle -= onIdle;
+                        if (fill != null)
+                        {
+                            fill(dialog);
+                        }
+                        dialog.DialogResult = fill != null ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel;
+                        return;
+                    }
+                }
+            };
+            System.Windows.Forms.Application.Idle += onIdle;
+        }
+
+        /// <summary>
         /// The entities of the drawing that are not erased.
         /// </summary>
         public static vdFigure[] Figures()
