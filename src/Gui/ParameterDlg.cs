@@ -50,6 +50,14 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
+        /// The service that InitializeLanguage takes the texts from.
+        /// </summary>
+        public StringParserService StringService
+        {
+            set { stringParserService = value; }
+        }
+
+        /// <summary>
         /// Sets the title and all texts from the resources.
         /// </summary>
         public virtual void InitializeLanguage()
