@@ -148,6 +148,7 @@ namespace BELSAZO.CAD.Command
 
             // 接受第一段标注起点
             this.defPoints = new ArrayList();
+            this.nStep = 2;
             this.axvdpro.Prompt("ExtLine1Point:");
             Double[] start = this.axvdpro.Utility.GetPoint() as double[];
 

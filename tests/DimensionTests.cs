@@ -69,7 +69,8 @@ namespace BELSAZO.Tests
             vdDimension dim = Assert.Single(Dimensions());
             Assert.Equal(VdConstDimType.VDDIM_RADIAL, dim.dimType);
             Assert.Equal(50, dim.DimLength, 6);
-            Assert.Equal(new double[] { 35.355, 35.355 }, Point(dim.DefPoint1), new Tolerance(0.001));
+            Assert.Equal(35.355, Point(dim.DefPoint1)[0], 3);
+            Assert.Equal(35.355, Point(dim.DefPoint1)[1], 3);
         }
 
         [Fact]

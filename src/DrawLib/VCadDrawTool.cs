@@ -1,5 +1,6 @@
 using AxVDrawLib5;
 using VDrawI5;
+using BELSAZO.Common.Geometry2D;
 
 namespace BELSAZO.DrawLib
 {
@@ -51,6 +52,14 @@ namespace BELSAZO.DrawLib
             vdLayer layer = vdraw.ActiveDocument.Layers.Add(strLayerName);
             layer.PenStyle = (VdConstPen)nLineType;
             layer.PenColor.ColorIndex = nColor;
+        }
+
+        /// <summary>
+        /// The point as the drawing control takes it: {x, y, 0}.
+        /// </summary>
+        public double[] PointToObject(Point2D point)
+        {
+            return new double[] { point.x, point.y, 0 };
         }
     }
 }
