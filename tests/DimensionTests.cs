@@ -132,6 +132,18 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void TypedDistanceDividesFromTheNearerEndAndIsNotLeftForTheNextCommand()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "300,0", "150,20");
+            Cad.Type("BZHDK", "290,20", "120");
+            Cad.Type("GCHCZH", "ABC", "50,20", "");
+            vdDimension[] dims = Dimensions();
+            Assert.Equal(new double[] { 180, 0 }, Point(dims[0].DefPoint2));
+            Assert.Equal(new string[] { "ABC", "12000" }, System.Array.ConvertAll(dims, d => d.dimText));
+        }
+
+        [Fact]
         public void PickingALineWhereADimensionIsWantedIsRefused()
         {
             Cad.NewDrawing();

@@ -119,13 +119,18 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Gives typed text to the pending wait ("" is Enter and cancels it) and returns true; with
-        /// no wait pending the text is queued for the next one and false is returned.
+        /// no wait pending the text is queued for the next one, and text for a wait that has just
+        /// ended (cancelled by Esc) is dropped; both return false.
         /// </summary>
         public bool PostCommandString(string s)
         {
-            if (waits.Count == 0 || waits[waits.Count - 1].Done)
+            if (waits.Count == 0)
             {
                 posted.Enqueue(s);
+                return false;
+            }
+            if (waits[waits.Count - 1].Done)
+            {
                 return false;
             }
             waits[waits.Count - 1].Offer(s, this);
