@@ -108,6 +108,16 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void ParallelTakesATypedAngleThenTypedPoints()
+        {
+            Cad.NewDrawing();
+            Cad.Type("PXBZH", "a", "30", "0,0", "100,0", "50,50", "");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(System.Math.PI / 6, dim.Rotation, 6);
+            Assert.Equal("8660", dim.dimText);
+        }
+
+        [Fact]
         public void TwoDimensionsWithACommonEndAreCombined()
         {
             Cad.NewDrawing();
