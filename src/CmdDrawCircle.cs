@@ -287,11 +287,11 @@ namespace BELSAZO.CAD.Command
                                     return;
                                 }
                             }
-                            // A typed diameter becomes the point center.x + d/2 on the center's
-                            // horizontal line. Example: center (2,3) and input 10 post "7, 3". The
-                            // distance to that point is 5, and with bInputDiameter set
-                            // CenterPointCircle halves it, so the final radius is 2.5.
-                            strIn = string.Format("{0}, {1}", adCenter[0] + double.Parse(strIn) / 2, adCenter[1]);
+                            // A typed diameter becomes the point center.x + d on the center's
+                            // horizontal line. Example: center (2,3) and input 10 post "12, 3". The
+                            // distance to that point is 10, and with bInputDiameter set
+                            // CenterPointCircle halves it, so the final radius is 5.
+                            if (strExpPoint == "Double") strIn = string.Format("{0}, {1}", ((double[])p1)[0] + double.Parse(strIn), ((double[])p1)[1]);
                         }
                     }
                     else 
@@ -319,7 +319,7 @@ namespace BELSAZO.CAD.Command
                             }
                             // A typed radius becomes the point center.x + r, so the distance back
                             // to the center equals r. Example: center (2,3) and r=4 post "6, 3".
-                            strIn = string.Format("{0}, {1}", adCenter[0] + double.Parse(strIn), adCenter[1]);
+                            if (strExpPoint == "Double") strIn = string.Format("{0}, {1}", ((double[])p1)[0] + double.Parse(strIn), ((double[])p1)[1]);
                         }
                     }
                 }

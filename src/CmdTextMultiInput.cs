@@ -77,7 +77,7 @@ namespace BELSAZO.CAD.Command
                 rowSpace = ApplyScale(rowheight);
                 this.wordSize = ApplyScale(wordHeigth);
                 cmdState = CmdTextMultiInputState.WaitInsertPoint;
-                axvdpro.Prompt("First point:");
+                axvdpro.Prompt("Insertion Point:");
                 object p = axvdpro.Utility.GetPoint();
                 if (AfterWaitInput())
                     return false;

@@ -81,5 +81,16 @@ namespace BELSAZO.CAD.Command
             }
             return polyline;
         }
+
+        /// <summary>
+        /// Moves the mouse by one pixel and back, so that the drawing control redraws the
+        /// rubber band of the waiting command at the cursor.
+        /// </summary>
+        public static void Refresh_Mouse()
+        {
+            System.Drawing.Point ptCursor = Cursor.Position;
+            Cursor.Position = new System.Drawing.Point(ptCursor.X + 1, ptCursor.Y);
+            Cursor.Position = ptCursor;
+        }
     }
 }

@@ -40,7 +40,9 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Raised when a wait starts, or goes on after input it could not use, with nothing
-        /// queued: the host may post the next typed line from the handler.
+        /// queued: the host may post the next typed line from the handler. The event args are
+        /// HandledEventArgs: a host that took a line sets Handled, and is asked again while the
+        /// wait goes on (the line may have been an option the command kept for itself).
         /// </summary>
         public event EventHandler InputRequested;
 
@@ -171,8 +173,8 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Blocks until the wait is done, pumping messages. Queued lines are offered first; with
-        /// nothing queued the host is asked once through InputRequested, and a control that is
-        /// not shown then ends the wait as cancelled. Returns the result, or null when cancelled.
+        /// nothing queued the host is asked through InputRequested, and a control that is not
+        /// shown then ends the wait as cancelled. Returns the result, or null when cancelled.
         /// </summary>
         internal object Wait(InputWait wait)
         {
@@ -194,7 +196,9 @@ namespace AxVDrawLib5
                         wait.NeedInput = false;
                         if (InputRequested != null)
                         {
-                            InputRequested(this, EventArgs.Empty);
+                            System.ComponentModel.HandledEventArgs e = new System.ComponentModel.HandledEventArgs(false);
+                            InputRequested(this, e);
+                            wait.NeedInput = e.Handled && !wait.Done;
                         }
                     }
                     else if (!Visible || !IsHandleCreated || IsDisposed)

@@ -644,6 +644,18 @@ namespace VDrawI5
                 }
             }
         }
+
+        /// <summary>
+        /// Erases every member from the drawing and empties the set.
+        /// </summary>
+        public void ClearAll()
+        {
+            foreach (vdFigure fig in items)
+            {
+                fig.Erase();
+            }
+            items.Clear();
+        }
     }
 
     /// <summary>

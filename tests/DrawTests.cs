@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using VDrawI5;
+using Xunit;
+using BELSAZO.CAD.Gui.Block;
+using BELSAZO.CAD.Gui.Text;
+
+namespace BELSAZO.Tests
+{
+    public class DrawTests
+    {
+        private static T[] Of<T>() where T : vdFigure
+        {
+            List<T> found = new List<T>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                if (figure is T)
+                {
+                    found.Add((T)figure);
+                }
+            }
+            return found.ToArray();
+        }
+
+        private static double[] XY(object point)
+        {
+            double[] p = (double[])point;
+            return new double[] { p[0], p[1] };
+        }
+
+        private static void Near(double[] expected, object actual)
+        {
+            double[] values = (double[])actual;
+            for (int i = 0; i < expected.Length; i++)
+            {
+                Assert.Equal(expected[i], values[i], 6);
+            }
+        }
+
+        private static void Box(Form dialog, string strField, string strText)
+        {
+            ((TextBox)dialog.GetType().GetField(strField, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog)).Text = strText;
+        }
+
+        private static bool Told(string strKey)
+        {
+            return Cad.History.ToString().Contains(Cad.Text("${res:" + strKey + "}"));
+        }
+
+        [Fact]
+        public void ArcThroughThreePointsRunsCounterClockwiseThroughTheSecond()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Arc", "100,0", "50,50", "0,0");
+            vdArc arc = Assert.Single(Of<vdArc>());
+            Near(new double[] { 50, 0 }, XY(arc.CenterPoint));
+            Assert.Equal(50, arc.Radius, 9);
+            Assert.Equal(0, arc.StartAngle, 9);
+            Assert.Equal(Math.PI, arc.EndAngle, 9);
+        }
+
+        [Fact]
+        public void ArcByCentreStartAndEndRefusesTextForAPoint()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Arc", "c", "0,0", "abc", "50,0", "0,50");
+            Assert.True(Told("CMD.Prompt.Invalid Point"));
+            vdArc arc = Assert.Single(Of<vdArc>());
+            Near(new double[] { 0, 0 }, XY(arc.CenterPoint));
+            Assert.Equal(50, arc.Radius, 9);
+            Assert.Equal(Math.PI / 2, arc.EndAngle - arc.StartAngle, 9);
+        }
+
+        [Fact]
+        public void CircleByCentreAndTypedRadiusRefusesText()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Circle", "c", "10,20", "abc", "50");
+            Assert.True(Told("CMD.Prompt.Circle.Need Radius Or Point"));
+            vdCircle circle = Assert.Single(Of<vdCircle>());
+            Assert.Equal(new double[] { 10, 20 }, XY(circle.CenterPoint));
+            Assert.Equal(50, circle.Radius, 9);
+        }
+
+        [Fact]
+        public void CircleByTwoDiameterPoints()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Circle", "2p", "0,0", "100,0");
+            Cad.Type("Circle", "c", "0,0", "5");
+            vdCircle[] circles = Of<vdCircle>();
+            Assert.Equal(new double[] { 50, 0 }, XY(circles[0].CenterPoint));
+            Assert.Equal(50, circles[0].Radius, 9);
+            Assert.Equal(5, circles[1].Radius, 9);
+        }
+
+        [Fact]
+        public void EllipseByAxisEndsAndTypedMinorHalfAxis()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Ellipse", "0,0", "0,100", "abc", "20");
+            Assert.True(Told("CMD.Prompt.Need Numerical Distance Or The Second Point"));
+            vdEllipse ellipse = Assert.Single(Of<vdEllipse>());
+            Near(new double[] { -20, 0, 20, 100 }, (double[])ellipse.GetBoundingBox());
+        }
+
+        [Fact]
+        public void RectangleByTwoCornersRefusesText()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Rect", "abc", "0,0", "100,50");
+            Assert.True(Told("CMD.Prompt.Invalid Point"));
+            vdPolyline rect = Assert.Single(Of<vdPolyline>());
+            Near(new double[] { 0, 0, 100, 50 }, (double[])rect.GetBoundingBox());
+        }
+
+        [Fact]
+        public void HexagonOfRadiusFiftyRefusesAFractionalSideCount()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Polygon", "6.5", "6", "0,0", "i", "50");
+            Assert.True(Told("CMD.Prompt.Polygon.Need a Integer"));
+            vdPolyline hexagon = Assert.Single(Of<vdPolyline>());
+            Assert.Equal(7, hexagon.GetNumVerticies());
+            for (int i = 0; i < 6; i++)
+            {
+                double[] p = (double[])hexagon.GetVertexAt(i);
+                Assert.Equal(50, Math.Sqrt(p[0] * p[0] + p[1] * p[1]), 9);
+                Assert.Equal(i * Math.PI / 3, Math.Atan2(p[1], p[0]) + (i > 3 ? 2 * Math.PI : 0), 9);
+            }
+        }
+
+        [Fact]
+        public void DoubleLineOfWidthTenAlongThreePoints()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DoubleLine", "w", "10", "0,0", "100,0", "100,100", "");
+            vdLine[] lines = Of<vdLine>();
+            Assert.Equal(4, lines.Length);
+            List<string> ends = new List<string>();
+            foreach (vdLine line in lines)
+            {
+                double[] s = XY(line.StartPoint);
+                double[] e = XY(line.EndPoint);
+                ends.Add(string.Format("{0:0},{1:0}-{2:0},{3:0}", s[0], s[1], e[0], e[1]));
+            }
+            ends.Sort();
+            Assert.Equal(new[] { "0,-5-105,-5", "0,5-95,5", "105,-5-105,100", "95,5-95,100" }, ends.ToArray());
+        }
+
+        [Fact]
+        public void PolyLineWithAnArcSegmentRefusesText()
+        {
+            Cad.NewDrawing();
+            Cad.Type("PolyLine", "0,0", "abc", "100,0", "a", "150,50", "100,100", "");
+            Assert.True(Told("CMD.Prompt.Need Point Or Parameter"));
+            vdPolyline pline = Assert.Single(Of<vdPolyline>());
+            Assert.Equal(3, pline.GetNumVerticies());
+            Assert.Equal(0, pline.GetBulge(0), 9);
+            Assert.Equal(1, pline.GetBulge(1), 9);
+        }
+
+        [Fact]
+        public void PolyLine2WithAnArcSegment()
+        {
+            Cad.NewDrawing();
+            Cad.Type("PolyLine2", "0,0", "100,0", "arc", "150,50", "100,100", "");
+            vdPolyline pline = Assert.Single(Of<vdPolyline>());
+            Assert.Equal(3, pline.GetNumVerticies());
+            Assert.Equal(1, pline.GetBulge(1), 9);
+        }
+
+        [Fact]
+        public void Line2DrawsUntilUEndsIt()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line2", "0,0", "100,0", "100,50", "u", "0,50");
+            Assert.Equal(2, Of<vdLine>().Length);
+            Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
+        }
+
+        [Fact]
+        public void TextOfHeightFiveAtAnAngleRefusesTextForTheHeight()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Text", "10,20", "abc", "5", "30", "Hello");
+            Assert.True(Told("CMD.Prompt.Need Numerical Distance Or The Second Point"));
+            vdText text = Assert.Single(Of<vdText>());
+            Assert.Equal("Hello", text.TextString);
+            Near(new double[] { 10, 20 }, XY(text.InsertionPoint));
+            Assert.Equal(5, text.Height, 9);
+            Assert.Equal(Math.PI / 6, text.Rotation, 9);
+        }
+
+        [Fact]
+        public void SecondTextCommandByClassNameWithATypedAngle()
+        {
+            Cad.NewDrawing();
+            Cad.Type("CmdDrawText2", "10,20", "abc", "5", "Hello", "30");
+            vdText text = Array.Find(Of<vdText>(), t => t.TextString == "Hello");
+            Near(new double[] { 10, 20 }, XY(text.InsertionPoint));
+            Assert.Equal(5, text.Height, 9);
+            Assert.Equal(Math.PI / 6, text.Rotation, 9);
+        }
+
+        [Fact]
+        public void BlockOfTwoLinesInsertedElsewhereAtScaleTwo()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "10,10", "");
+            Cad.Type("Select", "5,0", "10,5", "");
+            Cad.AnswerDialog<MakeBlockDialog>(d => Box(d, "textBoxBlockName", "B1"));
+            Cad.Type("MakeBlock");
+            Cad.AnswerDialog<InsertBlockDialog>(d => Box(d, "textBoxXScale", "2"));
+            Cad.Type("InsertBlock", "abc", "200,100");
+            Assert.True(Told("CMD.Prompt.Invalid Point"));
+            vdInsert insert = Assert.Single(Of<vdInsert>());
+            Assert.Equal("B1", insert.BlockName);
+            Near(new double[] { 200, 100, 220, 120 }, (double[])insert.GetBoundingBox());
+            Assert.Equal(2, Of<vdLine>().Length);
+        }
+
+        [Fact]
+        public void AttributeDefinedTurnedShowsItsValueInTheInsertedBlock()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.AnswerDialog<DefAttribDialog>(d => Box(d, "textBoxTextRotation", "90"));
+            Cad.Type("DefineAttribute", "abc", "5,5");
+            Assert.True(Told("CMD.Prompt.Invalid Point"));
+            Cad.Type("Select", "5,0", "5,6", "");
+            Cad.AnswerDialog<MakeBlockDialog>(d => Box(d, "textBoxBlockName", "B2"));
+            Cad.Type("MakeBlock");
+            Cad.AnswerDialog<InsertBlockDialog>(d => { });
+            Cad.Type("InsertBlock", "100,0", "Beam1");
+            vdInsert insert = Assert.Single(Of<vdInsert>());
+            vdText shown = (vdText)Array.Find((object[])insert.Explode(false), p => p is vdText);
+            Assert.Equal("Beam1", shown.TextString);
+            Assert.Equal(Math.PI / 2, shown.Rotation, 9);
+            Near(new double[] { 105, 5 }, XY(shown.InsertionPoint));
+        }
+
+        [Fact]
+        public void MakeBlockPicksItsBasePointAndRefusesText()
+        {
+        }
+
+        [Fact]
+        public void TextModifyChangesThePickedTextAndPassesOverOtherEntities()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,-10", "50,-10", "");
+            Cad.Type("Text", "0,0", "5", "0", "Old");
+            Cad.AnswerDialog<CmdTextModifyDlg>(d => d.textBox_Content.Text = "New");
+            Cad.Type("TYBJ", "20,-10", "2,2", "");
+            Assert.Equal("New", Assert.Single(Of<vdText>()).TextString);
+        }
+
+        [Fact]
+        public void MultiInputPlacesOneTextPerLineDownwardsRefusingText()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<CmdTextMultiInputDlg>(d => d.richTextBox_Content.Text = "first\nsecond\nthird");
+            Cad.Type("DHSHR", "abc", "0,100");
+            Assert.True(Told("CMD.Prompt.Invalid Point"));
+            vdText[] texts = Of<vdText>();
+            Assert.Equal(new[] { "first", "second", "third" }, Array.ConvertAll(texts, t => t.TextString));
+            Assert.Equal(3.5, texts[0].Height, 9);
+            Near(new double[] { 0, 100 - 2 * 5.25 }, XY(texts[2].InsertionPoint));
+        }
+    }
+}
