@@ -99,5 +99,35 @@ namespace BELSAZO.Tests
             }
             return figures.ToArray();
         }
+
+        /// <summary>
+        /// Answers the next showings of a modal dialog of type T in turn, one action each; an
+        /// action closes its dialog itself, as a button of it would (DialogResult).
+        /// </summary>
+        public static void AnswerDialogs<T>(params System.Action<T>[] actions) where T : System.Windows.Forms.Form
+        {
+            int nDone = 0;
+            T answered = null;
+            System.EventHandler onIdle = null;
+            onIdle = delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    T dialog = form as T;
+                    if (dialog != null && dialog != answered && dialog.Visible && dialog.Modal)
+                    {
+                        if (++nDone == actions.Length)
+                        {
+                            System.Windows.Forms.Application.Idle -= onIdle;
+                        }
+                        answered = dialog;
+                        dialog.VisibleChanged += delegate { answered = null; };
+                        actions[nDone - 1](dialog);
+                        return;
+                    }
+                }
+            };
+            System.Windows.Forms.Application.Idle += onIdle;
+        }
     }
 }

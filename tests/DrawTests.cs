@@ -205,19 +205,19 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void BlockOfTwoLinesInsertedElsewhereAtScaleTwo()
+        public void BlockOfTwoLinesInsertedElsewhereAtScaleTwoAndTurned()
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "10,0", "10,10", "");
             Cad.Type("Select", "5,0", "10,5", "");
             Cad.AnswerDialog<MakeBlockDialog>(d => Box(d, "textBoxBlockName", "B1"));
             Cad.Type("MakeBlock");
-            Cad.AnswerDialog<InsertBlockDialog>(d => Box(d, "textBoxXScale", "2"));
+            Cad.AnswerDialog<InsertBlockDialog>(d => { Box(d, "textBoxXScale", "2"); Box(d, "textBoxRotation", "90"); });
             Cad.Type("InsertBlock", "abc", "200,100");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
             vdInsert insert = Assert.Single(Of<vdInsert>());
             Assert.Equal("B1", insert.BlockName);
-            Near(new double[] { 200, 100, 220, 120 }, (double[])insert.GetBoundingBox());
+            Near(new double[] { 180, 100, 200, 120 }, (double[])insert.GetBoundingBox());
             Assert.Equal(2, Of<vdLine>().Length);
         }
 
@@ -244,6 +244,15 @@ namespace BELSAZO.Tests
         [Fact]
         public void MakeBlockPicksItsBasePointAndRefusesText()
         {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Select", "5,0", "");
+            Cad.AnswerDialogs<MakeBlockDialog>(
+                d => { d.IsPickingBasePoint = true; d.DialogResult = DialogResult.Cancel; },
+                d => { Box(d, "textBoxBlockName", "B3"); d.DialogResult = DialogResult.OK; });
+            Cad.Type("MakeBlock", "abc", "10,0");
+            Assert.True(Told("CMD.Prompt.Invalid Point"));
+            Near(new double[] { 10, 0, 0 }, Cad.VDraw.ActiveDocument.Blocks.FindName("B3").origin);
         }
 
         [Fact]

@@ -64,7 +64,7 @@ namespace BELSAZO.CAD.Gui.Block
             get { return new double[] { ToDouble(textBoxXScale), ToDouble(IsSameRate ? textBoxXScale : textBoxYScale) }; }
         }
 
-        /// <summary>Rotation in radians; the box shows degrees.</summary>
-        public double RotationAngle { get { return ToDouble(textBoxRotation) * Math.PI / 180.0; } }
+        /// <summary>Rotation in degrees, as CmdInsert takes a given rotation.</summary>
+        public double RotationAngle { get { return ToDouble(textBoxRotation); } }
     }
 }
