@@ -84,15 +84,15 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void CircleByTwoDiameterPoints()
+        public void CircleByTwoDiameterPointsAndFromTheCentreByTypedDiameterOrPoint()
         {
             Cad.NewDrawing();
             Cad.Type("Circle", "2p", "0,0", "100,0");
-            Cad.Type("Circle", "c", "0,0", "5");
+            Cad.Type("Circle", "c", "0,0", "d", "10");
+            Cad.Type("Circle", "c", "0,0", "30,40");
             vdCircle[] circles = Of<vdCircle>();
             Assert.Equal(new double[] { 50, 0 }, XY(circles[0].CenterPoint));
-            Assert.Equal(50, circles[0].Radius, 9);
-            Assert.Equal(5, circles[1].Radius, 9);
+            Assert.Equal(new double[] { 50, 5, 50 }, Array.ConvertAll(circles, c => Math.Round(c.Radius, 9)));
         }
 
         [Fact]
@@ -132,10 +132,10 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void DoubleLineOfWidthTenAlongThreePoints()
+        public void DoubleLineOfWidthTenAlongThreePointsAfterAWidthRefused()
         {
             Cad.NewDrawing();
-            Cad.Type("DoubleLine", "w", "10", "0,0", "100,0", "100,100", "");
+            Cad.Type("DoubleLine", "w", "abc", "10", "0,0", "100,0", "100,100", "");
             vdLine[] lines = Of<vdLine>();
             Assert.Equal(4, lines.Length);
             List<string> ends = new List<string>();
@@ -153,7 +153,7 @@ namespace BELSAZO.Tests
         public void PolyLineWithAnArcSegmentRefusesText()
         {
             Cad.NewDrawing();
-            Cad.Type("PolyLine", "0,0", "abc", "100,0", "a", "150,50", "100,100", "");
+            Cad.Type("PolyLine", "0,0", "abc", "100,0", "a", "150,50", "100,100");
             Assert.True(Told("CMD.Prompt.Need Point Or Parameter"));
             vdPolyline pline = Assert.Single(Of<vdPolyline>());
             Assert.Equal(3, pline.GetNumVerticies());
@@ -176,8 +176,10 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("Line2", "0,0", "100,0", "100,50", "u", "0,50");
-            Assert.Equal(2, Of<vdLine>().Length);
-            Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
+            Cad.Type("Line", "0,100", "");
+            vdLine[] lines = Of<vdLine>();
+            Assert.Equal(3, lines.Length);
+            Assert.Equal(new double[] { 0, 50 }, XY(lines[2].StartPoint));
         }
 
         [Fact]
