@@ -16,7 +16,7 @@ namespace BELSAZO.CAD.Command
 
         /// <summary>
         /// A modified document prompts Yes, No or Cancel. Only Yes saves, falling back to Save As
-        /// when Save returns false.
+        /// when Save returns false; Cancel keeps the window open.
         /// </summary>
         public override bool Execute() 
         {
@@ -29,6 +29,10 @@ namespace BELSAZO.CAD.Command
                                             MessageBoxButtons.YesNoCancel,
                                             MessageBoxIcon.Warning
                                           );
+                if (dlgResult == DialogResult.Cancel)
+                {
+                    return false;
+                }
                 if (dlgResult == DialogResult.Yes)
                 {
                     bool bFlag = axvdpro.ActiveDocument.Save();
@@ -39,7 +43,7 @@ namespace BELSAZO.CAD.Command
                 }
 
             }
-            // The window is closed after any answer, Cancel included.
+            // The window is closed after Yes or No.
             WorkbenchSingleton.Workbench.ActiveWorkbenchWindow.CloseWindow( true );
             
             return true;

@@ -10,16 +10,16 @@ namespace BELSAZO.CAD.Command
         }
 
         /// <summary>
-        /// ActivePenWidth is in hundredths when compared with the dialog enum, so a width of 0.25
-        /// becomes 25 for the dialog. The new value is written as the raw enum integer.
+        /// ActivePenWidth is in millimetres and the dialog in hundredths, so a width of 0.25
+        /// becomes 25 for the dialog and 25 comes back as 0.25.
         /// </summary>
         public override bool Execute()
         {
             double oldLineWeight = axvdpro.ActiveDocument.ActivePenWidth;
             VdConstLineWeight lw = axvdpro.Utility.GetLineWeightDlg((VdConstLineWeight)(int)(oldLineWeight * 100));
-            if (oldLineWeight != (int)lw)
+            if (oldLineWeight != (int)lw / 100.0)
             {
-                axvdpro.ActiveDocument.ActivePenWidth = (int)lw;
+                axvdpro.ActiveDocument.ActivePenWidth = (int)lw / 100.0;
                 vdColor oldColor = (vdColor)axvdpro.CreateInstance(VdConstObjectType.vdColor);
                 oldColor.ColorIndex = axvdpro.ActiveDocument.ActiveColor.ColorIndex;
                 int oldStyle = (int)axvdpro.ActiveDocument.ActivePenStyle;

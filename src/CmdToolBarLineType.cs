@@ -79,7 +79,7 @@ namespace BELSAZO.CAD.Command
                 //添加第一个条目为：由层决定
                 astrItems[0] = GetLineType(dwgActiveLayer.PenStyle) + "ByLayer";
                 //得到当前块的绘图设置画笔类型为由层决定 ==999
-                if ((int)axvdpro.ActiveDocument.Blocks.Start.Last.PenStyle == 999)
+                if (axvdpro.ActiveDocument.Blocks.Start == null || axvdpro.ActiveDocument.Blocks.Start.Last == null || (int)axvdpro.ActiveDocument.Blocks.Start.Last.PenStyle == 999)
                 {
                     astrItems[1] = GetLineType(dwgActiveLayer.PenStyle) + "ByBlock";
                 }

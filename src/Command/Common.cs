@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 using AxVDrawLib5;
 using VDrawI5;
@@ -80,6 +81,40 @@ namespace BELSAZO.CAD.Command
                 }
             }
             return polyline;
+        }
+
+        private static ImageList colorImageList;
+
+        /// <summary>
+        /// A 16 x 16 swatch for each colour index 0 to 255, then ByLayer (256) and the colour
+        /// picker entry (257, stripes of four hues).
+        /// </summary>
+        public static ImageList GetColorImageList()
+        {
+            if (colorImageList == null)
+            {
+                colorImageList = new ImageList();
+                colorImageList.ColorDepth = ColorDepth.Depth24Bit;
+                for (int i = 0; i < 258; i++)
+                {
+                    Bitmap bitmap = new Bitmap(16, 16);
+                    using (Graphics graphics = Graphics.FromImage(bitmap))
+                    {
+                        for (int j = 0; j < 4; j++)
+                        {
+                            vdColor color = new vdColor();
+                            color.ColorIndex = (short)(i == 257 ? 10 + j * 60 : i);
+                            using (Brush brush = new SolidBrush(color.SystemColor))
+                            {
+                                graphics.FillRectangle(brush, j * 4, 0, 4, 16);
+                            }
+                        }
+                        graphics.DrawRectangle(Pens.Black, 0, 0, 15, 15);
+                    }
+                    colorImageList.Images.Add(bitmap);
+                }
+            }
+            return colorImageList;
         }
     }
 }

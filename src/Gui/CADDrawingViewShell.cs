@@ -20,6 +20,7 @@ namespace BELSAZO.CAD.Gui
         {
             MainWindow mainWindow = new MainWindow();
             WorkbenchSingleton.Workbench = mainWindow;
+            mainWindow.InitializeComboBoxes();
             CmdMgr.Instance.Run("New");
             return mainWindow;
         }

@@ -7,6 +7,7 @@ using BELSAZO.CAD.Command;
 using Msg = BELSAZO.CAD.Command.Msg;
 using BELSAZO.MAF.AddInSystem.Services;
 using BELSAZO.MAF.AddInSystem.AddIns.Codons;
+using BELSAZO.MAF.Base.GUI.Dialogs;
 
 namespace BELSAZO.CAD.Gui
 {
@@ -57,12 +58,16 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// The command of that ID or class name, or null.
+        /// The command of that ID, class name or shortcut (ShortCutDefDlg), or null.
         /// </summary>
         public ICADCmd GetCommand(string strName)
         {
             ICADCmd cmd;
-            commands.TryGetValue(strName.Trim().ToLower(), out cmd);
+            string strID;
+            if (!commands.TryGetValue(strName.Trim().ToLower(), out cmd) && ShortCutDefDlg.ReadShortCuts().TryGetValue(strName.Trim().ToLower(), out strID))
+            {
+                commands.TryGetValue(strID.ToLower(), out cmd);
+            }
             return cmd;
         }
 

@@ -5,6 +5,7 @@ using BELSAZO.MAF.AbstractGUI;
 using BELSAZO.MAF.AddInSystem.AddIns.Codons;
 using BELSAZO.MAF.AddInSystem.Services;
 using BELSAZO.MAF.Base.Services.StatusBar;
+using BELSAZO.MAF.Base.Internal.Codons.ToolBars;
 using BELSAZO.DrawLib.ViewControl;
 using BELSAZO.CAD.Command;
 using Msg = BELSAZO.CAD.Command.Msg;
@@ -26,6 +27,7 @@ namespace BELSAZO.CAD.Gui
         private ToolStripButton buttonUndo;
         private ToolStripButton buttonRedo;
         private ToolStripButton[] toggles = new ToolStripButton[4];
+        private AbstractComboBoxCommand[] comboBoxes = { new CmdToolBarColor(), new CmdToolBarLineType(), new CmdToolBarLineWeight() };
         private bool bFullScreen;
 
         public event EventHandler ActiveWorkbenchWindowChanged;
@@ -56,6 +58,10 @@ namespace BELSAZO.CAD.Gui
 
             buttonUndo = AddToolButton("Undo");
             buttonRedo = AddToolButton("Redo");
+            foreach (AbstractComboBoxCommand comboBox in comboBoxes)
+            {
+                toolBar.Items.Add(new ToolStripControlHost(comboBox.ComboBox));
+            }
 
             statusBar = (DefaultStatusBarService)ServiceManager.Services.GetService(typeof(IStatusBarService));
             string[] astrToggles = { "SNAP", "GRID", "ORTHO", "OSNAP" };
@@ -143,6 +149,22 @@ namespace BELSAZO.CAD.Gui
         {
             buttonUndo.Enabled = ((AbstractCommand)CmdMgr.Instance.GetCommand("Undo")).IsEnabled;
             buttonRedo.Enabled = ((AbstractCommand)CmdMgr.Instance.GetCommand("Redo")).IsEnabled;
+            foreach (AbstractComboBoxCommand comboBox in comboBoxes)
+            {
+                comboBox.ChangeItems();
+            }
+        }
+
+        /// <summary>
+        /// Lets the toolbar combo boxes follow the active drawing; called once this window is the
+        /// workbench.
+        /// </summary>
+        public void InitializeComboBoxes()
+        {
+            foreach (AbstractComboBoxCommand comboBox in comboBoxes)
+            {
+                comboBox.InitializeComboBoxItems();
+            }
         }
 
         private void OnWindowChanged()
@@ -150,6 +172,12 @@ namespace BELSAZO.CAD.Gui
             if (ActiveWorkbenchWindowChanged != null)
             {
                 ActiveWorkbenchWindowChanged(this, EventArgs.Empty);
+            }
+            if (ActiveWorkbenchwindow != null)
+            {
+                VDrawI5.vdDocument document = ((VDrawControl)ActiveWorkbenchwindow.ActiveViewContent.Control).VDraw.ActiveDocument;
+                Msg.msgToolComboBoxInit.OnInitialize(document.ActiveColor, (int)document.ActivePenStyle, document.ActivePenWidth);
+                UpdateToolbars();
             }
         }
 

@@ -691,9 +691,17 @@ namespace VDrawI5
             set { rgb = value; }
         }
 
-        internal Color ToColor(vdRender render)
+        /// <summary>
+        /// The colour as the control shows it on its black screen (0, 7 and 256 are white).
+        /// </summary>
+        public Color SystemColor
         {
-            return rgb >= 0 ? Color.FromArgb(255, Color.FromArgb(rgb)) : render.AciColor(colorIndex);
+            get { return ToColor(Color.White); }
+        }
+
+        internal Color ToColor(Color foreColor)
+        {
+            return rgb >= 0 ? Color.FromArgb(255, Color.FromArgb(rgb)) : vdRender.AciColor(colorIndex, foreColor);
         }
     }
 

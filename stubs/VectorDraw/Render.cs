@@ -44,7 +44,7 @@ namespace VDrawI5
         /// <summary>
         /// The colour of an ACI index (1 to 255); 0, 7 and 256 give the foreground colour.
         /// </summary>
-        internal Color AciColor(int index)
+        internal static Color AciColor(int index, Color foreColor)
         {
             if (index <= 0 || index == 7 || index >= 256)
             {
@@ -81,7 +81,7 @@ namespace VDrawI5
         /// </summary>
         public void Select_Pen(VdConstPen pen, int color, double width)
         {
-            penColor = color > 256 ? Color.FromArgb(255, Color.FromArgb(color)) : AciColor(color);
+            penColor = color > 256 ? Color.FromArgb(255, Color.FromArgb(color)) : AciColor(color, foreColor);
             penWidth = (float)Math.Max(1, width);
             dashPattern = DashPattern(pen);
         }
@@ -98,7 +98,7 @@ namespace VDrawI5
             {
                 color = layer == null ? null : layer.PenColor;
             }
-            penColor = color == null ? foreColor : color.ToColor(this);
+            penColor = color == null ? foreColor : color.ToColor(foreColor);
             if (fig.HighLight != VdConstHighLight.vdhlOff)
             {
                 penColor = Color.FromArgb(0, 160, 255);

@@ -1,13 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using BELSAZO.MAF.AddInSystem.Services;
 
 namespace BELSAZO.MAF.Base.GUI.Dialogs
 {
     /// <summary>
-    /// Shows how commands are started and answered at the command line.
+    /// Edits the shortcuts of the command line: each row is a key the user may type and the
+    /// command ID it starts. OK writes them to ShortCut.txt beside the program, one
+    /// "key=command ID" a line.
     /// </summary>
     public class ShortCutDefDlg : Form
     {
+        private DataGridView gridShortCuts = new DataGridView();
+
         public ShortCutDefDlg()
         {
             StringParserService stringParserService = (StringParserService)ServiceManager.Services.GetService(typeof(StringParserService));
@@ -17,25 +24,68 @@ namespace BELSAZO.MAF.Base.GUI.Dialogs
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            FlowLayoutPanel panel = new FlowLayoutPanel();
-            panel.FlowDirection = FlowDirection.TopDown;
-            panel.AutoSize = true;
-            panel.Padding = new Padding(8);
-            for (int i = 1; i <= 3; i++)
+            ClientSize = new System.Drawing.Size(340, 300);
+            gridShortCuts.SetBounds(8, 8, 324, 246);
+            gridShortCuts.Columns.Add("Key", stringParserService.Parse("${res:DIALOG.ShortCutDefDlg.Key}"));
+            gridShortCuts.Columns.Add("Command", stringParserService.Parse("${res:DIALOG.ShortCutDefDlg.Command}"));
+            gridShortCuts.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            foreach (KeyValuePair<string, string> shortCut in ReadShortCuts())
             {
-                Label label = new Label();
-                label.AutoSize = true;
-                label.Text = stringParserService.Parse("${res:DIALOG.ShortCutDefDlg.Text" + i + "}");
-                panel.Controls.Add(label);
+                gridShortCuts.Rows.Add(shortCut.Key, shortCut.Value);
             }
-            Button button = new Button();
-            button.Text = stringParserService.Parse("${res:DIALOG.Button.Close}");
-            button.DialogResult = DialogResult.Cancel;
-            panel.Controls.Add(button);
-            Controls.Add(panel);
-            CancelButton = button;
+            Button buttonOK = new Button();
+            buttonOK.Text = stringParserService.Parse("${res:DIALOG.Button.OK}");
+            buttonOK.DialogResult = DialogResult.OK;
+            buttonOK.SetBounds(176, 264, 75, 26);
+            Button buttonCancel = new Button();
+            buttonCancel.Text = stringParserService.Parse("${res:DIALOG.Button.Cancel}");
+            buttonCancel.DialogResult = DialogResult.Cancel;
+            buttonCancel.SetBounds(257, 264, 75, 26);
+            Controls.AddRange(new Control[] { gridShortCuts, buttonOK, buttonCancel });
+            CancelButton = buttonCancel;
+        }
+
+        private static string FileName
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShortCut.txt"); }
+        }
+
+        /// <summary>
+        /// The shortcuts of the file, by key in lower case; none when there is no file.
+        /// </summary>
+        public static Dictionary<string, string> ReadShortCuts()
+        {
+            Dictionary<string, string> shortCuts = new Dictionary<string, string>();
+            if (File.Exists(FileName))
+            {
+                foreach (string strLine in File.ReadAllLines(FileName))
+                {
+                    int nSplit = strLine.IndexOf('=');
+                    if (nSplit > 0)
+                    {
+                        shortCuts[strLine.Substring(0, nSplit).Trim().ToLower()] = strLine.Substring(nSplit + 1).Trim();
+                    }
+                }
+            }
+            return shortCuts;
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            if (DialogResult != DialogResult.OK)
+            {
+                return;
+            }
+            List<string> listLines = new List<string>();
+            foreach (DataGridViewRow row in gridShortCuts.Rows)
+            {
+                if (!row.IsNewRow && row.Cells[0].Value != null && row.Cells[1].Value != null)
+                {
+                    listLines.Add(row.Cells[0].Value + "=" + row.Cells[1].Value);
+                }
+            }
+            File.WriteAllLines(FileName, listLines.ToArray());
         }
     }
 }
