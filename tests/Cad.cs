@@ -99,5 +99,25 @@ namespace BELSAZO.Tests
             }
             return figures.ToArray();
         }
+
+        /// <summary>
+        /// Answers the next open or save file dialog, which Mono shows as a modal Form: types the
+        /// path into its file name box and presses Open or Save; a null path cancels it.
+        /// </summary>
+        public static void AnswerFileDialog(string strPath)
+        {
+            AnswerDialog<System.Windows.Forms.Form>(strPath == null ? null : new System.Action<System.Windows.Forms.Form>(delegate(System.Windows.Forms.Form dialog)
+            {
+                foreach (System.Windows.Forms.Control control in dialog.Controls)
+                {
+                    System.Windows.Forms.ComboBox box = control as System.Windows.Forms.ComboBox;
+                    if (box != null && box.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown)
+                    {
+                        box.Text = strPath;
+                    }
+                }
+                ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
+            }));
+        }
     }
 }

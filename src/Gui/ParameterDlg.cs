@@ -107,7 +107,8 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// Adds a row: a label named by strItem, then the control, which fills the second column.
+        /// Adds a row: a label named by strItem, then the control, which fills the second column
+        /// and is named strItem.
         /// </summary>
         protected T AddRow<T>(string strItem, T control) where T : Control
         {
@@ -115,6 +116,7 @@ namespace BELSAZO.CAD.Gui
             label.AutoSize = true;
             label.Anchor = AnchorStyles.Left;
             listTextItems.Add(new KeyValuePair<Control, string>(label, GetKey(strItem)));
+            control.Name = strItem;
             control.Dock = DockStyle.Fill;
             table.Controls.Add(label);
             table.Controls.Add(control);
@@ -166,11 +168,12 @@ namespace BELSAZO.CAD.Gui
 
         /// <summary>
         /// Adds a button to the button row at the bottom; with a result other than None it closes
-        /// the dialog with that result. strKey is the full resource key.
+        /// the dialog with that result. strKey is the full resource key and the button's name.
         /// </summary>
         protected Button AddButton(string strKey, DialogResult result, EventHandler click)
         {
             Button button = new Button();
+            button.Name = strKey;
             button.AutoSize = true;
             button.DialogResult = result;
             if (click != null)

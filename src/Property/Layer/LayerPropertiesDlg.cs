@@ -103,20 +103,21 @@ namespace BELSAZO.CAD.Property.Layer
             {
                 comboBoxLineType.Items.Add(lineTypes[i].Comments.Split(' ')[0]);
             }
-            FillList();
+            FillList(CurLayerName);
         }
 
         /// <summary>
-        /// One row per layer: a mark for the current one, name, colour index and line type.
+        /// One row per layer: a mark for the current one, name, colour index and line type. The
+        /// row of strSelected is selected.
         /// </summary>
-        private void FillList()
+        private void FillList(string strSelected)
         {
             listViewLayers.Items.Clear();
             foreach (vdLayer layer in vdraw.ActiveDocument.Layers)
             {
                 ListViewItem item = new ListViewItem(new string[] { layer.Name == CurLayerName ? "*" : "", layer.Name, layer.PenColor.ColorIndex.ToString(), LineTypeName(layer.PenStyle) });
                 listViewLayers.Items.Add(item);
-                item.Selected = layer.Name == CurLayerName;
+                item.Selected = layer.Name == strSelected;
             }
         }
 
@@ -173,7 +174,7 @@ namespace BELSAZO.CAD.Property.Layer
         }
 
         /// <summary>
-        /// Adds the layer named in the box, or "Layer" with the first free number.
+        /// Adds the layer named in the box, or "Layer" with the first free number, and selects it.
         /// </summary>
         private void NewLayer()
         {
@@ -187,7 +188,7 @@ namespace BELSAZO.CAD.Property.Layer
             }
             vdraw.ActiveDocument.Layers.Add(strName);
             textBoxNewName.Text = "";
-            FillList();
+            FillList(strName);
         }
 
         private void SetCurrent()
@@ -197,7 +198,7 @@ namespace BELSAZO.CAD.Property.Layer
             {
                 vdraw.ActiveDocument.ActiveLayer = layer;
                 CurLayerName = layer.Name;
-                FillList();
+                FillList(CurLayerName);
             }
         }
     }
