@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using VDrawI5;
 using Xunit;
+using BELSAZO.CAD.Gui;
 using BELSAZO.CAD.Property.Layer;
 using BELSAZO.MAF.AbstractGUI;
 using BELSAZO.MAF.Base.GUI.Dialogs;
@@ -113,33 +114,106 @@ namespace BELSAZO.Tests
             Assert.Equal("Walls", Cad.Figures()[0].LayerName);
         }
 
-        [Fact]
-        public void RedPickedInTheColourComboColoursTheNextLine()
+        private static ComboBox ColourCombo()
         {
-            Cad.NewDrawing();
             ToolStrip toolBar = null;
             foreach (Control control in ((Form)WorkbenchSingleton.Workbench).Controls)
             {
                 toolBar = control is StatusStrip ? toolBar : control as ToolStrip ?? toolBar;
             }
-            ComboBox comboColor = (ComboBox)((ToolStripControlHost)toolBar.Items[2]).Control;
-            comboColor.SelectedIndex = comboColor.Items.IndexOf("Red");
+            return (ComboBox)((ToolStripControlHost)toolBar.Items[2]).Control;
+        }
+
+        [Fact]
+        public void RedPickedInTheColourComboColoursTheNextLine()
+        {
+            Cad.NewDrawing();
+            ColourCombo().SelectedIndex = ColourCombo().Items.IndexOf("Red");
             Cad.Type("Line", "0,0", "10,0", "");
             Assert.Equal(1, Cad.Figures()[0].PenColor.ColorIndex);
+        }
+
+        [Fact]
+        public void TheColourComboFollowsTheActiveDrawing()
+        {
+            Cad.NewDrawing();
+            ColourCombo().SelectedIndex = ColourCombo().Items.IndexOf("Red");
+            Cad.NewDrawing();
+            Assert.Equal("ByLayer", ColourCombo().Text);
+            Cad.Type("Close");
+            Assert.Equal("Red", ColourCombo().Text);
+        }
+
+        /// <summary>
+        /// Answers the drawing control's next picker by choosing the item of that text.
+        /// </summary>
+        private static void Pick(string strItem)
+        {
+            Cad.AnswerDialog<Form>(delegate(Form dialog)
+            {
+                ListBox list = (ListBox)dialog.Controls[0];
+                list.SelectedIndex = list.Items.IndexOf(strItem);
+            });
         }
 
         [Fact]
         public void ColorWithThePickerColoursTheNextLine()
         {
             Cad.NewDrawing();
-            Cad.AnswerDialog<Form>(delegate(Form dialog)
-            {
-                ListBox list = (ListBox)dialog.Controls[0];
-                list.SelectedIndex = list.Items.IndexOf("Red");
-            });
+            Pick("Red");
             Cad.Type("Color");
             Cad.Type("Line", "0,0", "10,0", "");
             Assert.Equal(1, Cad.Figures()[0].PenColor.ColorIndex);
+        }
+
+        [Fact]
+        public void LineTypeWithThePickerDashesTheNextLine()
+        {
+            Cad.NewDrawing();
+            Pick("Dash");
+            Cad.Type("LineType");
+            Cad.Type("Line", "0,0", "10,0", "");
+            Assert.Equal(VdConstPen.vdPenDash, Cad.Figures()[0].PenStyle);
+        }
+
+        [Fact]
+        public void LineWeightWithThePickerGivesTheNextLineThatWeightInMillimetres()
+        {
+            Cad.NewDrawing();
+            Pick("0.50 mm");
+            Cad.Type("LineWeight");
+            Cad.Type("Line", "0,0", "10,0", "");
+            Assert.Equal(0.5, Cad.Figures()[0].PenWidth);
+        }
+
+        [Fact]
+        public void TextStyleMakesANewCurrentStyle()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<TextStyleDlg>(delegate(TextStyleDlg dialog)
+            {
+                Find<TextBox>(dialog, "NewName").Text = "Notes";
+                Find<Button>(dialog, "DIALOG.TextStyleDlg.New").PerformClick();
+                Find<Button>(dialog, "DIALOG.TextStyleDlg.Current").PerformClick();
+            });
+            Cad.Type("TextStyle");
+            Assert.Equal("Notes", Cad.VDraw.ActiveDocument.ActiveTextStyle);
+        }
+
+        [Fact]
+        public void DimStyleMakesANewCurrentStyle()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<DimensionStyleManagerDlg>(delegate(DimensionStyleManagerDlg dialog)
+            {
+                Find<TextBox>(dialog, "NewName").Text = "Beams";
+                Find<TextBox>(dialog, "TextHeight").Text = "3.5";
+                Find<Button>(dialog, "DIALOG.DimensionStyleManagerDlg.New").PerformClick();
+                Find<Button>(dialog, "DIALOG.DimensionStyleManagerDlg.Current").PerformClick();
+            });
+            Cad.Type("DimStyle");
+            Assert.Equal("Beams", Cad.VDraw.ActiveDocument.ActiveDimStyle);
+            Assert.Equal(3.5, Cad.VDraw.ActiveDocument.DimStyles.FindName("Beams").TextHeight);
         }
 
         [Fact]
