@@ -20,7 +20,7 @@ namespace BELSAZO.MAF.Base.Internal.Codons.ToolBars
         {
             comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBox.DrawMode = DrawMode.OwnerDrawFixed;
-            comboBox.Width = 140;
+            comboBox.Width = 180;
             comboBox.DrawItem += new DrawItemEventHandler(ComboBox_DrawItem);
             comboBox.SelectedIndexChanged += delegate
             {
