@@ -121,7 +121,7 @@ namespace BELSAZO.CAD.Command
             // the input checked to be a position. Other input goes straight to the engine.
             if (1 == this.nStep)
             {
-                int nLineType = AbstractParameterDesignCmd.CheckRegEx(strIn, "Position");
+                int nLineType = this.CheckRegEx(strIn, "Position");
 
                 // A result below 1 means the text is not a position, so it is rejected with a
                 // message and not posted.

@@ -81,5 +81,42 @@ namespace BELSAZO.CAD.Command
             }
             return polyline;
         }
+
+        /// <summary>
+        /// Adds a rectangular stirrup inside the corners (left-bottom, right-bottom, right-top,
+        /// left-top) with a fillet of dRadius at each corner and two 135° hooks of dHoopLength
+        /// at the top-right corner, and returns it.
+        /// </summary>
+        public static vdPolyline AddRectStirrupWithFillet(BELSAZO.DrawLib.VCadDrawTool drawTool, Point2D[] ptCorner, double dRadius, double dHoopLength)
+        {
+            Polyline2D plineStirrup = new Polyline2D();
+            foreach (int iStt in new int[] { 2, 3, 0, 1 })
+            {
+                int iEnd = (iStt + 1) % 4;
+                int iNext = (iStt + 2) % 4;
+                Point2D ptNewStt = GeometryEngine2D.MovePointByLine(ptCorner[iStt], ptCorner[iStt], ptCorner[iEnd], dRadius);
+                Point2D ptNewEnd = GeometryEngine2D.MovePointByLine(ptCorner[iEnd], ptCorner[iEnd], ptCorner[iStt], dRadius);
+                Point2D ptNextStt = GeometryEngine2D.MovePointByLine(ptCorner[iEnd], ptCorner[iEnd], ptCorner[iNext], dRadius);
+                if (iStt == 1)
+                {
+                    plineStirrup.AddVertex(ptNewStt);
+                    plineStirrup.AddVertex(ptNewEnd);
+                    plineStirrup.AddPLine(drawTool.GetRebarHoopPolyLine(3, dHoopLength, dRadius, 1, ptNewStt, ptNewEnd));
+                }
+                else
+                {
+                    plineStirrup.AddVertex(ptNewStt);
+                    plineStirrup.AddVertex(ptNewEnd, 0.293 * dRadius);
+                    plineStirrup.AddVertex(ptNextStt);
+                    if (iStt == 2)
+                    {
+                        plineStirrup.AddPLine(drawTool.GetRebarHoopPolyLine(3, dHoopLength, dRadius, 2, ptNewEnd, ptNewStt));
+                    }
+                }
+            }
+            plineStirrup.SetBulge(1, -plineStirrup.GetBulge(1));
+            plineStirrup.SetBulge(plineStirrup.VertexCount - 3, -plineStirrup.GetBulge(plineStirrup.VertexCount - 3));
+            return AddPolyLine(drawTool.VirtualVdraw, plineStirrup);
+        }
     }
 }
