@@ -273,6 +273,8 @@ namespace BELSAZO.CAD.Command
                 this.DrawStair();
 
                 this.DrawSection();
+                if (BELSAZO.CAD.Command.CmdStairBeam.bMirror)
+                    this.axvdpro.CommandAction.CmdMirror(mysel, new double[] { 0, 0, 0 }, new double[] { 0, 1, 0 }, "N");
 
                 // Every entity drawn above was added to mysel. Cutting the selection moves the
                 // whole sheet to the clipboard, and pasting lets the user place it.

@@ -334,6 +334,8 @@ namespace BELSAZO.CAD.Command
                 double[] pt = new double[3];
 
                 DrawStair(pt);
+                if (bMirror)
+                    axvdpro.CommandAction.CmdMirror(mysel, pt, new double[] { 0, 1, 0 }, "N");
 
                 // The whole drawing is cut into the clipboard and pasted with the "USER" option,
                 // so it arrives as one group. Initialize clears the clipboard at the start of each

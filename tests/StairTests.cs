@@ -18,10 +18,11 @@ namespace BELSAZO.Tests
             dlg.textBox_Height.Text = "1.800";
             dlg.textBox_Ln.Text = "3000";
             dlg.textBox_L1.Text = "3000";
-            dlg.textBox_b.Text = "250";
+            dlg.textBox_b.Text = "abc";
             dlg.textBox_h.Text = "150";
             dlg.textBox_n.Text = "12";
             dlg.uiComboBox_StairType.SelectedIndex = 0;
+            dlg.uiCheckBox_Mirror.Checked = false;
         }
 
         /// <summary>
@@ -50,6 +51,31 @@ namespace BELSAZO.Tests
             Assert.Equal(new[] { "一般尺寸标注", "图名", "楼梯", "楼梯钢筋注写", "钢筋线" }.OrderBy(s => s), Layers(figures));
             Assert.Contains(figures.OfType<vdDimension>(), d => d.dimText == "11X250=2750");
             Assert.Contains(figures.OfType<vdText>(), t => t.TextString == "TB1" && t.LayerName == "图名");
+        }
+
+        [Fact]
+        public void MirroredBeamStairPutsTheScaleLeftOfTheTitle()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<BeamStairDlg>(dlg => { Fill(dlg); dlg.uiCheckBox_Mirror.Checked = true; });
+            Cad.Type("LSHLT", "0,0");
+            vdInsert insert;
+            vdFigure[] figures = Pasted(out insert);
+            Assert.Equal(new[] { "一般尺寸标注", "剖断线", "图名", "楼梯", "楼梯钢筋注写", "钢筋线" }.OrderBy(s => s), Layers(figures));
+            vdText[] texts = figures.OfType<vdText>().ToArray();
+            double dTitleLeft = ((double[])texts.First(t => t.TextString == "TB1").GetTextBox())[0];
+            double dScaleRight = ((double[])texts.First(t => t.TextString == "1:30").GetTextBox())[3];
+            Assert.True(dScaleRight < dTitleLeft);
+        }
+
+        [Fact]
+        public void SizeThatIsNotANumberEndsTheCommandWithoutDrawing()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<SlabStairDlg>(dlg => { Fill(dlg); dlg.textBox_b.Text = "abc"; });
+            Cad.Type("BSHLT");
+            Assert.Empty(Cad.VDraw.ActiveDocument.Entities.Cast<vdFigure>());
+            Assert.Null(CmdMgr.CurCmd);
         }
     }
 }

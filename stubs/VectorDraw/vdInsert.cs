@@ -184,10 +184,18 @@ namespace VDrawI5
             return best;
         }
 
+        /// <summary>
+        /// Draws the parts: those on layer 0, and all of them while the insert is highlighted,
+        /// with the insert's pen; the others with their own.
+        /// </summary>
         internal override void Draw(vdRender r)
         {
             foreach (vdFigure part in Parts())
             {
+                if (HighLight == VdConstHighLight.vdhlOff && part.LayerName != "0")
+                {
+                    r.SelectFigurePen(part);
+                }
                 part.Draw(r);
             }
         }

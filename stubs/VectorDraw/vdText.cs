@@ -143,10 +143,37 @@ namespace VDrawI5
 
         internal override void Transform(vdmatrix m)
         {
+            double mapped = m.MapAngle(Rotation);
             insertion = m.Apply(insertion);
             alignment = m.Apply(alignment);
             Height *= m.Factor;
             Rotation = MapRotation(m, Rotation);
+            if (m.Mirrors)
+            {
+                MirrorJustify(Math.Cos(Rotation - mapped) < 0);
+            }
+        }
+
+        /// <summary>
+        /// Keeps mirrored text in the mirror image of its box: text turned to stay readable swaps
+        /// left and right (and its two points), other mirrored text swaps bottom and top.
+        /// </summary>
+        private void MirrorJustify(bool bTurned)
+        {
+            if (!bTurned)
+            {
+                VerJustify = VerJustify == VdConstVerJust.vdAlignBottom ? VdConstVerJust.vdAlignTop : VerJustify == VdConstVerJust.vdAlignTop ? VdConstVerJust.vdAlignBottom : VerJustify;
+            }
+            else if (HorJustify == VdConstHorJust.vdAlignLeft || HorJustify == VdConstHorJust.vdAlignRight)
+            {
+                HorJustify = HorJustify == VdConstHorJust.vdAlignLeft ? VdConstHorJust.vdAlignRight : VdConstHorJust.vdAlignLeft;
+                if (alignment != null)
+                {
+                    double[] point = insertion;
+                    insertion = alignment;
+                    alignment = point;
+                }
+            }
         }
 
         internal override void SaveFields(FieldList fields)
