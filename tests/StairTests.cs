@@ -18,7 +18,7 @@ namespace BELSAZO.Tests
             dlg.textBox_Height.Text = "1.800";
             dlg.textBox_Ln.Text = "3000";
             dlg.textBox_L1.Text = "3000";
-            dlg.textBox_b.Text = "abc";
+            dlg.textBox_b.Text = "250";
             dlg.textBox_h.Text = "150";
             dlg.textBox_n.Text = "12";
             dlg.uiComboBox_StairType.SelectedIndex = 0;
