@@ -116,6 +116,7 @@ namespace BELSAZO.CAD.Command
         
         public override void InputDispose(string strIn)
         {           
+            axvdpro.PostCommandString(strIn);
         }
 	}
 }

@@ -753,8 +753,8 @@ namespace BELSAZO.CAD.Command
                        || (nStep == StepArcThirdPoint)
                 )
             {
-                // Only prompts that offer options or a default react. A plain point prompt ignores
-                // typed text.
+                // Only prompts that offer options or a default react; other typed text goes on to
+                // the point wait.
                 if (promptGetUserPar.OptionsCount > 0 || null != promptGetUserPar.DefaultValue)
                 {
 
@@ -764,15 +764,17 @@ namespace BELSAZO.CAD.Command
                         // Esc ends the pending GetPoint, so the caller gets no point and then
                         // reads IsDefaultValve.
                         CmdMgr.Instance.DefaultVDrawCmd("Esc"); //复位到默认命令状态
+                        return;
                     }
                     //将输入文本传到RefPromt 进行响应
                     else if (promptGetUserPar.SetSelect(strIn))
                     {
-                        // Text that matches no option is ignored, and the point wait continues.
                         CmdMgr.Instance.DefaultVDrawCmd("Esc"); //复位到默认命令状态
+                        return;
                     }
                 }
             }
+            axvdpro.PostCommandString(strIn);
         }
 
        

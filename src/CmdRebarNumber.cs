@@ -174,7 +174,7 @@ namespace BELSAZO.CAD.Command
             }          
 
             //3.add number
-            rebarNumberBlock=CreateRebarNumber("rebarNumber",rebarNumber.ToString(),textHeight,circleRadius);
+            rebarNumberBlock=CreateRebarNumber("rebarNumber"+rebarNumber,rebarNumber.ToString(),textHeight,circleRadius);
             
             // The insert is not added to the document yet; it is only drawn as a preview until a
             // point is picked.
@@ -211,6 +211,7 @@ namespace BELSAZO.CAD.Command
                 {
                     if(rebarNumberInsert!=null)
                     {
+                        rebarNumberInsert.InsertionPoint=new double[]{ptArr2[0]+vectToInsertPt[0],ptArr2[1]+vectToInsertPt[1]};
                         axvdpro.ActiveDocument.Entities.AddItem(rebarNumberInsert);
                         axvdpro.ActiveDocument.Entities.Last.Invalidate(); 
                         inputState=cmdInputState.end;

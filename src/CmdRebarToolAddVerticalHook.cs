@@ -1,7 +1,6 @@
 using System;
 using AxVDrawLib5;
 using VDrawI5;
-using BELSAZO.CAD.Config;
 using BELSAZO.MAF.Base;
 using BELSAZO.Common.Geometry2D;
 

@@ -99,5 +99,28 @@ namespace BELSAZO.Tests
             }
             return figures.ToArray();
         }
+
+        /// <summary>
+        /// Sets the members of the modeless dialog of type T with fill at the first prompt that
+        /// the running command shows while the dialog is open, as a user does before a pick.
+        /// </summary>
+        public static void FillModeless<T>(System.Action<T> fill) where T : System.Windows.Forms.Form
+        {
+            System.Action<string> onPrompt = null;
+            onPrompt = delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    T dialog = form as T;
+                    if (dialog != null && dialog.Visible && !dialog.Modal)
+                    {
+                        BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged -= onPrompt;
+                        fill(dialog);
+                        return;
+                    }
+                }
+            };
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += onPrompt;
+        }
     }
 }
