@@ -392,7 +392,8 @@ namespace BELSAZO.CAD.Command
             }
            
 
-            //手绘钢筋绘制钢筋默认不进入
+            rebarLine1 = RebarDraw.GetSlabRebarLine(rebarLine1, dArcHookLength, dArcHookDiameter / 2, startHook1, startHookDir1, endHook1, endHookDir1);
+            axvdpro.ActiveDocument.Entities.AddItem(RebarDraw.CreatePolyine(axvdpro, rebarLine1));
             return false;
         }
 

@@ -145,13 +145,13 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void FreehandRebarTakesEveryTypedPointAndKeywordAndLeavesTheDrawingAlone()
+        public void FreehandRebarIsDrawnAlongTheTypedPointsAndArc()
         {
-            // The command collects and previews the bar but, as its code says, never adds it.
             Cad.NewDrawing();
             Cad.Type("TSHHJ", "0,0", "10,0", "a", "10,6", "13,3", "l", "0,6", "");
-            Assert.EndsWith("tshhj\n0,0\n10,0\na\n10,6\n13,3\nl\n0,6\n\n", Cad.History.ToString());
-            Assert.Empty(Cad.Figures());
+            vdPolyline bar = (vdPolyline)Assert.Single(Cad.Figures());
+            Assert.Equal("钢筋线", bar.LayerName);
+            Assert.Equal(4, bar.GetNumVerticies());
             Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
         }
 
