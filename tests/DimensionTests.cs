@@ -108,6 +108,16 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void ParallelTakesATypedAngleThenTypedPoints()
+        {
+            Cad.NewDrawing();
+            Cad.Type("PXBZH", "a", "30", "0,0", "100,0", "50,50", "");
+            vdDimension dim = Assert.Single(Dimensions());
+            Assert.Equal(System.Math.PI / 6, dim.Rotation, 6);
+            Assert.Equal("8660", dim.dimText);
+        }
+
+        [Fact]
         public void TwoDimensionsWithACommonEndAreCombined()
         {
             Cad.NewDrawing();
@@ -129,6 +139,18 @@ namespace BELSAZO.Tests
             Assert.Equal(3, dims.Length);
             Assert.All(dims, d => Assert.Equal("10000", d.dimText));
             Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdDimDivide.notice.success}"), Cad.History.ToString());
+        }
+
+        [Fact]
+        public void TypedDistanceDividesFromTheNearerEndAndIsNotLeftForTheNextCommand()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DQBZH", "0,0", "300,0", "150,20");
+            Cad.Type("BZHDK", "290,20", "120");
+            Cad.Type("GCHCZH", "ABC", "50,20", "");
+            vdDimension[] dims = Dimensions();
+            Assert.Equal(new double[] { 180, 0 }, Point(dims[0].DefPoint2));
+            Assert.Equal(new string[] { "ABC", "12000" }, System.Array.ConvertAll(dims, d => d.dimText));
         }
 
         [Fact]
