@@ -101,6 +101,29 @@ namespace BELSAZO.Tests
         }
 
         /// <summary>
+        /// Sets the members of the modeless dialog of type T with fill at the first prompt that
+        /// the running command shows while the dialog is open, as a user does before a pick.
+        /// </summary>
+        public static void FillModeless<T>(System.Action<T> fill) where T : System.Windows.Forms.Form
+        {
+            System.Action<string> onPrompt = null;
+            onPrompt = delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    T dialog = form as T;
+                    if (dialog != null && dialog.Visible && !dialog.Modal)
+                    {
+                        BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged -= onPrompt;
+                        fill(dialog);
+                        return;
+                    }
+                }
+            };
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += onPrompt;
+        }
+
+        /// <summary>
         /// Answers the next open or save file dialog, which Mono shows as a modal Form: types the
         /// path into its file name box and presses Open or Save; a null path cancels it.
         /// </summary>
