@@ -72,8 +72,8 @@ namespace BELSAZO.CAD.Command
                 #region "add the item of combobox"
 
                 // Layout: 0 ByLayer, 1 ByBlock, 2 to 6 the built-in pens, 7 onward the document
-                // line types. Only Count - 1 of those are added, so the last slot stays null.
-                astrItems = new string[lineTypes.Count + 6];
+                // line types.
+                astrItems = new string[lineTypes.Count + 7];
                 //得到当前文档的活动层名称，得到当前层的句柄
                 vdLayer dwgActiveLayer = axvdpro.ActiveDocument.Layers.FindName(axvdpro.ActiveDocument.ActiveLayer);
                 //添加第一个条目为：由层决定
@@ -95,7 +95,7 @@ namespace BELSAZO.CAD.Command
                 astrItems[5] = GetLineType(VdConstPen.vdPenDashDot) + "ApiDashDot";
                 astrItems[6] = GetLineType(VdConstPen.vdPenDashDotDot) + "ApiDotDot";
                 //添加后面的组：完成对线性类型条目的添加
-                for (int iLType = 0; iLType < lineTypes.Count - 1; iLType++)
+                for (int iLType = 0; iLType < lineTypes.Count; iLType++)
                 {
                     astrItems[iLType + 7] = GetLineType(lineTypes[iLType].Comments);
                 }

@@ -114,21 +114,24 @@ namespace BELSAZO.Tests
             Assert.Equal("Walls", Cad.Figures()[0].LayerName);
         }
 
-        private static ComboBox ColourCombo()
+        /// <summary>
+        /// The toolbar combo box of colours (0), line types (1) or line weights (2).
+        /// </summary>
+        private static ComboBox ToolBarCombo(int nIndex)
         {
             ToolStrip toolBar = null;
             foreach (Control control in ((Form)WorkbenchSingleton.Workbench).Controls)
             {
                 toolBar = control is StatusStrip ? toolBar : control as ToolStrip ?? toolBar;
             }
-            return (ComboBox)((ToolStripControlHost)toolBar.Items[2]).Control;
+            return (ComboBox)((ToolStripControlHost)toolBar.Items[2 + nIndex]).Control;
         }
 
         [Fact]
         public void RedPickedInTheColourComboColoursTheNextLine()
         {
             Cad.NewDrawing();
-            ColourCombo().SelectedIndex = ColourCombo().Items.IndexOf("Red");
+            ToolBarCombo(0).SelectedIndex = ToolBarCombo(0).Items.IndexOf("Red");
             Cad.Type("Line", "0,0", "10,0", "");
             Assert.Equal(1, Cad.Figures()[0].PenColor.ColorIndex);
         }
@@ -137,11 +140,29 @@ namespace BELSAZO.Tests
         public void TheColourComboFollowsTheActiveDrawing()
         {
             Cad.NewDrawing();
-            ColourCombo().SelectedIndex = ColourCombo().Items.IndexOf("Red");
+            ToolBarCombo(0).SelectedIndex = ToolBarCombo(0).Items.IndexOf("Red");
             Cad.NewDrawing();
-            Assert.Equal("ByLayer", ColourCombo().Text);
+            Assert.Equal("ByLayer", ToolBarCombo(0).Text);
             Cad.Type("Close");
-            Assert.Equal("Red", ColourCombo().Text);
+            Assert.Equal("Red", ToolBarCombo(0).Text);
+        }
+
+        [Fact]
+        public void TheLastLineTypeOfTheComboIsTheNextLinesPen()
+        {
+            Cad.NewDrawing();
+            ToolBarCombo(1).SelectedIndex = ToolBarCombo(1).Items.Count - 1;
+            Cad.Type("Line", "0,0", "10,0", "");
+            Assert.Equal(100 + Cad.VDraw.ActiveDocument.LineTypes.Count - 1, (int)Cad.Figures()[0].PenStyle);
+        }
+
+        [Fact]
+        public void ALineWeightOfTheComboIsTheNextLinesWidth()
+        {
+            Cad.NewDrawing();
+            ToolBarCombo(2).SelectedIndex = ToolBarCombo(2).Items.IndexOf("0.50mm");
+            Cad.Type("Line", "0,0", "10,0", "");
+            Assert.Equal(0.5, Cad.Figures()[0].PenWidth);
         }
 
         /// <summary>
