@@ -257,7 +257,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "10,0", "");
             bool bShown = false;
-            Cad.AnswerDialog<PrintPreviewDialog>(delegate { bShown = true; });
+            Cad.AnswerDialog<Form>(delegate(Form dialog) { bShown = dialog.Text == "Print preview"; });
             Cad.Type("Print");
             Assert.True(bShown);
         }

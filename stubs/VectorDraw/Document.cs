@@ -1009,14 +1009,40 @@ namespace VDrawI5
             document = doc;
         }
 
+        /// <summary>
+        /// Shows the print preview dialog, or, with no printer installed (which that dialog
+        /// needs), a picture of an A4 landscape page in a plain window of the same title.
+        /// </summary>
         public void Preview()
         {
             using (PrintDocument print = new PrintDocument())
-            using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 print.PrintPage += PrintPage;
-                dialog.Document = print;
-                dialog.ShowDialog();
+                if (print.PrinterSettings.IsValid)
+                {
+                    using (PrintPreviewDialog dialog = new PrintPreviewDialog())
+                    {
+                        dialog.Document = print;
+                        dialog.ShowDialog();
+                    }
+                    return;
+                }
+                using (Bitmap page = new Bitmap(1169, 827))
+                using (Graphics graphics = Graphics.FromImage(page))
+                using (Form form = new Form())
+                using (PictureBox picture = new PictureBox())
+                {
+                    graphics.Clear(Color.White);
+                    PrintPage(print, new PrintPageEventArgs(graphics, new Rectangle(50, 50, 1069, 727), new Rectangle(Point.Empty, page.Size), null));
+                    picture.Image = page;
+                    picture.SizeMode = PictureBoxSizeMode.Zoom;
+                    picture.Dock = DockStyle.Fill;
+                    form.Text = "Print preview";
+                    form.ClientSize = new Size(600, 424);
+                    form.StartPosition = FormStartPosition.CenterParent;
+                    form.Controls.Add(picture);
+                    form.ShowDialog();
+                }
             }
         }
 

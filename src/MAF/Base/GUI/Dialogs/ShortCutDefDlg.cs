@@ -28,7 +28,8 @@ namespace BELSAZO.MAF.Base.GUI.Dialogs
             gridShortCuts.SetBounds(8, 8, 324, 246);
             gridShortCuts.Columns.Add("Key", stringParserService.Parse("${res:DIALOG.ShortCutDefDlg.Key}"));
             gridShortCuts.Columns.Add("Command", stringParserService.Parse("${res:DIALOG.ShortCutDefDlg.Command}"));
-            gridShortCuts.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            gridShortCuts.Columns[0].Width = 120;
+            gridShortCuts.Columns[1].Width = 150;
             foreach (KeyValuePair<string, string> shortCut in ReadShortCuts())
             {
                 gridShortCuts.Rows.Add(shortCut.Key, shortCut.Value);
