@@ -350,12 +350,23 @@ namespace VDrawI5
             return Geometry.Bounds(points);
         }
 
+        /// <summary>
+        /// Distance to the strokes and text; the measured points of a linear dimension count as
+        /// part of it, so a pick there takes the dimension.
+        /// </summary>
         internal override double Distance(double x, double y)
         {
             Picture picture = Layout();
             double[] p = Geometry.Point(x, y);
             double[][] corners = TextCorners(picture);
             double text = corners == null ? double.MaxValue : Geometry.PolygonDistance(corners, p);
+            if (!IsAngular && dimType != VdConstDimType.VDDIM_RADIAL && dimType != VdConstDimType.VDDIM_DIAMETRIC)
+            {
+                foreach (double[] q in new double[][] { defPoint1, defPoint2 })
+                {
+                    text = q == null ? text : Math.Min(text, Geometry.Distance(q, p));
+                }
+            }
             return Math.Min(text, Geometry.SegmentsDistance(picture.Strokes, p));
         }
 
