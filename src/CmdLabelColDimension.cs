@@ -899,9 +899,7 @@ namespace BELSAZO.CAD.Command
                 vdDimension Dim;
                 Dim = axvdpro.ActiveDocument.Entities.AddDimAligned(point1, point2, new double[] { desPoint[0], desPoint[1], 0 });
                 Dim.dimType = VdConstDimType.vdDimAligned;
-                // Length text here goes through ApplyScale, unlike the AntiScale used in
-                // AddDimensionDoubleLine.
-                lenth = (int)(ApplyScale(Dim.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim.DimLength) + 0.005);
                 Dim.dimText = lenth.ToString();
                 Dim.Invalidate();
             }
@@ -910,14 +908,14 @@ namespace BELSAZO.CAD.Command
                 vdDimension Dim;
                 Dim = axvdpro.ActiveDocument.Entities.AddDimAligned(point1, intersectPoint1, new double[] { desPoint[0], desPoint[1], 0 });
                 Dim.dimType = VdConstDimType.vdDimAligned;
-                lenth = (int)(ApplyScale(Dim.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim.DimLength) + 0.005);
                 Dim.dimText = lenth.ToString();
                 Dim.Invalidate();
 
                 vdDimension Dim1;
                 Dim1 = axvdpro.ActiveDocument.Entities.AddDimAligned(intersectPoint1, point2, new double[] { desPoint[0], desPoint[1], 0 });
                 Dim1.dimType = VdConstDimType.vdDimAligned;
-                lenth = (int)(ApplyScale(Dim1.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim1.DimLength) + 0.005);
                 Dim1.dimText = lenth.ToString();
                 Dim1.Invalidate();
             }
@@ -927,7 +925,7 @@ namespace BELSAZO.CAD.Command
                 vdDimension Dim1;
                 Dim1 = axvdpro.ActiveDocument.Entities.AddDimAligned(point2, point3, new double[] { desPoint[2], desPoint[3], 0 });
                 Dim1.dimType = VdConstDimType.vdDimAligned;
-                lenth = (int)(ApplyScale(Dim1.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim1.DimLength) + 0.005);
                 Dim1.dimText = lenth.ToString();
                 Dim1.Invalidate();
             }
@@ -936,14 +934,14 @@ namespace BELSAZO.CAD.Command
                 vdDimension Dim2;
                 Dim2 = axvdpro.ActiveDocument.Entities.AddDimAligned(point2, intersectPoint2, new double[] { desPoint[2], desPoint[3], 0 });
                 Dim2.dimType = VdConstDimType.vdDimAligned;
-                lenth = (int)(ApplyScale(Dim2.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim2.DimLength) + 0.005);
                 Dim2.dimText = lenth.ToString();
                 Dim2.Invalidate();
 
                 vdDimension Dim3;
                 Dim3 = axvdpro.ActiveDocument.Entities.AddDimAligned(intersectPoint2, point3, new double[] { desPoint[2], desPoint[3], 0 });
                 Dim3.dimType = VdConstDimType.vdDimAligned;
-                lenth = (int)(ApplyScale(Dim3.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim3.DimLength) + 0.005);
                 Dim3.dimText = lenth.ToString();
                 Dim3.Invalidate();
             }
@@ -1092,14 +1090,14 @@ namespace BELSAZO.CAD.Command
                 vdDimension Dim;
                 Dim = axvdpro.ActiveDocument.Entities.AddDimAligned(point1, point2, new double[] { desPoint[0], desPoint[1], 0 });
                 Dim.dimType = VdConstDimType.vdDimAligned;
-                lenth = (int)(ApplyScale(Dim.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim.DimLength) + 0.005);
                 Dim.dimText = lenth.ToString();
                 Dim.Invalidate();
 
                 vdDimension Dim1;
                 Dim1 = axvdpro.ActiveDocument.Entities.AddDimAligned(point2, point3, new double[] { desPoint[2], desPoint[3], 0 });
                 Dim1.dimType = VdConstDimType.vdDimAligned;
-                lenth1 = (int)(ApplyScale(Dim1.DimLength) + 0.005);
+                lenth1 = (int)(AntiScale(Dim1.DimLength) + 0.005);
                 Dim1.dimText = lenth1.ToString();
                 Dim1.Invalidate();
                 #endregion 标注
@@ -1119,14 +1117,14 @@ namespace BELSAZO.CAD.Command
                 vdDimension Dim;
                 Dim = axvdpro.ActiveDocument.Entities.AddDimAligned(point1, point2, new double[] { desPoint[0], desPoint[1], 0 });
                 Dim.dimType = VdConstDimType.vdDimAligned;
-                lenth = (int)(ApplyScale(Dim.DimLength) + 0.005);
+                lenth = (int)(AntiScale(Dim.DimLength) + 0.005);
                 Dim.dimText = lenth.ToString();
                 Dim.Invalidate();
 
                 vdDimension Dim1;
                 Dim1 = axvdpro.ActiveDocument.Entities.AddDimAligned(point2, point3, new double[] { desPoint[2], desPoint[3], 0 });
                 Dim1.dimType = VdConstDimType.vdDimAligned;
-                lenth1 = (int)(ApplyScale(Dim1.DimLength) + 0.005);
+                lenth1 = (int)(AntiScale(Dim1.DimLength) + 0.005);
                 Dim1.dimText = lenth1.ToString();
                 Dim1.Invalidate();
                 #endregion 标注

@@ -142,6 +142,18 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void DimensionOfAColumnOffTheAxesGivesItsSidesInMillimetres()
+        {
+            Grid();
+            Cad.AnswerDialog<AddRectColDlg>(dlg => { });
+            Cad.Type("CHFZH", "30,30");
+            Cad.Type("BZHCHC", "32.5,30");
+            List<vdDimension> dims = Figures<vdDimension>(null);
+            Assert.Equal(2, dims.Count);
+            Assert.All(dims, d => Assert.Equal("500", d.dimText));
+        }
+
+        [Fact]
         public void MagnifyScalesTheColumnWithItsDimensions()
         {
             GridWithColumns();
