@@ -31,6 +31,10 @@ namespace BELSAZO.CAD.Command
             {
                 // nStep becomes 1 here, so the first point pick shows the "Base point" prompt.
                 nStep++;
+                strIndex = dlg.strIndex;
+                strDYTH = dlg.strDYTH;
+                strUpText = dlg.strUpText;
+                strDownText = dlg.strDownText;
             }
             else return false;
 
@@ -48,6 +52,7 @@ namespace BELSAZO.CAD.Command
             } while (IsSamePoint(p1, p2));
             // A cancelled pick leaves p2 null, ends the loop and aborts the command.
             if (p2 == null) return false;
+            ComputeXTSY();
             nStep++;
 
             Msg.msgPromptChange.OnPromptChange(GetPrompt(base.nStep));
@@ -86,6 +91,13 @@ namespace BELSAZO.CAD.Command
         }
         private void ComputeXTSY()
         {
+            System.Collections.ArrayList listGragh = null;
+            ComputeLargeReferenceCircle(p1, p2, strIndex, strDYTH, strUpText, strDownText, ref listGragh);
+            foreach (VDrawI5.vdFigure figure in listGragh)
+            {
+                axvdpro.ActiveDocument.Entities.AddItem(figure);
+                figure.Invalidate();
+            }
         }
         protected override string GetPrompt(int nStepNo)
         {

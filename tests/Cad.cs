@@ -122,5 +122,14 @@ namespace BELSAZO.Tests
             };
             BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += onPrompt;
         }
+
+        /// <summary>
+        /// A private control of a dialog by its field name, for a test to type into or choose in
+        /// as a user would.
+        /// </summary>
+        public static T Field<T>(System.Windows.Forms.Form dialog, string strName) where T : System.Windows.Forms.Control
+        {
+            return (T)dialog.GetType().GetField(strName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+        }
     }
 }

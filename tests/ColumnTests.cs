@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using System.Windows.Forms;
 using VDrawI5;
 using Xunit;
@@ -32,25 +31,6 @@ namespace BELSAZO.Tests
             Grid();
             Cad.AnswerDialog<AddRectColDlg>(dlg => { });
             Cad.Type("CHFZH", "0,0", "60,0");
-            History();
-        }
-
-        private static void History()
-        {
-            Cad.History.Clear();
-        }
-
-        /// <summary>
-        /// Types text into a private box of a dialog, as a user would.
-        /// </summary>
-        private static void SetBox(Form dlg, string strField, string strText)
-        {
-            ((TextBox)dlg.GetType().GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).Text = strText;
-        }
-
-        private static void SetCombo(Form dlg, string strField, int nIndex)
-        {
-            ((ComboBox)dlg.GetType().GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).SelectedIndex = nIndex;
         }
 
         private static List<T> Figures<T>(string strLayer) where T : vdFigure
@@ -75,7 +55,7 @@ namespace BELSAZO.Tests
         public void RectColumnsAtTheAxisCrossingsInAWindowWithTheirOffsets()
         {
             Grid();
-            Cad.AnswerDialog<AddRectColDlg>(dlg => { SetCombo(dlg, "comboBoxPlacement", 1); SetBox(dlg, "textBoxHorOffset", "100"); SetBox(dlg, "textBoxVerOffset", "-200"); });
+            Cad.AnswerDialog<AddRectColDlg>(dlg => { Cad.Field<ComboBox>(dlg, "comboBoxPlacement").SelectedIndex = 1; Cad.Field<TextBox>(dlg, "textBoxHorOffset").Text = "100"; Cad.Field<TextBox>(dlg, "textBoxVerOffset").Text = "-200"; });
             Cad.Type("CHFZH", "-5,-5", "65,5");
             List<vdPolyline> columns = Figures<vdPolyline>("柱");
             Assert.Equal(2, columns.Count);
@@ -87,7 +67,7 @@ namespace BELSAZO.Tests
         public void CircleColumnWithAWallGetsItsInnerCircle()
         {
             Grid();
-            Cad.AnswerDialog<AddCircleColDlg>(dlg => SetBox(dlg, "textBoxBorder", "50"));
+            Cad.AnswerDialog<AddCircleColDlg>(dlg => Cad.Field<TextBox>(dlg, "textBoxBorder").Text = "50");
             Cad.Type("CHYZH", "60,60");
             List<vdCircle> columns = Figures<vdCircle>("柱");
             Assert.Equal(2, columns.Count);

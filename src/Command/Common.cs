@@ -81,5 +81,13 @@ namespace BELSAZO.CAD.Command
             }
             return polyline;
         }
+
+        /// <summary>
+        /// Sizes of the common symbols in drawing units (paper mm): the radii of the large and
+        /// small index circles, and the text height, which is also the level mark's arrow size.
+        /// </summary>
+        public static double dUsedSymbolLarge = 5;
+        public static double dUsedSymbolSmall = 4;
+        public static double dUsedSymbolTextHeight = 3.5;
     }
 }
