@@ -43,6 +43,8 @@ namespace BELSAZO.Tests
         /// </summary>
         public static AxVDraw NewDrawing()
         {
+            // Input a failed test left unread must not reach the next test's commands.
+            ((System.Collections.Generic.Queue<string>)typeof(CmdMgr).GetField("typedLines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CmdMgr.Instance)).Clear();
             Type("New");
             History.Clear();
             return VDraw;
