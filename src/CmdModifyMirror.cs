@@ -81,6 +81,8 @@ namespace BELSAZO.CAD.Command
                         Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.Invalid Parameter}") + "\n");
                         return;
                     }
+                    // The control asks whether to keep the sources, so the erase answer is turned round.
+                    strIn = strIn.ToLower() == "y" ? "n" : "y";
                 }
 
                 axvdpro.PostCommandString(strIn);

@@ -2,6 +2,7 @@
 // Not the real product: a small plain implementation of the members the program calls.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -40,9 +41,10 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Raised when a wait starts, or goes on after input it could not use, with nothing
-        /// queued: the host may post the next typed line from the handler.
+        /// queued: the host may post the next typed line from the handler. The host sets Handled
+        /// when it took a line, so the wait asks again if the line never reached it.
         /// </summary>
-        public event EventHandler InputRequested;
+        public event HandledEventHandler InputRequested;
 
         /// <summary>
         /// Raised by Prompt with the prompt text.
@@ -166,8 +168,8 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Blocks until the wait is done, pumping messages. Queued lines are offered first; with
-        /// nothing queued the host is asked once through InputRequested, and a control that is
-        /// not shown then ends the wait as cancelled. Returns the result, or null when cancelled.
+        /// nothing queued the host is asked through InputRequested while it takes lines, and a
+        /// control that is not shown then ends the wait as cancelled. Returns the result, or null when cancelled.
         /// </summary>
         internal object Wait(InputWait wait)
         {
@@ -189,7 +191,9 @@ namespace AxVDrawLib5
                         wait.NeedInput = false;
                         if (InputRequested != null)
                         {
-                            InputRequested(this, EventArgs.Empty);
+                            HandledEventArgs e = new HandledEventArgs();
+                            InputRequested(this, e);
+                            wait.NeedInput |= e.Handled;
                         }
                     }
                     else if (!Visible || !IsHandleCreated || IsDisposed)

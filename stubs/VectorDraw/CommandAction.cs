@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using AxVDrawLib5;
 
 namespace VDrawI5
@@ -34,6 +35,7 @@ namespace VDrawI5
 
         private AxVDraw owner;
         private List<vdFigure> clipboard = new List<vdFigure>();
+        private double filletRadius;
 
         internal vdCommandAction(AxVDraw owner)
         {
@@ -122,6 +124,10 @@ namespace VDrawI5
             return MoveOrCopy(s, a, b, true);
         }
 
+        /// <summary>
+        /// Moves the figures from the base point to the target; a copy with an asked target
+        /// keeps asking for more targets until Enter.
+        /// </summary>
         private bool MoveOrCopy(object s, object a, object b, bool copy)
         {
             List<vdFigure> figures = Figures(s);
@@ -131,16 +137,20 @@ namespace VDrawI5
             {
                 return false;
             }
-            foreach (vdFigure f in figures)
+            while (to != null)
             {
-                vdFigure target = copy ? (vdFigure)f.Copy() : f;
-                target.Move(from, to);
-                if (copy)
+                foreach (vdFigure f in figures)
                 {
-                    Document.Entities.AddItem(target);
+                    vdFigure target = copy ? (vdFigure)f.Copy() : f;
+                    target.Move(from, to);
+                    if (copy)
+                    {
+                        Document.Entities.AddItem(target);
+                    }
                 }
+                owner.Invalidate();
+                to = copy && IsUser(b) ? AskLine("To Point:", from) : null;
             }
-            owner.Invalidate();
             return true;
         }
 
@@ -288,17 +298,17 @@ namespace VDrawI5
         }
 
         /// <summary>
-        /// Asks for a curve and two points on it and removes the part between them. A figure that
-        /// cannot be broken gives false before any point is asked; a cancelled pick gives true,
+        /// Asks for a curve and two points on it and removes the part between them. A pick that
+        /// finds no curve gives false before any point is asked; a cancelled pick gives true,
         /// since then there is nothing to retry.
         /// </summary>
         public bool CmdBreak(object a, object b, object c)
         {
-            double[] pick = null;
-            vdFigure fig = IsUser(a) ? AskEntity("Select Entity:", ref pick) : a as vdFigure;
+            double[] pick = IsUser(a) ? AskPoint("Select Entity:") : null;
+            vdFigure fig = pick != null ? owner.PickAt(pick[0], pick[1]) : a as vdFigure;
             if (fig == null)
             {
-                return true;
+                return pick == null;
             }
             if (fig.Segments().Count == 0)
             {
@@ -824,15 +834,34 @@ namespace VDrawI5
 
         /// <summary>
         /// Joins two picked lines or arcs at their crossing nearest the picks, keeping the picked
-        /// sides: a fillet of radius 0, the control's setting.
+        /// sides, and rounds the corner of two lines with an arc of the fillet radius. A number
+        /// typed at the first pick sets the radius, which stays for later fillets.
         /// </summary>
         private bool Fillet()
         {
             double[] pick1 = null;
             double[] pick2 = null;
-            vdFigure first = AskEntity("Select First Entity:", ref pick1);
-            vdFigure second = first == null ? null : AskEntity("Select Second Entity:", ref pick2);
-            return second != null && CurveEdit.Corner(first, pick1, second, pick2);
+            vdFigure first = null;
+            double radius;
+            while (first == null)
+            {
+                object answer = AskPointOrWord("Select First Entity:", null);
+                pick1 = answer as double[];
+                if (answer == null)
+                {
+                    return false;
+                }
+                else if (pick1 != null)
+                {
+                    first = owner.PickAt(pick1[0], pick1[1]);
+                }
+                else if (double.TryParse((string)answer, NumberStyles.Float, CultureInfo.InvariantCulture, out radius) && radius >= 0)
+                {
+                    filletRadius = radius;
+                }
+            }
+            vdFigure second = AskEntity("Select Second Entity:", ref pick2);
+            return second != null && CurveEdit.Fillet(first, pick1, second, pick2, filletRadius);
         }
     }
 }

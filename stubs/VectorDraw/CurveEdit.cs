@@ -287,6 +287,87 @@ namespace VDrawI5
             return true;
         }
 
+        /// <summary>
+        /// Rounds the corner of two lines with an arc of the radius tangent to both, keeping the
+        /// picked sides; radius 0 makes a plain corner, which also serves arcs.
+        /// </summary>
+        internal static bool Fillet(vdFigure a, double[] pickA, vdFigure b, double[] pickB, double radius)
+        {
+            vdLine la = a as vdLine;
+            vdLine lb = b as vdLine;
+            if (radius <= 0)
+            {
+                return Corner(a, pickA, b, pickB);
+            }
+            List<double[]> cross = la == null || lb == null ? null : a.Segments()[0].Cross(b.Segments()[0], true, true);
+            if (cross == null || cross.Count != 1)
+            {
+                return false;
+            }
+            double[] x = cross[0];
+            double angleA = PickedSide(la, pickA, x);
+            double angleB = PickedSide(lb, pickB, x);
+            double turn = Geometry.Normalize(angleB - angleA);
+            double half = Math.Min(turn, 2 * Math.PI - turn) / 2;
+            double tangent = radius / Math.Tan(half);
+            double[] centre = Geometry.Polar(x, turn <= Math.PI ? angleA + half : angleB + half, radius / Math.Sin(half));
+            if (Reach(la, angleA, x) <= tangent || Reach(lb, angleB, x) <= tangent)
+            {
+                return false;
+            }
+            ToTangent(la, angleA, x, tangent);
+            ToTangent(lb, angleB, x, tangent);
+            double start = Geometry.Angle(centre, Geometry.Polar(x, angleA, tangent));
+            double end = Geometry.Angle(centre, Geometry.Polar(x, angleB, tangent));
+            vdArc arc = new vdArc();
+            arc.CopyProperties(a);
+            arc.CenterPoint = centre;
+            arc.Radius = radius;
+            arc.StartAngle = Geometry.Normalize(end - start) <= Math.PI ? start : end;
+            arc.EndAngle = Geometry.Normalize(end - start) <= Math.PI ? end : start;
+            AddLike(a, arc);
+            a.Invalidate();
+            return true;
+        }
+
+        /// <summary>
+        /// The direction from x along the line towards the side of the pick.
+        /// </summary>
+        private static double PickedSide(vdLine line, double[] pick, double[] x)
+        {
+            double[] p = Geometry.Point(line.StartPoint);
+            double[] q = Geometry.Point(line.EndPoint);
+            double along = (q[0] - p[0]) * (pick[0] - x[0]) + (q[1] - p[1]) * (pick[1] - x[1]);
+            return Geometry.Angle(along >= 0 ? p : q, along >= 0 ? q : p);
+        }
+
+        /// <summary>
+        /// How far the line goes from x in the direction.
+        /// </summary>
+        private static double Reach(vdLine line, double angle, double[] x)
+        {
+            double[] p = Geometry.Point(line.StartPoint);
+            double[] q = Geometry.Point(line.EndPoint);
+            return Math.Max((p[0] - x[0]) * Math.Cos(angle) + (p[1] - x[1]) * Math.Sin(angle), (q[0] - x[0]) * Math.Cos(angle) + (q[1] - x[1]) * Math.Sin(angle));
+        }
+
+        /// <summary>
+        /// Moves the line's end on the other side of the direction to the tangent point.
+        /// </summary>
+        private static void ToTangent(vdLine line, double angle, double[] x, double tangent)
+        {
+            double[] p = Geometry.Point(line.StartPoint);
+            double[] q = Geometry.Point(line.EndPoint);
+            if ((q[0] - p[0]) * Math.Cos(angle) + (q[1] - p[1]) * Math.Sin(angle) > 0)
+            {
+                line.StartPoint = Geometry.Polar(x, angle, tangent);
+            }
+            else
+            {
+                line.EndPoint = Geometry.Polar(x, angle, tangent);
+            }
+        }
+
         private static Segment ToCorner(Segment s, double[] pick, double[] x)
         {
             double fx = s.Fraction(x);

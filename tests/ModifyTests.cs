@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using VDrawI5;
+using Xunit;
+using BELSAZO.CAD.Gui;
+
+namespace BELSAZO.Tests
+{
+    public class ModifyTests
+    {
+        private static T[] Of<T>() where T : vdFigure
+        {
+            List<T> found = new List<T>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                if (figure is T)
+                {
+                    found.Add((T)figure);
+                }
+            }
+            return found.ToArray();
+        }
+
+        /// <summary>
+        /// The ends of a line as x1, y1, x2, y2, rounded to 6 places.
+        /// </summary>
+        private static double[] Ends(vdFigure line)
+        {
+            double[] p = (double[])((vdLine)line).StartPoint;
+            double[] q = (double[])((vdLine)line).EndPoint;
+            return new double[] { Math.Round(p[0], 6), Math.Round(p[1], 6), Math.Round(q[0], 6), Math.Round(q[1], 6) };
+        }
+
+        private static double[] Point(object point)
+        {
+            double[] p = (double[])point;
+            return new double[] { Math.Round(p[0], 6), Math.Round(p[1], 6) };
+        }
+
+        [Fact]
+        public void MoveByBaseAndTargetPointRefusingText()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Move", "5,0", "", "abc", "0,0", "5,5");
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.Invalid Point}"), Cad.History.ToString());
+            Assert.Equal(new double[] { 5, 5, 15, 5 }, Ends(Assert.Single(Cad.Figures())));
+        }
+
+        [Fact]
+        public void CopyToTwoPlaces()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Copy", "5,0", "", "0,0", "0,20", "0,40");
+            Assert.Equal(3, Cad.Figures().Length);
+            Assert.Equal(new double[] { 0, 40, 10, 40 }, Ends(Cad.Figures()[2]));
+        }
+
+        [Fact]
+        public void EraseByWindowTakesOnlyWhatLiesInside()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "10,10", "");
+            Cad.Type("Line", "0,100", "200,100", "");
+            Cad.Type("Erase", "w", "-50,-50", "60,50", "");
+            Assert.Equal(new double[] { 0, 100, 200, 100 }, Ends(Assert.Single(Cad.Figures())));
+        }
+
+        [Fact]
+        public void RotateBy90DegreesAboutAPoint()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 10, 0, Math.PI / 2);
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Rotate", "all", "", "0,0", "90");
+            Assert.Equal(new double[] { 0, 0, 0, 10 }, Ends(Assert.Single(Of<vdLine>())));
+            Assert.Equal(Math.PI / 2, Assert.Single(Of<vdArc>()).StartAngle, 6);
+        }
+
+        [Fact]
+        public void ScaleBy2()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Scale", "l", "", "0,0", "2");
+            Assert.Equal(new double[] { 0, 0, 20, 0 }, Ends(Assert.Single(Cad.Figures())));
+        }
+
+        [Fact]
+        public void MirrorAboutALineKeepsTheSourceByDefault()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,10", "");
+            Cad.Type("Mirror", "5,5", "", "0,-10", "10,-10", "");
+            Assert.Equal(2, Cad.Figures().Length);
+            Assert.Equal(new double[] { 0, -20, 10, -30 }, Ends(Cad.Figures()[1]));
+        }
+
+        [Fact]
+        public void OffsetALineBy10ToThePickedSide()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            Cad.Type("Offset", "10", "50,0", "50,-30");
+            Assert.Equal(new double[] { 0, -10, 100, -10 }, Ends(Cad.Figures()[1]));
+        }
+
+        [Fact]
+        public void TrimALineAtACrossingEdge()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            Cad.Type("Line", "50,-50", "50,50", "");
+            Cad.Type("Trim", "50,40", "", "80,0");
+            Assert.Equal(new double[] { 0, 0, 50, 0 }, Ends(Cad.Figures()[0]));
+        }
+
+        [Fact]
+        public void ExtendALineToABoundary()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "40,0", "");
+            Cad.Type("Line", "100,-50", "100,50", "");
+            Cad.Type("Extend", "100,40", "", "35,0");
+            Assert.Equal(new double[] { 0, 0, 100, 0 }, Ends(Cad.Figures()[0]));
+        }
+
+        [Fact]
+        public void BreakALineBetweenTwoPoints()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            Cad.Type("Break", "50,0", "30,0", "70,0");
+            Assert.Equal(new double[] { 0, 0, 30, 0 }, Ends(Cad.Figures()[0]));
+            Assert.Equal(new double[] { 70, 0, 100, 0 }, Ends(Cad.Figures()[1]));
+        }
+
+        [Fact]
+        public void FilletTwoCrossingLinesWithRadius5()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "-50,0", "50,0", "");
+            Cad.Type("Line", "0,-50", "0,50", "");
+            Cad.Type("Fillet", "5", "30,0", "0,30");
+            Assert.Equal(new double[] { 5, 0, 50, 0 }, Ends(Of<vdLine>()[0]));
+            Assert.Equal(new double[] { 0, 5, 0, 50 }, Ends(Of<vdLine>()[1]));
+            vdArc arc = Assert.Single(Of<vdArc>());
+            Assert.Equal(new double[] { 5, 5 }, Point(arc.CenterPoint));
+            Assert.Equal(5, arc.Radius, 6);
+            Assert.Equal(Math.PI, arc.StartAngle, 6);
+            Assert.Equal(Math.PI * 1.5, arc.EndAngle, 6);
+        }
+
+        [Fact]
+        public void ExplodeAPolylineIntoLinesAndArcs()
+        {
+            Cad.NewDrawing();
+            Cad.Type("PolyLine", "0,0", "100,0", "a", "150,50", "100,100", "");
+            Cad.Type("Explode", "50,0", "");
+            Assert.Single(Of<vdLine>());
+            Assert.Equal(50, Assert.Single(Of<vdArc>()).Radius, 6);
+            Assert.Empty(Of<vdPolyline>());
+        }
+
+        [Fact]
+        public void StretchTheCornerOfARectangleCrossedByAWindow()
+        {
+            Cad.NewDrawing();
+            Cad.Type("PolyLine", "0,0", "400,0", "400,200", "0,200", "c");
+            Cad.Type("Stretch", "c", "350,150", "450,250", "", "400,200", "420,220");
+            vdPolyline rectangle = Assert.Single(Of<vdPolyline>());
+            Assert.Equal(new double[] { 420, 220 }, Point(rectangle.GetVertexAt(2)));
+            Assert.Equal(new double[] { 400, 0 }, Point(rectangle.GetVertexAt(1)));
+        }
+
+        [Fact]
+        public void MakeBlockKeepsTheSourceAndInsertBlockPlacesIt()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("bbbbb1", "5,0", "", "B1", "0,0");
+            Assert.NotNull(Cad.VDraw.ActiveDocument.Blocks.FindName("B1"));
+            Cad.Type("aaaaa1", "B1", "50,50", "2", "90");
+            vdInsert insert = Assert.Single(Of<vdInsert>());
+            Assert.Equal(new double[] { 50, 50 }, Point(insert.InsertionPoint));
+            Assert.Equal(2, insert.Xscale, 6);
+            Assert.Equal(Math.PI / 2, insert.Rotation, 6);
+            Assert.Single(Of<vdLine>());
+        }
+
+        [Fact]
+        public void SelectionEmptiedInRemoveModeIsRefusedWithoutAskingForPoints()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            List<string> prompts = new List<string>();
+            Action<string> onPrompt = delegate(string s) { prompts.Add(s); };
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += onPrompt;
+            Cad.Type("Move", "5,0", "r", "5,0", "");
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged -= onPrompt;
+            Assert.Null(CmdMgr.CurCmd);
+            Assert.DoesNotContain(Cad.Text("${res:CMD.Prompt.Move.From point}"), prompts);
+        }
+    }
+}
