@@ -202,5 +202,26 @@ namespace BELSAZO.Tests
             Assert.Null(CmdMgr.CurCmd);
             Assert.DoesNotContain(Cad.Text("${res:CMD.Prompt.Move.From point}"), prompts);
         }
+
+        [Fact]
+        public void ACommandStartedInsideMoveLeavesMoveRunning()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            bool bStarted = false;
+            Action<string> onPrompt = delegate(string s)
+            {
+                if (!bStarted && s == Cad.Text("${res:CMD.Prompt.Move.From point}"))
+                {
+                    bStarted = true;
+                    CmdMgr.Instance.Run("ZoomAll");
+                }
+            };
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += onPrompt;
+            Cad.Type("Move", "5,0", "", "0,0", "5,5");
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged -= onPrompt;
+            Assert.True(bStarted);
+            Assert.Equal(new double[] { 5, 5, 15, 5 }, Ends(Assert.Single(Cad.Figures())));
+        }
     }
 }

@@ -68,7 +68,8 @@ namespace BELSAZO.CAD.Gui
 
         /// <summary>
         /// Starts the command registered under that ID with the CommandService, else the command
-        /// of that ID.
+        /// of that ID. A command that ran inside a running one that goes on hands the command
+        /// line back to it.
         /// </summary>
         public void Run(string cmdId)
         {
@@ -77,9 +78,14 @@ namespace BELSAZO.CAD.Gui
             {
                 command = (AbstractCommand)GetCommand(cmdId);
             }
+            ICADCmd outer = CurCmd;
             if (command != null)
             {
                 command.Run();
+            }
+            if (outer != null && CurCmd == null && !outer.IsTerminate)
+            {
+                CurCmd = outer;
             }
         }
 
