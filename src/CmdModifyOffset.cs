@@ -78,7 +78,7 @@ namespace BELSAZO.CAD.Command
 						return (false);
 					}
 
-					mySelection.SelectAtPoint(itemPoint);
+					if (mySelection.SelectAtPoint(itemPoint) == null) continue;
 					mySelection.Start.HighLight = VdConstHighLight.VdbHighLighted;
 					mySelection.Start.Invalidate();
 				}

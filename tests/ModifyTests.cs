@@ -102,7 +102,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "100,0", "");
-            Cad.Type("Offset", "10", "50,0", "50,-30");
+            Cad.Type("Offset", "10", "50,200", "50,0", "50,-30");
             Assert.Equal(new double[] { 0, -10, 100, -10 }, Ends(Cad.Figures()[1]));
         }
 
@@ -181,7 +181,8 @@ namespace BELSAZO.Tests
             Cad.Type("Line", "0,0", "10,0", "");
             Cad.Type("bbbbb1", "5,0", "", "B1", "0,0");
             Assert.NotNull(Cad.VDraw.ActiveDocument.Blocks.FindName("B1"));
-            Cad.Type("aaaaa1", "B1", "50,50", "2", "90");
+            Cad.AnswerDialog<System.Windows.Forms.Form>(delegate { });
+            Cad.Type("aaaaa1", "50,50", "2", "90");
             vdInsert insert = Assert.Single(Of<vdInsert>());
             Assert.Equal(new double[] { 50, 50 }, Point(insert.InsertionPoint));
             Assert.Equal(2, insert.Xscale, 6);

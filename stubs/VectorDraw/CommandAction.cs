@@ -596,8 +596,9 @@ namespace VDrawI5
 
         /// <summary>
         /// Runs a command of the control by name for the host: "Esc", "Undo", "Redo", "Select",
-        /// "Line2", "PolyLine", "PolyLine2", "Fillet" and "aaaaa1" (block insert). Returns the
-        /// command's result; Undo and Redo tell whether a step was undone or redone.
+        /// "Line2", "PolyLine", "PolyLine2", "Fillet" and "aaaaa1" (block insert, the block chosen
+        /// from a list). Returns the command's result; Undo and Redo tell whether a step was
+        /// undone or redone.
         /// </summary>
         public bool RunCommand(string name)
         {
@@ -621,9 +622,13 @@ namespace VDrawI5
                 case "fillet":
                     return Fillet();
                 case "aaaaa1":
-                    string block = null;
-                    owner.Prompt("Block Name:");
-                    return owner.Utility.GetString(ref block) && CmdInsert(block, "USER", "USER", "USER", "USER");
+                    List<string> names = new List<string>();
+                    foreach (vdBlock block in Document.Blocks)
+                    {
+                        names.Add(block.Name);
+                    }
+                    int index = names.Count == 0 ? -1 : vdUtility.PickFromList("Insert Block", names, 0);
+                    return index >= 0 && CmdInsert(names[index], "USER", "USER", "USER", "USER");
             }
             return false;
         }

@@ -135,7 +135,7 @@ namespace VDrawI5
         /// <summary>
         /// Shows a modal list and returns the chosen index, or -1 when cancelled.
         /// </summary>
-        private static int PickFromList(string title, List<string> items, int selected)
+        internal static int PickFromList(string title, List<string> items, int selected)
         {
             using (Form form = new Form())
             using (ListBox list = new ListBox())
