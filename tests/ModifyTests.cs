@@ -52,7 +52,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "10,0", "");
-            Cad.Type("Copy", "5,0", "", "0,0", "0,20", "0,40");
+            Cad.Type("Copy", "-50,-50", "60,40", "", "0,0", "0,20", "0,40");
             Assert.Equal(3, Cad.Figures().Length);
             Assert.Equal(new double[] { 0, 40, 10, 40 }, Ends(Cad.Figures()[2]));
         }
@@ -222,6 +222,28 @@ namespace BELSAZO.Tests
             Cad.Type("Move", "5,0", "", "0,0", "5,5");
             BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged -= onPrompt;
             Assert.True(bStarted);
+            Assert.Equal(new double[] { 5, 5, 15, 5 }, Ends(Assert.Single(Cad.Figures())));
+        }
+
+        [Fact]
+        public void ShiftPickTakesAnEntityOutOfTheSelection()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Line", "0,100", "10,100", "");
+            BELSAZO.CAD.Command.Common.bShiftKeyDown = true;
+            Cad.Type("Erase", "all", "5,0", "");
+            BELSAZO.CAD.Command.Common.bShiftKeyDown = false;
+            Assert.Equal(new double[] { 0, 0, 10, 0 }, Ends(Assert.Single(Cad.Figures())));
+        }
+
+        [Fact]
+        public void PreselectedEntitiesAreMovedWithoutAskingAgain()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Select", "5,0", "");
+            Cad.Type("Move", "0,0", "5,5");
             Assert.Equal(new double[] { 5, 5, 15, 5 }, Ends(Assert.Single(Cad.Figures())));
         }
     }
