@@ -98,7 +98,7 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void OffsetALineBy10ToThePickedSide()
+        public void OffsetALineBy10ToThePickedSideAfterAMissedPick()
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "100,0", "");
@@ -127,11 +127,12 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void BreakALineBetweenTwoPoints()
+        public void BreakALineBetweenTwoPointsAfterAMissedPick()
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "100,0", "");
-            Cad.Type("Break", "50,0", "30,0", "70,0");
+            Cad.Type("Break", "50,200", "50,0", "30,0", "70,0");
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.Break.Can't find entities}"), Cad.History.ToString());
             Assert.Equal(new double[] { 0, 0, 30, 0 }, Ends(Cad.Figures()[0]));
             Assert.Equal(new double[] { 70, 0, 100, 0 }, Ends(Cad.Figures()[1]));
         }
