@@ -43,6 +43,8 @@ namespace BELSAZO.Tests
         /// </summary>
         public static AxVDraw NewDrawing()
         {
+            // Input a failed test left unread must not reach the next test's commands.
+            ((System.Collections.Generic.Queue<string>)typeof(CmdMgr).GetField("typedLines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CmdMgr.Instance)).Clear();
             Type("New");
             History.Clear();
             return VDraw;
@@ -121,6 +123,15 @@ namespace BELSAZO.Tests
                 }
             };
             BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += onPrompt;
+        }
+
+        /// <summary>
+        /// A private control of a dialog by its field name, for a test to type into or choose in
+        /// as a user would.
+        /// </summary>
+        public static T Field<T>(System.Windows.Forms.Form dialog, string strName) where T : System.Windows.Forms.Control
+        {
+            return (T)dialog.GetType().GetField(strName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
         }
     }
 }
