@@ -65,6 +65,28 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void CopyClipThenPasteClipAddsACopyAtTheTypedPoint()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "100,50", "");
+            Cad.Type("CopyClip", "50,0", "100,25", "");
+            Cad.Type("PasteClip", "200,200");
+            Assert.Equal(3, Cad.Figures().Length);
+            Assert.Equal(new double[] { 200, 200, 300, 250 }, (double[])Cad.Figures()[2].GetBoundingBox());
+        }
+
+        [Fact]
+        public void CutClipTakesTheSelectionAwayForPasteClip()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            Cad.Type("CutClip", "50,0", "");
+            Assert.Empty(Cad.Figures());
+            Cad.Type("PasteClip", "0,0");
+            Assert.Equal(new double[] { 0, 0, 100, 0 }, (double[])Cad.Figures()[0].GetBoundingBox());
+        }
+
+        [Fact]
         public void ZoomAndPanChangeTheView()
         {
             Cad.NewDrawing();
