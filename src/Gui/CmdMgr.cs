@@ -137,14 +137,17 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// Called when the drawing control waits: enters the next typed-ahead line, if any.
+        /// Called when the drawing control waits: enters the next typed-ahead line, if any, and
+        /// returns true when it did.
         /// </summary>
-        public void FeedInput()
+        public bool FeedInput()
         {
             if (typedLines.Count > 0 && CurCmd != null)
             {
                 InputLine(typedLines.Dequeue());
+                return true;
             }
+            return false;
         }
     }
 }

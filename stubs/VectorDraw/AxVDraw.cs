@@ -40,9 +40,10 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Raised when a wait starts, or goes on after input it could not use, with nothing
-        /// queued: the host may post the next typed line from the handler.
+        /// queued: the host may post the next typed line from the handler, and sets Handled when
+        /// it entered a line, so that the wait asks again if the line was refused.
         /// </summary>
-        public event EventHandler InputRequested;
+        public event System.ComponentModel.HandledEventHandler InputRequested;
 
         /// <summary>
         /// Raised by Prompt with the prompt text.
@@ -166,8 +167,9 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Blocks until the wait is done, pumping messages. Queued lines are offered first; with
-        /// nothing queued the host is asked once through InputRequested, and a control that is
-        /// not shown then ends the wait as cancelled. Returns the result, or null when cancelled.
+        /// nothing queued the host is asked through InputRequested, and a control that is not shown
+        /// ends the wait as cancelled when the host has no line left. Returns the result, or null
+        /// when cancelled.
         /// </summary>
         internal object Wait(InputWait wait)
         {
@@ -187,9 +189,14 @@ namespace AxVDrawLib5
                     else if (wait.NeedInput)
                     {
                         wait.NeedInput = false;
+                        System.ComponentModel.HandledEventArgs e = new System.ComponentModel.HandledEventArgs();
                         if (InputRequested != null)
                         {
-                            InputRequested(this, EventArgs.Empty);
+                            InputRequested(this, e);
+                        }
+                        if (e.Handled)
+                        {
+                            wait.NeedInput = true;
                         }
                     }
                     else if (!Visible || !IsHandleCreated || IsDisposed)

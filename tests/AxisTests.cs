@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using VDrawI5;
+using Xunit;
+
+namespace BELSAZO.Tests
+{
+    public class AxisTests
+    {
+        private static List<T> Of<T>() where T : vdFigure
+        {
+            List<T> figures = new List<T>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                if (figure is T)
+                {
+                    figures.Add((T)figure);
+                }
+            }
+            return figures;
+        }
+
+        /// <summary>
+        /// Each line as "x1,y1 x2,y2" rounded to whole units, sorted.
+        /// </summary>
+        private static List<string> Lines()
+        {
+            List<string> lines = new List<string>();
+            foreach (vdLine line in Of<vdLine>())
+            {
+                double[] a = (double[])line.StartPoint;
+                double[] b = (double[])line.EndPoint;
+                lines.Add(string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0));
+            }
+            lines.Sort(string.CompareOrdinal);
+            return lines;
+        }
+
+        [Fact]
+        public void SingleAxisGoesOnTheAxisLayer()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DGZHW", "0,0", "100,0");
+            vdLine axis = Assert.Single(Of<vdLine>());
+            Assert.Equal("轴线", axis.LayerName);
+            Assert.Equal(new List<string> { "0,0 100,0" }, Lines());
+            Assert.Equal("0", (string)Cad.VDraw.ActiveDocument.ActiveLayer);
+        }
+
+        [Fact]
+        public void RectangularGridPutsThreeBaysAndTwoDepthsAtTheInsertionPoint()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<BELSAZO.CAD.Gui.Axis.AddRectAxisDlg>(delegate { });
+            Cad.Type("JXZHW", "10,20");
+            // 3 x 6000 and 2 x 4500 at 1:100 are 60 and 45 drawing units; lines overhang by a
+            // third of a bay.
+            Assert.Equal(new List<string>
+            {
+                "-10,110 210,110", "-10,20 210,20", "-10,65 210,65",
+                "10,0 10,130", "130,0 130,130", "190,0 190,130", "70,0 70,130"
+            }, Lines());
+            Assert.All(Cad.Figures(), f => Assert.Equal("轴线", f.LayerName));
+        }
+
+        [Fact]
+        public void ArcGridDrawsArcAxesAndRadialAxes()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<BELSAZO.CAD.Gui.Axis.AddArcAxisDlg>(delegate { });
+            Cad.Type("YHZHW", "0,0");
+            List<vdArc> arcs = Of<vdArc>();
+            Assert.Equal(new double[] { 60, 105, 150 }, arcs.ConvertAll(a => a.Radius).ToArray());
+            Assert.All(arcs, a => Assert.Equal(Math.PI / 3, a.EndAngle - a.StartAngle, 9));
+            List<vdLine> radials = Of<vdLine>();
+            Assert.Equal(5, radials.Count);
+            for (int i = 0; i < 5; i++)
+            {
+                double[] end = (double[])radials[i].EndPoint;
+                Assert.Equal(i * 15.0, Math.Atan2(end[1], end[0]) * 180 / Math.PI, 9);
+            }
+            Assert.All(Cad.Figures(), f => Assert.Equal("轴线", f.LayerName));
+        }
+
+        [Fact]
+        public void DeleteErasesPickedAxesOnly()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            Cad.Type("DGZHW", "0,10", "100,10");
+            Cad.Type("SHCHZHX", "50,0", "50,10", "");
+            Assert.Equal(new List<string> { "0,0 100,0" }, Lines());
+        }
+
+        [Fact]
+        public void DuplicateAxisIsRemoved()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DGZHW", "0,0", "100,0");
+            Cad.Type("DGZHW", "20,0", "80,0");
+            Cad.Type("DGZHW", "0,10", "100,10");
+            Cad.Type("XCHZHX");
+            Assert.Equal(new List<string> { "0,0 100,0", "0,10 100,10" }, Lines());
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.Arc.delete number}") + "1", Cad.History.ToString());
+        }
+
+        [Fact]
+        public void OffsetCopiesTheAxisToThePickedSideAndRefusesATextDistance()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DGZHW", "0,0", "100,0");
+            Cad.Type("TJZHX", "50,0", "abc", "30,-15", "");
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.Offset.Need Distance Or Two Point Or Parameter}"), Cad.History.ToString());
+            Assert.Equal(new List<string> { "0,-15 100,-15", "0,0 100,0" }, Lines());
+            Assert.All(Cad.Figures(), f => Assert.Equal("轴线", f.LayerName));
+        }
+
+        [Fact]
+        public void WindowCutTrimsCrossingAxesAndErasesThoseInside()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DGZHW", "0,0", "100,0");
+            Cad.Type("DGZHW", "45,-5", "55,-5");
+            Cad.Type("Line", "0,5", "100,5", "");
+            Cad.Type("ZHXJC", "40,-10", "60,10");
+            Assert.Equal(new List<string> { "0,0 40,0", "0,5 100,5", "60,0 100,0" }, Lines());
+        }
+    }
+}
