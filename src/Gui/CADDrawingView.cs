@@ -26,7 +26,7 @@ namespace BELSAZO.CAD.Gui
             AxVDraw vdraw = control.VDraw;
             vdraw.PromptChanged += new PromptEventHandler(VDraw_PromptChanged);
             vdraw.CommandActionDraw += new _DVdrawEvents_CommandActionDrawEventHandler(Msg.msgVDrawCommandActionDraw.OnCommandActionDraw);
-            vdraw.InputRequested += delegate(object sender, System.ComponentModel.HandledEventArgs e) { e.Handled = CmdMgr.Instance.FeedInput(); };
+            vdraw.InputRequested += delegate { CmdMgr.Instance.FeedInput(); };
         }
 
         public string Title

@@ -138,16 +138,21 @@ namespace BELSAZO.CAD.Gui
 
         /// <summary>
         /// Called when the drawing control waits: enters the next typed-ahead line, if any, and
-        /// returns true when it did.
+        /// goes on while the command keeps a line to itself (a keyword) and the wait still waits.
         /// </summary>
-        public bool FeedInput()
+        public void FeedInput()
         {
-            if (typedLines.Count > 0 && CurCmd != null)
+            IWorkbenchWindow window = WorkbenchSingleton.Workbench.WorkbenchLayout.ActiveWorkbenchwindow;
+            VDrawControl control = window == null ? null : window.ActiveViewContent.Control as VDrawControl;
+            do
             {
+                if (typedLines.Count == 0 || CurCmd == null)
+                {
+                    return;
+                }
                 InputLine(typedLines.Dequeue());
-                return true;
             }
-            return false;
+            while (control != null && control.VDraw.IsWaitingForInput);
         }
     }
 }

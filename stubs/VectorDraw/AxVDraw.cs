@@ -40,10 +40,9 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Raised when a wait starts, or goes on after input it could not use, with nothing
-        /// queued: the host may post the next typed line from the handler, and sets Handled when
-        /// it entered a line, so that the wait asks again if the line was refused.
+        /// queued: the host may post the next typed line from the handler.
         /// </summary>
-        public event System.ComponentModel.HandledEventHandler InputRequested;
+        public event EventHandler InputRequested;
 
         /// <summary>
         /// Raised by Prompt with the prompt text.
@@ -55,6 +54,14 @@ namespace AxVDrawLib5
         /// over the drawing until the next move.
         /// </summary>
         public event _DVdrawEvents_CommandActionDrawEventHandler CommandActionDraw;
+
+        /// <summary>
+        /// True while a wait is pending and has not taken its input yet.
+        /// </summary>
+        public bool IsWaitingForInput
+        {
+            get { return waits.Count > 0 && !waits[waits.Count - 1].Done; }
+        }
 
         public vdDocument ActiveDocument { get; private set; }
 
@@ -172,9 +179,8 @@ namespace AxVDrawLib5
 
         /// <summary>
         /// Blocks until the wait is done, pumping messages. Queued lines are offered first; with
-        /// nothing queued the host is asked through InputRequested, and a control that is not shown
-        /// ends the wait as cancelled when the host has no line left. Returns the result, or null
-        /// when cancelled.
+        /// nothing queued the host is asked once through InputRequested, and a control that is
+        /// not shown then ends the wait as cancelled. Returns the result, or null when cancelled.
         /// </summary>
         internal object Wait(InputWait wait)
         {
@@ -194,14 +200,9 @@ namespace AxVDrawLib5
                     else if (wait.NeedInput)
                     {
                         wait.NeedInput = false;
-                        System.ComponentModel.HandledEventArgs e = new System.ComponentModel.HandledEventArgs();
                         if (InputRequested != null)
                         {
-                            InputRequested(this, e);
-                        }
-                        if (e.Handled)
-                        {
-                            wait.NeedInput = true;
+                            InputRequested(this, EventArgs.Empty);
                         }
                     }
                     else if (!Visible || !IsHandleCreated || IsDisposed)
