@@ -10,7 +10,7 @@ using BELSAZO.MAF.Base;
 namespace BELSAZO.CAD.Command
 {
     /// <summary>
-    /// Removes overlapping beam lines and arcs, one beam layer at a time, and reports counts to the
+    /// Removes overlapping wall lines and arcs, one wall layer at a time, and reports counts to the
     /// history panel.
     /// </summary>
     class CmdWallClearSuperpose : AbstractParameterDesignCmd
@@ -23,7 +23,7 @@ namespace BELSAZO.CAD.Command
         {
             // Each layer is handled on its own, so overlaps are only sought among entities sharing
             // a layer.
-            string[] wallLayers = new string[] { "梁", "梁_虚线", "次梁", "次梁_虚线" };
+            string[] wallLayers = new string[] { "墙", "墙_虚线" };
             string[] lineBlockName = new string[] { "VDLINE" };
             string[] arcBlockName = new string[] { "VDARC" };
 

@@ -1,0 +1,230 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using VDrawI5;
+using Xunit;
+using BELSAZO.CAD.Command;
+
+namespace BELSAZO.Tests
+{
+    public class WallTests
+    {
+        /// <summary>
+        /// The 4 x 3 grid of JXZHW at 0,0 (axes x = 0, 60, 120, 180 and y = 0, 45, 90) with
+        /// 200-thick walls along all of it from ZHXBQ.
+        /// </summary>
+        private static void GridWalls()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<BELSAZO.CAD.Gui.Axis.AddRectAxisDlg>(delegate { });
+            Cad.Type("JXZHW", "0,0");
+            Cad.Type("ZHXBQ", "-5,-5", "185,95", "");
+        }
+
+        private static vdLine Line(string strLayer, double x1, double y1, double x2, double y2)
+        {
+            vdLine line = Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { x1, y1, 0 }, new double[] { x2, y2, 0 });
+            line.LayerName = strLayer;
+            return line;
+        }
+
+        /// <summary>
+        /// The wall lines as "x1,y1 x2,y2" rounded to whole units, sorted.
+        /// </summary>
+        private static List<string> Walls()
+        {
+            List<string> lines = new List<string>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                vdLine line = figure as vdLine;
+                if (line != null && line.LayerName == "墙")
+                {
+                    double[] a = (double[])line.StartPoint;
+                    double[] b = (double[])line.EndPoint;
+                    lines.Add(string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0));
+                }
+            }
+            lines.Sort(string.CompareOrdinal);
+            return lines;
+        }
+
+        private static List<string> Sorted(params string[] astrLines)
+        {
+            List<string> lines = new List<string>(astrLines);
+            lines.Sort(string.CompareOrdinal);
+            return lines;
+        }
+
+        private static vdLine WallAt(string strLine)
+        {
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                vdLine line = figure as vdLine;
+                if (line != null && line.LayerName == "墙")
+                {
+                    double[] a = (double[])line.StartPoint;
+                    double[] b = (double[])line.EndPoint;
+                    if (string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0) == strLine)
+                    {
+                        return line;
+                    }
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void WallsAlongTheGridAreTwoThickAndJoinedAtTheCrossings()
+        {
+            GridWalls();
+            List<string> walls = Walls();
+            Assert.Equal(28, walls.Count);
+            // The outer borders run round the grid; inner faces stop at the crossing walls.
+            Assert.Contains("-1,-1 181,-1", walls);
+            Assert.Contains("-1,-1 -1,91", walls);
+            Assert.Contains("61,1 119,1", walls);
+            Assert.Contains("61,1 61,44", walls);
+            Assert.Contains("59,46 59,89", walls);
+            Assert.Contains("61,44 119,44", walls);
+            Assert.Contains("61,46 119,46", walls);
+        }
+
+        [Fact]
+        public void PolylineWallTakesAnArc()
+        {
+            Cad.NewDrawing();
+            Cad.Type("HZHXQ", "0,0", "100,0", "a", "150,50", "100,100", "l", "0,100");
+            Assert.Equal(Sorted("0,1 100,1", "0,-1 100,-1", "100,101 0,101", "100,99 0,99"), Walls());
+            List<double> radii = new List<double>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                vdArc arc = figure as vdArc;
+                if (arc != null)
+                {
+                    Assert.Equal("墙", arc.LayerName);
+                    Assert.Equal(new double[] { 100, 50 }, new double[] { ((double[])arc.CenterPoint)[0], ((double[])arc.CenterPoint)[1] });
+                    Assert.Equal(Math.PI, arc.EndAngle - arc.StartAngle, 9);
+                    radii.Add(arc.Radius);
+                }
+            }
+            radii.Sort();
+            Assert.Equal(new List<double> { 49, 51 }, radii);
+        }
+
+        [Fact]
+        public void CopyBorderTakesTheOtherBorderOfTheWallAlong()
+        {
+            GridWalls();
+            Cad.Type("FZHQX", "30,1", "", "0,0", "0,-20");
+            List<string> walls = Walls();
+            Assert.Equal(30, walls.Count);
+            Assert.Contains("1,-19 59,-19", walls);
+            Assert.Contains("-1,-21 181,-21", walls);
+        }
+
+        [Fact]
+        public void JoinBorderRefusesAnAxisThenMeetsTwoBordersAtTheirCrossing()
+        {
+            Cad.NewDrawing();
+            Cad.Type("HZHXQ", "0,0", "100,0");
+            Cad.Type("HZHXQ", "120,20", "120,100");
+            Cad.Type("DGZHW", "0,50", "100,50");
+            Cad.Type("LJQX", "50,50", "50,1", "119,60");
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdWallJoinBorder.invalid entity,re-select}"), Cad.History.ToString());
+            Assert.Equal(Sorted("0,1 119,1", "0,-1 100,-1", "119,1 119,100", "121,20 121,100"), Walls());
+        }
+
+        [Fact]
+        public void ModifyWidthWidensTheClickedWallAndRejoinsItsCrossings()
+        {
+            GridWalls();
+            int nWait = 0;
+            EventHandler clickTheBorder = delegate
+            {
+                if (++nWait == 2)
+                {
+                    Cad.VDraw.PostCommandString("59,20");
+                }
+            };
+            Cad.VDraw.InputRequested += clickTheBorder;
+            Cad.Type("GBQK", "400");
+            Cad.VDraw.InputRequested -= clickTheBorder;
+            List<string> walls = Walls();
+            Assert.Contains("58,1 58,44", walls);
+            Assert.Contains("62,1 62,44", walls);
+            Assert.Contains("1,1 58,1", walls);
+            Assert.Contains("62,1 119,1", walls);
+            Assert.Contains("59,46 59,89", walls);
+        }
+
+        [Fact]
+        public void OffsetBorderMovesThePickedBorder()
+        {
+            GridWalls();
+            Cad.Type("QXPY", "30,1", "", "0,0", "0,5");
+            List<string> walls = Walls();
+            Assert.Contains("1,6 59,6", walls);
+            Assert.DoesNotContain("1,1 59,1", walls);
+        }
+
+        [Fact]
+        public void ClearSuperposeRemovesAWallDrawnTwice()
+        {
+            Cad.NewDrawing();
+            Cad.Type("HZHXQ", "0,0", "100,0");
+            Cad.Type("HZHXQ", "0,0", "100,0");
+            Cad.Type("XCHQX");
+            Assert.Equal(Sorted("0,1 100,1", "0,-1 100,-1"), Walls());
+        }
+
+        [Fact]
+        public void OverstrikingMakesABorderBoldAndCancelMakesItPlain()
+        {
+            GridWalls();
+            Cad.Type("QXJC", "30,0", "30,1", "");
+            Assert.Equal(50, (int)WallAt("1,1 59,1").LineWeight);
+            Assert.Equal(1, Array.FindAll(Cad.Figures(), f => (int)f.LineWeight > 0).Length);
+            Cad.Type("QUXJC", "30,1", "");
+            Assert.Equal((VdConstLineWeight)(-1), WallAt("1,1 59,1").LineWeight);
+        }
+
+        [Fact]
+        public void WallWidthsComeMostCommonFirst()
+        {
+            Cad.NewDrawing();
+            ArrayList borders = new ArrayList();
+            borders.Add(Line("墙", 0, 0, 100, 0));
+            borders.Add(Line("墙", 0, 4, 100, 4));
+            borders.Add(Line("墙", 0, 100, 100, 100));
+            borders.Add(Line("墙", 0, 102, 100, 102));
+            borders.Add(Line("墙", 0, 200, 100, 200));
+            borders.Add(Line("墙", 0, 202, 100, 202));
+            // Each border counts its nearest later parallel: 4, 96, 2, 98, 2.
+            Assert.Equal(new ArrayList { 2.0, 4.0, 96.0, 98.0 }, WallOperate.SearchWallWidth(borders));
+        }
+
+        [Fact]
+        public void OtherBorderIsTheOverlappingParallelAtTheWallWidth()
+        {
+            Cad.NewDrawing();
+            vdLine border = Line("墙", 0, 1, 100, 1);
+            vdLine other = Line("墙", 0, -1, 100, -1);
+            ArrayList candidates = new ArrayList
+            {
+                Line("墙", 50, -5, 50, 5), Line("墙", 0, 0.5, 100, 0.5), other, Line("墙", 200, -1, 300, -1)
+            };
+            Assert.Same(other, WallOperate.FindOptimalOtherWallBorder(border, 2.0, candidates));
+            Assert.Null(WallOperate.FindOptimalOtherWallBorder(Line("轴线", 0, 1, 100, 1), 2.0, candidates));
+        }
+
+        [Fact]
+        public void ParallelBordersGiveTheirSpacingAndOverlapAndCrossingOnesNothing()
+        {
+            Cad.NewDrawing();
+            double[] relation = WallOperate.RelationOfParallels(Line("墙", 0, 0, 10, 0), Line("墙", 4, 2, 20, 2));
+            Assert.Equal(2, relation[0], 9);
+            Assert.Equal(6, relation[1], 9);
+            Assert.Equal(new double[] { 0, 0 }, WallOperate.RelationOfParallels(Line("墙", 0, 0, 10, 0), Line("墙", 5, -5, 5, 5)));
+        }
+    }
+}
