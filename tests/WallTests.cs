@@ -90,25 +90,29 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void PolylineWallTakesAnArc()
+        public void PolylineWallTakesAnArcAndMeetsItAtTheCorner()
         {
             Cad.NewDrawing();
-            Cad.Type("HZHXQ", "0,0", "100,0", "a", "150,50", "100,100", "l", "0,100");
-            Assert.Equal(Sorted("0,1 100,1", "0,-1 100,-1", "100,101 0,101", "100,99 0,99"), Walls());
-            List<double> radii = new List<double>();
+            Cad.Type("HZHXQ", "0,0", "0,60", "a", "30,90", "0,120", "l", "-50,120");
+            // The arc turns off the straight wall at a right angle: the inner border runs on to
+            // the inner arc and the outer one stops at the outer arc.
+            double dMeet = 90 - Math.Sqrt(29 * 29 - 1);
+            double dStop = 90 - Math.Sqrt(31 * 31 - 1);
+            Assert.Equal(Sorted("-1,0 -1," + Math.Round(dMeet), "1,0 1," + Math.Round(dStop), "0,121 -50,121", "0,119 -50,119"), Walls());
+            List<vdArc> arcs = new List<vdArc>();
             foreach (vdFigure figure in Cad.Figures())
             {
-                vdArc arc = figure as vdArc;
-                if (arc != null)
+                if (figure is vdArc)
                 {
-                    Assert.Equal("墙", arc.LayerName);
-                    Assert.Equal(new double[] { 100, 50 }, new double[] { ((double[])arc.CenterPoint)[0], ((double[])arc.CenterPoint)[1] });
-                    Assert.Equal(Math.PI, arc.EndAngle - arc.StartAngle, 9);
-                    radii.Add(arc.Radius);
+                    arcs.Add((vdArc)figure);
                 }
             }
-            radii.Sort();
-            Assert.Equal(new List<double> { 49, 51 }, radii);
+            arcs.Sort((a, b) => a.Radius.CompareTo(b.Radius));
+            Assert.Equal(new double[] { 29, 31 }, arcs.ConvertAll(a => a.Radius).ToArray());
+            Assert.All(arcs, a => Assert.Equal("墙", a.LayerName));
+            Assert.Equal(Math.Atan2(dMeet - 90, -1), arcs[0].StartAngle, 9);
+            Assert.Equal(Math.Atan2(dStop - 90, 1), arcs[1].StartAngle, 9);
+            Assert.All(arcs, a => Assert.Equal(Math.PI / 2, a.EndAngle, 9));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BELSAZO.Common.Types;
 
 namespace BELSAZO.Common.Geometry2D
@@ -336,11 +337,16 @@ namespace BELSAZO.Common.Geometry2D
         }
 
         /// <summary>
-        /// Crossings of the segment ab with the arc, in order from a.
+        /// Crossings of the segment ab with the arc, in order from a, and how many there are; the
+        /// outputs left over take the other crossings of the line ab with the circle, which
+        /// DisposeCrossing reads to extend a wall or beam edge that ends short of an arc.
         /// </summary>
         public static int CrossSegArc(Point2D a, Point2D b, Arc2D arc, ref Point2D p1, ref Point2D p2)
         {
-            return Fill(SegCircle(a, b, arc.Center, arc.Radius, arc), ref p1, ref p2);
+            Point2D[] pts = SegCircle(a, b, arc.Center, arc.Radius, arc);
+            Point2D[] ptsLine = LineCircle(a, (b - a).Normalize(), arc.Center, arc.Radius);
+            Fill(pts.Concat(ptsLine.Where(p => Array.IndexOf(pts, p) < 0)).ToArray(), ref p1, ref p2);
+            return pts.Length;
         }
 
         public static int CrossCircleCircle(Point2D center1, double radius1, Point2D center2, double radius2, ref Point2D p1, ref Point2D p2)
