@@ -8,7 +8,7 @@ using BELSAZO.CAD.Command;
 
 namespace BELSAZO.CAD.Command
 {
-    internal class BeamSection2
+    internal class BeamSection1
     {
         public double[] insertPt;
         public int outLineType;
@@ -61,7 +61,7 @@ namespace BELSAZO.CAD.Command
         public double upperRowSpace;
         public double lowerRowSpace;
 
-        public BeamSection2()
+        public BeamSection1()
         {
             Initialize();
         }
@@ -1094,5 +1094,10 @@ namespace BELSAZO.CAD.Command
 
             return polyL;
         }       
+
+        public VDrawI5.vdSelection allVdFigure;
+        public void DimOutLine(AxVDrawLib5.AxVDraw vdraw) { }
+        public void DrawRebarIndex(AxVDrawLib5.AxVDraw vdraw) { }
+        public void Scale(AxVDrawLib5.AxVDraw vdraw, double drawingScale) { }
     }
 }

@@ -228,7 +228,7 @@ namespace BELSAZO.CAD.Command
 			nStep ++;
 			#endregion
 
-			Msg.msgPromptChange(GetPrompt(nStep));
+			Msg.msgPromptChange.OnPromptChange(GetPrompt(nStep));
 
 			// Blocks until the user picks a point; typing f or s during the wait goes to
 			// InputDispose.
@@ -731,7 +731,7 @@ namespace BELSAZO.CAD.Command
 					bInputDir = true;
 					nDirection = 1;
 					axvdpro.ReFresh();
-                    Msg.msgDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.CmdBeamAddtionalStirrup.First Direction}")+"\n");
+                    Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.CmdBeamAddtionalStirrup.First Direction}")+"\n");
 					
 					return;
 				}
@@ -740,7 +740,7 @@ namespace BELSAZO.CAD.Command
 					bInputDir = true;
 					nDirection = 2;
 					axvdpro.ReFresh();
-                    Msg.msgDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.CmdBeamAddtionalStirrup.Second Direction}") + "\n");
+                    Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.CmdBeamAddtionalStirrup.Second Direction}") + "\n");
 					return;
 				}
 			}
@@ -754,7 +754,7 @@ namespace BELSAZO.CAD.Command
 				int nRet = CheckRegEx(strIn,strPattern);
 
                 if (nRet < 1)
-                    Msg.msgDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.Invalid Point}") + "\n");
+                    Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.Invalid Point}") + "\n");
 			}
 		}
 
