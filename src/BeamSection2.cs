@@ -11,6 +11,14 @@ namespace BELSAZO.CAD.Command
     internal class BeamSection1
     {
         public double[] insertPt;
+        /// <summary>
+        /// The set that Scale fills with every figure the section drew.
+        /// </summary>
+        public vdSelection allVdFigure;
+        /// <summary>
+        /// The index in the document's entities of the first figure DrawOutLine added.
+        /// </summary>
+        private int firstFigure;
         public int outLineType;
         public string drawingName;
         public double scale;
@@ -334,10 +342,10 @@ namespace BELSAZO.CAD.Command
         /// <param name="vdraw"></param>
         public void DrawOutLine(AxVDrawLib5.AxVDraw vdraw)
         {
+            firstFigure = vdraw.ActiveDocument.Entities.Count;
             BeamSectionOutline outline = new BeamSectionOutline(this.outLineType, this.a1, this.a2, 
                 this.b0, this.b1, this.b2, this.c1, this.d1, this.h0);
             outline.Draw(vdraw, this.insertPt);
-            outline.DimSection(vdraw, this.insertPt);
         }
 
         /// <summary>
@@ -1095,9 +1103,67 @@ namespace BELSAZO.CAD.Command
             return polyL;
         }       
 
-        public VDrawI5.vdSelection allVdFigure;
-        public void DimOutLine(AxVDrawLib5.AxVDraw vdraw) { }
-        public void DrawRebarIndex(AxVDrawLib5.AxVDraw vdraw) { }
-        public void Scale(AxVDrawLib5.AxVDraw vdraw, double drawingScale) { }
+        public void DimOutLine(AxVDrawLib5.AxVDraw vdraw)
+        {
+            BeamSectionOutline outline = new BeamSectionOutline(this.outLineType, this.a1, this.a2,
+                this.b0, this.b1, this.b2, this.c1, this.d1, this.h0);
+            outline.DimSection(vdraw, this.insertPt);
+        }
+
+        /// <summary>
+        /// Writes the rebar right of the section: the upper rows at the top, the stirrup in the
+        /// middle and the lower rows at the bottom, each as count, grade symbol and diameter.
+        /// </summary>
+        public void DrawRebarIndex(AxVDrawLib5.AxVDraw vdraw)
+        {
+            double textHeight = 3.5 * scale;
+            double x = insertPt[0] + b0 + textHeight;
+            vdraw.ActiveDocument.Entities.AddText(GetRowsText(upperRebar), new double[] { x, insertPt[1] + h0 - textHeight, 0 }, textHeight);
+            string stirrup = GetGradeSymbol(stirrupClass) + stirrupDia + "@" + stirrupSpace + "(" + stirrupLegCount + ")";
+            vdraw.ActiveDocument.Entities.AddText(stirrup, new double[] { x, insertPt[1] + (h0 - textHeight) / 2, 0 }, textHeight);
+            vdraw.ActiveDocument.Entities.AddText(GetRowsText(lowerRebar), new double[] { x, insertPt[1], 0 }, textHeight);
+        }
+
+        /// <summary>
+        /// Scales every figure drawn since DrawOutLine by 1 / (scale × drawingScale) about the
+        /// insertion point, so the section stands at its own scale, and puts it into allVdFigure.
+        /// </summary>
+        public void Scale(AxVDrawLib5.AxVDraw vdraw, double drawingScale)
+        {
+            for (int i = firstFigure; i < vdraw.ActiveDocument.Entities.Count; i++)
+            {
+                vdFigure figure = vdraw.ActiveDocument.Entities[i];
+                if (!figure.Deleted)
+                {
+                    figure.Scale(insertPt, 1 / (scale * drawingScale));
+                    allVdFigure.AddItem(figure);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The rows of a rebar list, such as "2%%13120 2%%13118" for two rows of two bars.
+        /// </summary>
+        private string GetRowsText(ArrayList rows)
+        {
+            string text = "";
+            foreach (ArrayList row in rows)
+            {
+                text += (text.Length > 0 ? " " : "") + row[1] + GetGradeSymbol(mainRebarClass) + row[0];
+                if ((int)row[4] > 0)
+                {
+                    text += "+" + row[4] + GetGradeSymbol(mainRebarClass) + row[3];
+                }
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The text code of the grade's symbol, as the labels write d (%%130) and D (%%131).
+        /// </summary>
+        private static string GetGradeSymbol(RebarClass rebarClass)
+        {
+            return rebarClass == RebarClass.PHPB300 ? "%%130" : "%%131";
+        }
     }
 }

@@ -99,7 +99,7 @@ namespace BELSAZO.CAD.Command
             string strNewPrompt = string.Empty;
             switch (strPrompt)
             {
-                case "Insertion point:":
+                case "Insertion Point:":
                     strNewPrompt = stringParserService.Parse("${res:CMD.Prompt.InsertBlock.Insertion point}");
                     nStep = 1;
                     break;

@@ -137,14 +137,22 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// Called when the drawing control waits: enters the next typed-ahead line, if any.
+        /// Called when the drawing control waits: enters the next typed-ahead line, if any, and
+        /// goes on while the command keeps a line to itself (a keyword) and the wait still waits.
         /// </summary>
         public void FeedInput()
         {
-            if (typedLines.Count > 0 && CurCmd != null)
+            IWorkbenchWindow window = WorkbenchSingleton.Workbench.WorkbenchLayout.ActiveWorkbenchwindow;
+            VDrawControl control = window == null ? null : window.ActiveViewContent.Control as VDrawControl;
+            do
             {
+                if (typedLines.Count == 0 || CurCmd == null)
+                {
+                    return;
+                }
                 InputLine(typedLines.Dequeue());
             }
+            while (control != null && control.VDraw.IsWaitingForInput);
         }
     }
 }

@@ -55,6 +55,14 @@ namespace AxVDrawLib5
         /// </summary>
         public event _DVdrawEvents_CommandActionDrawEventHandler CommandActionDraw;
 
+        /// <summary>
+        /// True while a wait is pending and has not taken its input yet.
+        /// </summary>
+        public bool IsWaitingForInput
+        {
+            get { return waits.Count > 0 && !waits[waits.Count - 1].Done; }
+        }
+
         public vdDocument ActiveDocument { get; private set; }
 
         public vdCommandAction CommandAction { get; private set; }

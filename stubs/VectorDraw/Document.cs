@@ -928,6 +928,10 @@ namespace VDrawI5
 
         public double TextHeight { get; set; }
 
+        /// <summary>
+        /// Multiplies the measured value, with LinearScaleFactor: the factor from the drawing's
+        /// units to the real sizes the text shows.
+        /// </summary>
         public double ScaleFactor { get; set; }
 
         public double LinearScaleFactor { get; set; }

@@ -154,7 +154,7 @@ namespace VDrawI5
                     return dimText;
                 }
                 vdDimstyle style = Style;
-                double linear = style == null || style.LinearScaleFactor <= 0 ? 1 : style.LinearScaleFactor;
+                double linear = (style == null || style.LinearScaleFactor <= 0 ? 1 : style.LinearScaleFactor) * (style == null || style.ScaleFactor <= 0 ? 1 : style.ScaleFactor);
                 string digits = "F" + (style == null ? 2 : Math.Max(0, style.DecimalPrecision));
                 if (dimType == VdConstDimType.vdDimArcLength)
                 {
@@ -188,15 +188,14 @@ namespace VDrawI5
         private Picture Layout()
         {
             vdDimstyle style = Style;
-            double scale = style == null || style.ScaleFactor <= 0 ? 1 : style.ScaleFactor;
-            double arrow = (style == null ? 2.5 : style.ArrowSize) * scale;
-            double offset = (style == null ? 0.625 : style.ExtLineDist1) * scale;
-            double beyond = (style == null ? 1.25 : style.ExtLineDist2) * scale;
-            double gap = (style == null ? 0.625 : style.TextDist) * scale;
+            double arrow = style == null ? 2.5 : style.ArrowSize;
+            double offset = style == null ? 0.625 : style.ExtLineDist1;
+            double beyond = style == null ? 1.25 : style.ExtLineDist2;
+            double gap = style == null ? 0.625 : style.TextDist;
             bool ticks = style != null && style.ArrowName == "VDDIM_DASH";
             Picture picture = new Picture();
             picture.Text = Text;
-            picture.TextHeight = (style == null ? 2.5 : style.TextHeight) * scale;
+            picture.TextHeight = style == null ? 2.5 : style.TextHeight;
             if (IsAngular)
             {
                 if (defPoint1 == null || defPoint3 == null || defPoint4 == null)

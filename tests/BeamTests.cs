@@ -1,0 +1,345 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using VDrawI5;
+using Xunit;
+using BELSAZO.CAD.Command;
+using BELSAZO.CAD.Gui.beam;
+using BELSAZO.CAD.Gui.Column;
+
+namespace BELSAZO.Tests
+{
+    public class BeamTests
+    {
+        /// <summary>
+        /// Draws a line with the Line command on the layer.
+        /// </summary>
+        private static void Line(string strLayer, string strStart, string strEnd)
+        {
+            Cad.VDraw.ActiveDocument.Layers.Add(strLayer);
+            Cad.VDraw.ActiveDocument.ActiveLayer = strLayer;
+            Cad.Type("Line", strStart, strEnd, "");
+            Cad.VDraw.ActiveDocument.ActiveLayer = "0";
+        }
+
+        /// <summary>
+        /// A 500 x 500 column centred on the point: a closed polyline on 柱, as CHFZH draws it.
+        /// </summary>
+        private static void Column(double x, double y)
+        {
+            Cad.VDraw.ActiveDocument.Layers.Add("柱");
+            Cad.VDraw.ActiveDocument.ActiveLayer = "柱";
+            Cad.Type("PolyLine", P(x - 2.5, y - 2.5), "@5,0", "@0,5", "@-5,0", "@0,-5", "");
+            Cad.VDraw.ActiveDocument.ActiveLayer = "0";
+        }
+
+        private static string P(double x, double y)
+        {
+            return x.ToString(CultureInfo.InvariantCulture) + "," + y.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The live lines of the layer as "x1,y1 x2,y2" with the lower end first, sorted.
+        /// </summary>
+        private static List<string> Lines(string strLayer)
+        {
+            List<string> lines = new List<string>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                vdLine line = figure as vdLine;
+                if (line != null && line.LayerName == strLayer)
+                {
+                    string a = P(Math.Round(((double[])line.StartPoint)[0], 3), Math.Round(((double[])line.StartPoint)[1], 3));
+                    string b = P(Math.Round(((double[])line.EndPoint)[0], 3), Math.Round(((double[])line.EndPoint)[1], 3));
+                    lines.Add(string.CompareOrdinal(a, b) < 0 ? a + " " + b : b + " " + a);
+                }
+            }
+            lines.Sort(string.CompareOrdinal);
+            return lines;
+        }
+
+        private static List<string> Sorted(params string[] astrLines)
+        {
+            List<string> lines = new List<string>(astrLines);
+            lines.Sort(string.CompareOrdinal);
+            return lines;
+        }
+
+        private static List<T> Of<T>(IEnumerable figures) where T : vdFigure
+        {
+            List<T> list = new List<T>();
+            foreach (object figure in figures)
+            {
+                if (figure is T)
+                {
+                    list.Add((T)figure);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// A 250 beam along y = 0 from x = 0 to 60, its borders drawn on 梁.
+        /// </summary>
+        private static void Beam()
+        {
+            Line("梁", "0,1.25", "60,1.25");
+            Line("梁", "0,-1.25", "60,-1.25");
+        }
+
+        [Fact]
+        public void BeamsByAxisAreCutAtColumnsAndCleanedAtTheirCrossing()
+        {
+            Cad.NewDrawing();
+            Line("轴线", "-10,0", "70,0");
+            Line("轴线", "-10,60", "70,60");
+            Line("轴线", "0,-10", "0,70");
+            Line("轴线", "60,-10", "60,70");
+            Line("轴线", "30,-10", "30,70");
+            Column(0, 0);
+            Column(60, 0);
+            Column(0, 60);
+            Column(60, 60);
+            Cad.Type("ZHXBL", "-20,-20", "80,80");
+            Assert.Equal(Sorted(
+                "2.5,-1.25 57.5,-1.25", "2.5,1.25 28.75,1.25", "31.25,1.25 57.5,1.25",
+                "2.5,61.25 57.5,61.25", "2.5,58.75 28.75,58.75", "31.25,58.75 57.5,58.75",
+                "-1.25,2.5 -1.25,57.5", "1.25,2.5 1.25,57.5", "58.75,2.5 58.75,57.5", "61.25,2.5 61.25,57.5",
+                "28.75,1.25 28.75,58.75", "31.25,1.25 31.25,58.75"), Lines("梁"));
+        }
+
+        [Fact]
+        public void BeamByDistanceRunsParallelToTheReferenceAtTheTypedDistance()
+        {
+            Cad.NewDrawing();
+            Line("轴线", "0,-10", "0,70");
+            Cad.Type("JLJL", "0,30", "d", "3000", "5,10", "8,50");
+            Assert.Equal(Sorted("28.75,10 28.75,50", "31.25,10 31.25,50"), Lines("梁"));
+        }
+
+        [Fact]
+        public void PolyBeamTurnsIntoAnArcAndBackToALine()
+        {
+            Cad.NewDrawing();
+            Cad.Type("HZHXL", "100,0", "150,0", "a", "175,25", "150,50", "l", "100,50", "");
+            Assert.Equal(Sorted("100,-1.25 150,-1.25", "100,1.25 150,1.25", "100,48.75 150,48.75", "100,51.25 150,51.25"), Lines("梁"));
+            List<vdArc> arcs = Of<vdArc>(Cad.Figures());
+            Assert.Equal(2, arcs.Count);
+            Assert.Equal(new double[] { 150, 25 }, new double[] { ((double[])arcs[0].CenterPoint)[0], ((double[])arcs[0].CenterPoint)[1] });
+            Assert.Equal(2.5, Math.Abs(arcs[0].Radius - arcs[1].Radius), 6);
+        }
+
+        [Fact]
+        public void CopyBorderTakesTheOppositeBorderAlong()
+        {
+            Cad.NewDrawing();
+            Beam();
+            Cad.Type("FZHLX", "30,1.25", "", "0,0", "0,20");
+            Assert.Equal(Sorted("0,-1.25 60,-1.25", "0,1.25 60,1.25", "0,18.75 60,18.75", "0,21.25 60,21.25"), Lines("梁"));
+        }
+
+        [Fact]
+        public void DeleteBorderErasesOnlyBeamBorders()
+        {
+            Cad.NewDrawing();
+            Beam();
+            Line("轴线", "0,0", "60,0");
+            Cad.Type("SHCHLX", "30,1.25", "30,0", "");
+            Assert.Equal(Sorted("0,-1.25 60,-1.25"), Lines("梁"));
+            Assert.Single(Lines("轴线"));
+        }
+
+        [Fact]
+        public void JoinBorderRefusesAnAxisThenMeetsTheTwoBordersAtTheirCorner()
+        {
+            Cad.NewDrawing();
+            Line("轴线", "-20,-20", "-20,20");
+            Line("梁", "0,0", "10,0");
+            Line("梁", "20,5", "20,20");
+            Cad.Type("LJLX", "-20,0", "5,0", "20,10");
+            Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdBeamJoinBorder.invalid entity,re-select}"), Cad.History.ToString());
+            Assert.Equal(Sorted("0,0 20,0", "20,0 20,20"), Lines("梁"));
+        }
+
+        [Fact]
+        public void ModifyWidthMovesBothBordersOfTheClickedBeamAboutItsAxis()
+        {
+            Cad.NewDrawing();
+            Beam();
+            int nWait = 0;
+            EventHandler clickTheBorder = delegate
+            {
+                if (++nWait == 2)
+                {
+                    Cad.VDraw.PostCommandString("30,1.25");
+                }
+            };
+            Cad.VDraw.InputRequested += clickTheBorder;
+            Cad.Type("GBLK", "400");
+            Cad.VDraw.InputRequested -= clickTheBorder;
+            Assert.Equal(Sorted("0,-2 60,-2", "0,2 60,2"), Lines("梁"));
+        }
+
+        [Fact]
+        public void ClearSuperposeMergesOverlappingBorders()
+        {
+            Cad.NewDrawing();
+            Line("梁", "0,0", "30,0");
+            Line("梁", "20,0", "50,0");
+            Line("梁", "0,5", "50,5");
+            Cad.Type("XCHLX");
+            Assert.Equal(Sorted("0,0 50,0", "0,5 50,5"), Lines("梁"));
+        }
+
+        [Fact]
+        public void ShiftLineTypeMovesABorderToTheDashedLayerAndBack()
+        {
+            Cad.NewDrawing();
+            Beam();
+            Cad.Type("LXSHBH", "30,1.25", "");
+            Assert.Equal(Sorted("0,1.25 60,1.25"), Lines("梁_虚线"));
+            Cad.Type("LXSHBH", "30,1.25", "");
+            Assert.Empty(Lines("梁_虚线"));
+        }
+
+        [Fact]
+        public void CrossColumnDisposeCutsBordersBackToTheColumnFace()
+        {
+            Cad.NewDrawing();
+            Beam();
+            Column(60, 0);
+            Cad.Type("JXCHL", "-10,-10", "70,10");
+            Assert.Equal(Sorted("0,-1.25 57.5,-1.25", "0,1.25 57.5,1.25"), Lines("梁"));
+        }
+
+        [Fact]
+        public void DJStirrupLaysTheStirrupAlongTheChosenBeamAtTheCrossing()
+        {
+            Cad.NewDrawing();
+            Line("梁", "-20,1.25", "20,1.25");
+            Line("梁", "-20,-1.25", "20,-1.25");
+            Line("梁", "1.25,-20", "1.25,20");
+            Line("梁", "-1.25,-20", "-1.25,20");
+            Cad.Type("LDJ", "-10,1.25", "-10,-1.25", "1.25,10", "-1.25,10", "", "s", "0,10");
+            vdPolyline stirrup = Assert.Single(Of<vdPolyline>(Cad.Figures()));
+            Assert.Equal("钢筋线", stirrup.LayerName);
+            double[] box = (double[])stirrup.GetBoundingBox();
+            Assert.Equal(new double[] { -0.833, -2.917, 0.833, 2.917 }, new double[] { Math.Round(box[0], 3), Math.Round(box[1], 3), Math.Round(box[2], 3), Math.Round(box[3], 3) });
+        }
+
+        [Fact]
+        public void AdditionalStirrupRefusesASelectionWithoutBeams()
+        {
+            Cad.NewDrawing();
+            Line("轴线", "0,0", "60,0");
+            Cad.Type("FJGJ", "30,0", "");
+            Assert.Single(Cad.Figures());
+            Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
+        }
+
+        [Fact]
+        public void CentralLabelHangsItsLinesOnALeaderSquareToTheBorder()
+        {
+            Cad.NewDrawing();
+            Beam();
+            Cad.AnswerDialog<BeamCentralLabelDlg>(delegate { });
+            Cad.Type("LJZHB", "10,1.25", "14,20");
+            Assert.Equal(Sorted("10,1.25 10,20"), Lines("0"));
+            List<vdText> texts = Of<vdText>(Cad.Figures());
+            Assert.Equal(new string[] { "KL1(2) 250x600", "%%1308@100/200(2)", "2%%13120;4%%13122" }, texts.ConvertAll(t => t.TextString).ToArray());
+            Assert.Equal(4, texts[0].Height, 6);
+            Assert.Equal(3, texts[1].Height, 6);
+        }
+
+        [Fact]
+        public void InsituLabelTurnsTheTextAlongTheBorder()
+        {
+            Cad.NewDrawing();
+            Line("梁", "1.25,0", "1.25,60");
+            Cad.AnswerDialog<ColumnOrgLabelDlg>(delegate { });
+            Cad.Type("LYWB", "1.25,30", "5,30");
+            vdText text = Assert.Single(Of<vdText>(Cad.Figures()));
+            Assert.Equal("KZ1", text.TextString);
+            Assert.Equal(Math.PI / 2, text.Rotation, 6);
+            Assert.Equal(3, text.Height, 6);
+        }
+
+        [Fact]
+        public void SectionIsPlacedWithItsOutlineRebarStirrupAndDimensions()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<BeamSectionDlg>(delegate { });
+            Cad.Type("LJM", "100,100");
+            vdInsert section = Assert.Single(Of<vdInsert>(Cad.Figures()));
+            vdBlock block = Cad.VDraw.ActiveDocument.Blocks.FindName(section.BlockName);
+            Assert.Equal(4, Of<vdLine>(block).Count);
+            Assert.Equal(new string[] { "300", "600" }, Of<vdDimension>(block).ConvertAll(d => d.dimText).ToArray());
+            Assert.Equal(2 + 4 + 4, Of<vdCircle>(block).Count);
+            Assert.Equal(3, Of<vdPolyline>(block).Count);
+            Assert.Equal(new string[] { "2%%13120", "%%1308@100(2)", "4%%13122" }, Of<vdText>(block).ConvertAll(t => t.TextString).ToArray());
+            double[] box = (double[])Of<vdLine>(block)[0].GetBoundingBox();
+            Assert.Equal(10, box[2] - box[0], 6);
+        }
+
+        [Fact]
+        public void BeamMeetsWallWhileTheWallRunsThrough()
+        {
+            Cad.NewDrawing();
+            ArrayList beam = new ArrayList { Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 1.25, 0 }, new double[] { 60, 1.25, 0 }), Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, -1.25, 0 }, new double[] { 60, -1.25, 0 }) };
+            ArrayList wall = new ArrayList { Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 30, -20, 0 }, new double[] { 30, 20, 0 }), Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 32, -20, 0 }, new double[] { 32, 20, 0 }) };
+            DisposeCrossing.ExcuteCross(Cad.VDraw, beam, wall, new ArrayList());
+            Assert.Equal(Sorted("0,-1.25 30,-1.25", "0,1.25 30,1.25", "32,-1.25 60,-1.25", "32,1.25 60,1.25", "30,-20 30,20", "32,-20 32,20"), Lines("0"));
+        }
+
+        [Fact]
+        public void TwoBeamsMeetingAtTheirEndsCloseTheCorner()
+        {
+            Cad.NewDrawing();
+            ArrayList beams = new ArrayList();
+            beams.Add(Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 1.25, 0 }, new double[] { 60, 1.25, 0 }));
+            beams.Add(Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, -1.25, 0 }, new double[] { 60, -1.25, 0 }));
+            beams.Add(Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 58.75, 0, 0 }, new double[] { 58.75, 40, 0 }));
+            beams.Add(Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 61.25, 0, 0 }, new double[] { 61.25, 40, 0 }));
+            DisposeCrossing.ExcuteCross(Cad.VDraw, beams, new ArrayList(), new ArrayList());
+            Assert.Equal(Sorted("0,-1.25 61.25,-1.25", "0,1.25 58.75,1.25", "58.75,1.25 58.75,40", "61.25,-1.25 61.25,40"), Lines("0"));
+        }
+
+        [Fact]
+        public void ABorderPassingThroughAColumnIsOpened()
+        {
+            Cad.NewDrawing();
+            Beam();
+            Column(30, 0);
+            Cad.Type("JXCHL", "-10,-10", "70,10");
+            Assert.Equal(Sorted("0,-1.25 27.5,-1.25", "0,1.25 27.5,1.25", "32.5,-1.25 60,-1.25", "32.5,1.25 60,1.25"), Lines("梁"));
+        }
+
+        [Fact]
+        public void ABorderPairsWithItsNearestParallel()
+        {
+            Cad.NewDrawing();
+            vdLine a = Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 0, 0 }, new double[] { 60, 0, 0 });
+            vdLine b = Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 2.5, 0 }, new double[] { 60, 2.5, 0 });
+            vdLine c = Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 8, 0 }, new double[] { 60, 8, 0 });
+            LineEntity beam = (LineEntity)Assert.Single(DisposeCrossing.GetAllLineEntity(new ArrayList { a, c, b }));
+            Assert.Equal(2.5, beam.Width, 6);
+        }
+
+        [Fact]
+        public void TheMostFrequentWidthIsTriedFirstWhenFindingTheOppositeBorder()
+        {
+            Cad.NewDrawing();
+            ArrayList borders = new ArrayList();
+            foreach (double y in new double[] { 0, 2.5, 20, 22.5, 40, 44 })
+            {
+                Cad.VDraw.ActiveDocument.ActiveLayer = "梁";
+                borders.Add(Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, y, 0 }, new double[] { 60, y, 0 }));
+            }
+            ArrayList widths = BeamOperate.SearchBeamWidth(borders);
+            Assert.Equal(2.5, (double)widths[0], 6);
+            Assert.Same(borders[3], BeamOperate.FindOptimalOtherBeamBorder((vdFigure)borders[2], widths, borders));
+            Assert.Same(borders[5], BeamOperate.FindOptimalOtherBeamBorder((vdFigure)borders[4], 4, borders));
+        }
+    }
+}
