@@ -121,7 +121,7 @@ namespace BELSAZO.CAD.Command
             // the input checked to be a position. Other input goes straight to the engine.
             if (1 == this.nStep)
             {
-                int nLineType = AbstractParameterDesignCmd.CheckRegEx(strIn, "Position");
+                int nLineType = this.CheckRegEx(strIn, "Position");
 
                 // A result below 1 means the text is not a position, so it is rejected with a
                 // message and not posted.
@@ -273,6 +273,8 @@ namespace BELSAZO.CAD.Command
                 this.DrawStair();
 
                 this.DrawSection();
+                if (BELSAZO.CAD.Command.CmdStairBeam.bMirror)
+                    this.axvdpro.CommandAction.CmdMirror(mysel, new double[] { 0, 0, 0 }, new double[] { 0, 1, 0 }, "N");
 
                 // Every entity drawn above was added to mysel. Cutting the selection moves the
                 // whole sheet to the clipboard, and pasting lets the user place it.

@@ -168,7 +168,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Beam();
             int nWait = 0;
-            EventHandler clickTheBorder = delegate
+            System.ComponentModel.HandledEventHandler clickTheBorder = delegate
             {
                 if (++nWait == 2)
                 {

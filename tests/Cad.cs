@@ -43,6 +43,8 @@ namespace BELSAZO.Tests
         /// </summary>
         public static AxVDraw NewDrawing()
         {
+            // Input a failed test left unread must not reach the next test's commands.
+            ((System.Collections.Generic.Queue<string>)typeof(CmdMgr).GetField("typedLines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CmdMgr.Instance)).Clear();
             Type("New");
             History.Clear();
             return VDraw;
@@ -98,6 +100,38 @@ namespace BELSAZO.Tests
                 }
             }
             return figures.ToArray();
+        }
+
+        /// <summary>
+        /// Sets the members of the modeless dialog of type T with fill at the first prompt that
+        /// the running command shows while the dialog is open, as a user does before a pick.
+        /// </summary>
+        public static void FillModeless<T>(System.Action<T> fill) where T : System.Windows.Forms.Form
+        {
+            System.Action<string> onPrompt = null;
+            onPrompt = delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    T dialog = form as T;
+                    if (dialog != null && dialog.Visible && !dialog.Modal)
+                    {
+                        BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged -= onPrompt;
+                        fill(dialog);
+                        return;
+                    }
+                }
+            };
+            BELSAZO.CAD.Command.Msg.msgPromptChange.PromptChanged += onPrompt;
+        }
+
+        /// <summary>
+        /// A private control of a dialog by its field name, for a test to type into or choose in
+        /// as a user would.
+        /// </summary>
+        public static T Field<T>(System.Windows.Forms.Form dialog, string strName) where T : System.Windows.Forms.Control
+        {
+            return (T)dialog.GetType().GetField(strName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
         }
     }
 }

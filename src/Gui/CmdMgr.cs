@@ -68,7 +68,8 @@ namespace BELSAZO.CAD.Gui
 
         /// <summary>
         /// Starts the command registered under that ID with the CommandService, else the command
-        /// of that ID.
+        /// of that ID. A command that ran inside a running one that goes on hands the command
+        /// line back to it.
         /// </summary>
         public void Run(string cmdId)
         {
@@ -77,9 +78,14 @@ namespace BELSAZO.CAD.Gui
             {
                 command = (AbstractCommand)GetCommand(cmdId);
             }
+            ICADCmd outer = CurCmd;
             if (command != null)
             {
                 command.Run();
+            }
+            if (outer != null && CurCmd == null && !outer.IsTerminate)
+            {
+                CurCmd = outer;
             }
         }
 
@@ -138,21 +144,16 @@ namespace BELSAZO.CAD.Gui
 
         /// <summary>
         /// Called when the drawing control waits: enters the next typed-ahead line, if any, and
-        /// goes on while the command keeps a line to itself (a keyword) and the wait still waits.
+        /// tells whether it did.
         /// </summary>
-        public void FeedInput()
+        public bool FeedInput()
         {
-            IWorkbenchWindow window = WorkbenchSingleton.Workbench.WorkbenchLayout.ActiveWorkbenchwindow;
-            VDrawControl control = window == null ? null : window.ActiveViewContent.Control as VDrawControl;
-            do
+            if (typedLines.Count > 0 && CurCmd != null)
             {
-                if (typedLines.Count == 0 || CurCmd == null)
-                {
-                    return;
-                }
                 InputLine(typedLines.Dequeue());
+                return true;
             }
-            while (control != null && control.VDraw.IsWaitingForInput);
+            return false;
         }
     }
 }
