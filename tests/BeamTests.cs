@@ -24,14 +24,12 @@ namespace BELSAZO.Tests
         }
 
         /// <summary>
-        /// A 500 x 500 column centred on the point: a closed polyline on 柱, as CHFZH draws it.
+        /// 500 x 500 columns placed with CHFZH at the points.
         /// </summary>
-        private static void Column(double x, double y)
+        private static void Columns(params string[] astrPoints)
         {
-            Cad.VDraw.ActiveDocument.Layers.Add("柱");
-            Cad.VDraw.ActiveDocument.ActiveLayer = "柱";
-            Cad.Type("PolyLine", P(x - 2.5, y - 2.5), "@5,0", "@0,5", "@-5,0", "@0,-5", "");
-            Cad.VDraw.ActiveDocument.ActiveLayer = "0";
+            Cad.AnswerDialog<AddRectColDlg>(delegate { });
+            Cad.Type("CHFZH", astrPoints);
         }
 
         private static string P(double x, double y)
@@ -97,10 +95,7 @@ namespace BELSAZO.Tests
             Line("轴线", "0,-10", "0,70");
             Line("轴线", "60,-10", "60,70");
             Line("轴线", "30,-10", "30,70");
-            Column(0, 0);
-            Column(60, 0);
-            Column(0, 60);
-            Column(60, 60);
+            Columns("0,0", "60,0", "0,60", "60,60");
             Cad.Type("ZHXBL", "-20,-20", "80,80");
             Assert.Equal(Sorted(
                 "2.5,-1.25 57.5,-1.25", "2.5,1.25 28.75,1.25", "31.25,1.25 57.5,1.25",
@@ -208,7 +203,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Beam();
-            Column(60, 0);
+            Columns("60,0");
             Cad.Type("JXCHL", "-10,-10", "70,10");
             Assert.Equal(Sorted("0,-1.25 57.5,-1.25", "0,1.25 57.5,1.25"), Lines("梁"));
         }
@@ -310,7 +305,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Beam();
-            Column(30, 0);
+            Columns("30,0");
             Cad.Type("JXCHL", "-10,-10", "70,10");
             Assert.Equal(Sorted("0,-1.25 27.5,-1.25", "0,1.25 27.5,1.25", "32.5,-1.25 60,-1.25", "32.5,1.25 60,1.25"), Lines("梁"));
         }
