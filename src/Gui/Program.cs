@@ -12,6 +12,12 @@ namespace BELSAZO.CAD.Gui
         public static void Main()
         {
             Application.EnableVisualStyles();
+            // A command that fails is reported in the history and ends; the program goes on.
+            Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                CmdMgr.CurCmd = null;
+                BELSAZO.CAD.Command.Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(e.Exception.Message + "\n");
+            };
             RegisterServices();
             new AutoStartCADCommands().Run();
         }
