@@ -143,7 +143,7 @@ namespace BELSAZO.Tests
         {
             GridWalls();
             int nWait = 0;
-            EventHandler clickTheBorder = delegate
+            System.ComponentModel.HandledEventHandler clickTheBorder = delegate
             {
                 if (++nWait == 2)
                 {
