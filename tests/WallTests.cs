@@ -29,21 +29,34 @@ namespace BELSAZO.Tests
         }
 
         /// <summary>
-        /// The wall lines as "x1,y1 x2,y2" rounded to whole units, sorted.
+        /// A line as "x1,y1 x2,y2" rounded to whole units.
+        /// </summary>
+        private static string Text(vdLine line)
+        {
+            double[] a = (double[])line.StartPoint;
+            double[] b = (double[])line.EndPoint;
+            return string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0);
+        }
+
+        private static List<vdLine> WallLines()
+        {
+            List<vdLine> lines = new List<vdLine>();
+            foreach (vdFigure figure in Cad.Figures())
+            {
+                if (figure is vdLine && figure.LayerName == "墙")
+                {
+                    lines.Add((vdLine)figure);
+                }
+            }
+            return lines;
+        }
+
+        /// <summary>
+        /// The wall lines as text, sorted.
         /// </summary>
         private static List<string> Walls()
         {
-            List<string> lines = new List<string>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                vdLine line = figure as vdLine;
-                if (line != null && line.LayerName == "墙")
-                {
-                    double[] a = (double[])line.StartPoint;
-                    double[] b = (double[])line.EndPoint;
-                    lines.Add(string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0));
-                }
-            }
+            List<string> lines = WallLines().ConvertAll(Text);
             lines.Sort(string.CompareOrdinal);
             return lines;
         }
@@ -57,20 +70,7 @@ namespace BELSAZO.Tests
 
         private static vdLine WallAt(string strLine)
         {
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                vdLine line = figure as vdLine;
-                if (line != null && line.LayerName == "墙")
-                {
-                    double[] a = (double[])line.StartPoint;
-                    double[] b = (double[])line.EndPoint;
-                    if (string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0) == strLine)
-                    {
-                        return line;
-                    }
-                }
-            }
-            return null;
+            return WallLines().Find(line => Text(line) == strLine);
         }
 
         [Fact]
