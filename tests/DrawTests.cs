@@ -38,11 +38,6 @@ namespace BELSAZO.Tests
             }
         }
 
-        private static void Box(Form dialog, string strField, string strText)
-        {
-            ((TextBox)dialog.GetType().GetField(strField, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog)).Text = strText;
-        }
-
         private static bool Told(string strKey)
         {
             return Cad.History.ToString().Contains(Cad.Text("${res:" + strKey + "}"));
@@ -212,9 +207,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "10,0", "10,10", "");
             Cad.Type("Select", "5,0", "10,5", "");
-            Cad.AnswerDialog<MakeBlockDialog>(d => Box(d, "textBoxBlockName", "B1"));
+            Cad.AnswerDialog<MakeBlockDialog>(d => Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B1");
             Cad.Type("MakeBlock");
-            Cad.AnswerDialog<InsertBlockDialog>(d => { Box(d, "textBoxXScale", "2"); Box(d, "textBoxRotation", "90"); });
+            Cad.AnswerDialog<InsertBlockDialog>(d => { Cad.Field<TextBox>(d, "textBoxXScale").Text = "2"; Cad.Field<TextBox>(d, "textBoxRotation").Text = "90"; });
             Cad.Type("InsertBlock", "abc", "200,100");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
             vdInsert insert = Assert.Single(Of<vdInsert>());
@@ -228,11 +223,11 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "10,0", "");
-            Cad.AnswerDialog<DefAttribDialog>(d => Box(d, "textBoxTextRotation", "90"));
+            Cad.AnswerDialog<DefAttribDialog>(d => Cad.Field<TextBox>(d, "textBoxTextRotation").Text = "90");
             Cad.Type("DefineAttribute", "abc", "5,5");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
             Cad.Type("Select", "5,0", "5,6", "");
-            Cad.AnswerDialog<MakeBlockDialog>(d => Box(d, "textBoxBlockName", "B2"));
+            Cad.AnswerDialog<MakeBlockDialog>(d => Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B2");
             Cad.Type("MakeBlock");
             Cad.AnswerDialog<InsertBlockDialog>(d => { });
             Cad.Type("InsertBlock", "100,0", "Beam1");
@@ -251,7 +246,7 @@ namespace BELSAZO.Tests
             Cad.Type("Select", "5,0", "");
             Cad.AnswerDialogs<MakeBlockDialog>(
                 d => { d.IsPickingBasePoint = true; d.DialogResult = DialogResult.Cancel; },
-                d => { Box(d, "textBoxBlockName", "B3"); d.DialogResult = DialogResult.OK; });
+                d => { Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B3"; d.DialogResult = DialogResult.OK; });
             Cad.Type("MakeBlock", "abc", "10,0");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
             Near(new double[] { 10, 0, 0 }, Cad.VDraw.ActiveDocument.Blocks.FindName("B3").origin);

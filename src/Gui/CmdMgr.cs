@@ -7,6 +7,7 @@ using BELSAZO.CAD.Command;
 using Msg = BELSAZO.CAD.Command.Msg;
 using BELSAZO.MAF.AddInSystem.Services;
 using BELSAZO.MAF.AddInSystem.AddIns.Codons;
+using BELSAZO.MAF.Base.GUI.Dialogs;
 
 namespace BELSAZO.CAD.Gui
 {
@@ -57,18 +58,23 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// The command of that ID or class name, or null.
+        /// The command of that ID, class name or shortcut (ShortCutDefDlg), or null.
         /// </summary>
         public ICADCmd GetCommand(string strName)
         {
             ICADCmd cmd;
-            commands.TryGetValue(strName.Trim().ToLower(), out cmd);
+            string strID;
+            if (!commands.TryGetValue(strName.Trim().ToLower(), out cmd) && ShortCutDefDlg.ReadShortCuts().TryGetValue(strName.Trim().ToLower(), out strID))
+            {
+                commands.TryGetValue(strID.ToLower(), out cmd);
+            }
             return cmd;
         }
 
         /// <summary>
         /// Starts the command registered under that ID with the CommandService, else the command
-        /// of that ID.
+        /// of that ID. A command that ran inside a running one that goes on hands the command
+        /// line back to it.
         /// </summary>
         public void Run(string cmdId)
         {
@@ -77,9 +83,14 @@ namespace BELSAZO.CAD.Gui
             {
                 command = (AbstractCommand)GetCommand(cmdId);
             }
+            ICADCmd outer = CurCmd;
             if (command != null)
             {
                 command.Run();
+            }
+            if (outer != null && CurCmd == null && !outer.IsTerminate)
+            {
+                CurCmd = outer;
             }
         }
 
