@@ -97,7 +97,7 @@ namespace BELSAZO.Tests
             Cad.Type("Ellipse", "0,0", "0,100", "abc", "20");
             Assert.True(Told("CMD.Prompt.Need Numerical Distance Or The Second Point"));
             vdEllipse ellipse = Assert.Single(Of<vdEllipse>());
-            Near(new double[] { -20, 0, 20, 100 }, (double[])ellipse.GetBoundingBox());
+            Near(new double[] { -20, 0, 20, 100 }, ellipse.GetBoundingBox());
         }
 
         [Fact]
@@ -107,7 +107,7 @@ namespace BELSAZO.Tests
             Cad.Type("Rect", "abc", "0,0", "100,50");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
             vdPolyline rect = Assert.Single(Of<vdPolyline>());
-            Near(new double[] { 0, 0, 100, 50 }, (double[])rect.GetBoundingBox());
+            Near(new double[] { 0, 0, 100, 50 }, rect.GetBoundingBox());
         }
 
         [Fact]
@@ -120,9 +120,7 @@ namespace BELSAZO.Tests
             Assert.Equal(7, hexagon.GetNumVerticies());
             for (int i = 0; i < 6; i++)
             {
-                double[] p = (double[])hexagon.GetVertexAt(i);
-                Assert.Equal(50, Math.Sqrt(p[0] * p[0] + p[1] * p[1]), 9);
-                Assert.Equal(i * Math.PI / 3, Math.Atan2(p[1], p[0]) + (i > 3 ? 2 * Math.PI : 0), 9);
+                Near(new double[] { 50 * Math.Cos(i * Math.PI / 3), 50 * Math.Sin(i * Math.PI / 3) }, hexagon.GetVertexAt(i));
             }
         }
 
@@ -214,7 +212,7 @@ namespace BELSAZO.Tests
             Assert.True(Told("CMD.Prompt.Invalid Point"));
             vdInsert insert = Assert.Single(Of<vdInsert>());
             Assert.Equal("B1", insert.BlockName);
-            Near(new double[] { 180, 100, 200, 120 }, (double[])insert.GetBoundingBox());
+            Near(new double[] { 180, 100, 200, 120 }, insert.GetBoundingBox());
             Assert.Equal(2, Of<vdLine>().Length);
         }
 
@@ -239,17 +237,24 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void MakeBlockPicksItsBasePointAndRefusesText()
+        public void MakeBlockPicksItsBasePointRefusingTextAndConvertsTheLine()
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "10,0", "");
             Cad.Type("Select", "5,0", "");
             Cad.AnswerDialogs<MakeBlockDialog>(
                 d => { d.IsPickingBasePoint = true; d.DialogResult = DialogResult.Cancel; },
-                d => { Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B3"; d.DialogResult = DialogResult.OK; });
+                d =>
+                {
+                    Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B3";
+                    Cad.Field<ComboBox>(d, "comboBoxSource").SelectedIndex = 1;
+                    d.DialogResult = DialogResult.OK;
+                });
             Cad.Type("MakeBlock", "abc", "10,0");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
             Near(new double[] { 10, 0, 0 }, Cad.VDraw.ActiveDocument.Blocks.FindName("B3").origin);
+            vdInsert insert = (vdInsert)Assert.Single(Cad.Figures());
+            Near(new double[] { 0, 0, 10, 0 }, insert.GetBoundingBox());
         }
 
         [Fact]
