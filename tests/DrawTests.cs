@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using VDrawI5;
 using Xunit;
@@ -12,15 +13,7 @@ namespace BELSAZO.Tests
     {
         private static T[] Of<T>() where T : vdFigure
         {
-            List<T> found = new List<T>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is T)
-                {
-                    found.Add((T)figure);
-                }
-            }
-            return found.ToArray();
+            return Cad.Figures().OfType<T>().ToArray();
         }
 
         private static double[] XY(object point)
