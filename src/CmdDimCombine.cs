@@ -114,8 +114,11 @@ namespace BELSAZO.CAD.Command
 
         public override void AfterExecute()
         {
-            dim1.HighLight=VdConstHighLight.VdConstHighLightOff;
-            dim1.Invalidate();
+            if(dim1!=null)
+            {
+                dim1.HighLight=VdConstHighLight.VdConstHighLightOff;
+                dim1.Invalidate();
+            }
             base.AfterExecute();
         }
 

@@ -17,12 +17,37 @@ namespace BELSAZO.Tests
     public static class Cad
     {
         public static readonly StringBuilder History = new StringBuilder();
+        private static readonly System.Collections.Generic.Queue<string> typedLines = new System.Collections.Generic.Queue<string>();
+        private static readonly System.Collections.Generic.List<AxVDraw> fedControls = new System.Collections.Generic.List<AxVDraw>();
 
         static Cad()
         {
             Program.RegisterServices();
             CADDrawingViewShell.CreateWorkbench();
             BELSAZO.CAD.Command.Msg.msgDisplayHistoricalInfo.HistoricalInfoDisplayed += delegate(string s) { History.Append(s); };
+            FeedActiveDrawing();
+            WorkbenchSingleton.Workbench.ActiveWorkbenchWindowChanged += delegate { FeedActiveDrawing(); };
+        }
+
+        /// <summary>
+        /// Whenever a drawing control of the running command waits, the next queued line is
+        /// entered at the command line, as a user would type it.
+        /// </summary>
+        private static void FeedActiveDrawing()
+        {
+            if (WorkbenchSingleton.Workbench.WorkbenchLayout.ActiveWorkbenchwindow == null || fedControls.Contains(VDraw))
+            {
+                return;
+            }
+            fedControls.Add(VDraw);
+            VDraw.InputRequested += delegate(object sender, System.ComponentModel.HandledEventArgs e)
+            {
+                if (typedLines.Count > 0 && CmdMgr.CurCmd != null)
+                {
+                    CmdMgr.Instance.InputLine(typedLines.Dequeue());
+                    e.Handled = true;
+                }
+            };
         }
 
         public static AxVDraw VDraw
@@ -44,7 +69,7 @@ namespace BELSAZO.Tests
         public static AxVDraw NewDrawing()
         {
             // Input a failed test left unread must not reach the next test's commands.
-            ((System.Collections.Generic.Queue<string>)typeof(CmdMgr).GetField("typedLines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(CmdMgr.Instance)).Clear();
+            typedLines.Clear();
             Type("New");
             History.Clear();
             return VDraw;
@@ -55,7 +80,10 @@ namespace BELSAZO.Tests
         /// </summary>
         public static void Type(string strCommand, params string[] astrInput)
         {
-            CmdMgr.Instance.QueueInput(astrInput);
+            foreach (string strLine in astrInput)
+            {
+                typedLines.Enqueue(strLine);
+            }
             CmdMgr.Instance.InputLine(strCommand);
         }
 

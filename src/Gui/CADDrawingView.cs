@@ -9,8 +9,7 @@ namespace BELSAZO.CAD.Gui
 {
     /// <summary>
     /// A drawing view: one drawing control. It passes the control's prompts through the running
-    /// command's ConvertPrompt to the prompt line, its rubber-band frames to the command, and its
-    /// waits for input to the typed-ahead lines of CmdMgr.
+    /// command's ConvertPrompt to the prompt line, and its rubber-band frames to the command.
     /// </summary>
     public class CADDrawingView : IViewContent
     {
@@ -26,7 +25,6 @@ namespace BELSAZO.CAD.Gui
             AxVDraw vdraw = control.VDraw;
             vdraw.PromptChanged += new PromptEventHandler(VDraw_PromptChanged);
             vdraw.CommandActionDraw += new _DVdrawEvents_CommandActionDrawEventHandler(Msg.msgVDrawCommandActionDraw.OnCommandActionDraw);
-            vdraw.InputRequested += delegate(object sender, System.ComponentModel.HandledEventArgs e) { e.Handled = CmdMgr.Instance.FeedInput(); };
         }
 
         public string Title

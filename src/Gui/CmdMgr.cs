@@ -20,7 +20,6 @@ namespace BELSAZO.CAD.Gui
     {
         private static CmdMgr instance;
         private Dictionary<string, ICADCmd> commands = new Dictionary<string, ICADCmd>();
-        private Queue<string> typedLines = new Queue<string>();
 
         public static ICADCmd CurCmd { get; set; }
 
@@ -133,32 +132,6 @@ namespace BELSAZO.CAD.Gui
                 return;
             }
             cmd.Run();
-        }
-
-        /// <summary>
-        /// Lines typed ahead, handed to the running command when the drawing control waits for
-        /// input.
-        /// </summary>
-        public void QueueInput(params string[] astrLines)
-        {
-            foreach (string strLine in astrLines)
-            {
-                typedLines.Enqueue(strLine);
-            }
-        }
-
-        /// <summary>
-        /// Called when the drawing control waits: enters the next typed-ahead line, if any, and
-        /// tells whether it did.
-        /// </summary>
-        public bool FeedInput()
-        {
-            if (typedLines.Count > 0 && CurCmd != null)
-            {
-                InputLine(typedLines.Dequeue());
-                return true;
-            }
-            return false;
         }
     }
 }
