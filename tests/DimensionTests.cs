@@ -130,6 +130,14 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void CombineCancelledAtTheFirstPickEndsCleanly()
+        {
+            Cad.NewDrawing();
+            Cad.Type("BZHHB", "");
+            Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
+        }
+
+        [Fact]
         public void DimensionIsDividedIntoThree()
         {
             Cad.NewDrawing();
