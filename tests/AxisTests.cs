@@ -7,43 +7,14 @@ namespace BELSAZO.Tests
 {
     public class AxisTests
     {
-        private static List<T> Of<T>() where T : vdFigure
-        {
-            List<T> figures = new List<T>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is T)
-                {
-                    figures.Add((T)figure);
-                }
-            }
-            return figures;
-        }
-
-        /// <summary>
-        /// Each line as "x1,y1 x2,y2" rounded to whole units, sorted.
-        /// </summary>
-        private static List<string> Lines()
-        {
-            List<string> lines = new List<string>();
-            foreach (vdLine line in Of<vdLine>())
-            {
-                double[] a = (double[])line.StartPoint;
-                double[] b = (double[])line.EndPoint;
-                lines.Add(string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0));
-            }
-            lines.Sort(string.CompareOrdinal);
-            return lines;
-        }
-
         [Fact]
         public void SingleAxisGoesOnTheAxisLayer()
         {
             Cad.NewDrawing();
             Cad.Type("DGZHW", "0,0", "100,0");
-            vdLine axis = Assert.Single(Of<vdLine>());
+            vdLine axis = Assert.Single(Cad.Figures<vdLine>());
             Assert.Equal("轴线", axis.LayerName);
-            Assert.Equal(new List<string> { "0,0 100,0" }, Lines());
+            Assert.Equal(new List<string> { "0,0 100,0" }, Cad.Lines());
             Assert.Equal("0", (string)Cad.VDraw.ActiveDocument.ActiveLayer);
         }
 
@@ -59,7 +30,7 @@ namespace BELSAZO.Tests
             {
                 "-10,110 210,110", "-10,20 210,20", "-10,65 210,65",
                 "10,0 10,130", "130,0 130,130", "190,0 190,130", "70,0 70,130"
-            }, Lines());
+            }, Cad.Lines());
             Assert.All(Cad.Figures(), f => Assert.Equal("轴线", f.LayerName));
         }
 
@@ -69,10 +40,10 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.AnswerDialog<BELSAZO.CAD.Gui.Axis.AddArcAxisDlg>(delegate { });
             Cad.Type("YHZHW", "0,0");
-            List<vdArc> arcs = Of<vdArc>();
+            List<vdArc> arcs = Cad.Figures<vdArc>();
             Assert.Equal(new double[] { 60, 105, 150 }, arcs.ConvertAll(a => a.Radius).ToArray());
             Assert.All(arcs, a => Assert.Equal(Math.PI / 3, a.EndAngle - a.StartAngle, 9));
-            List<vdLine> radials = Of<vdLine>();
+            List<vdLine> radials = Cad.Figures<vdLine>();
             Assert.Equal(5, radials.Count);
             for (int i = 0; i < 5; i++)
             {
@@ -89,7 +60,7 @@ namespace BELSAZO.Tests
             Cad.Type("Line", "0,0", "100,0", "");
             Cad.Type("DGZHW", "0,10", "100,10");
             Cad.Type("SHCHZHX", "50,0", "50,10", "");
-            Assert.Equal(new List<string> { "0,0 100,0" }, Lines());
+            Assert.Equal(new List<string> { "0,0 100,0" }, Cad.Lines());
         }
 
         [Fact]
@@ -100,7 +71,7 @@ namespace BELSAZO.Tests
             Cad.Type("DGZHW", "20,0", "80,0");
             Cad.Type("DGZHW", "0,10", "100,10");
             Cad.Type("XCHZHX");
-            Assert.Equal(new List<string> { "0,0 100,0", "0,10 100,10" }, Lines());
+            Assert.Equal(new List<string> { "0,0 100,0", "0,10 100,10" }, Cad.Lines());
             Assert.Contains(Cad.Text("${res:CMD.Prompt.Arc.delete number}") + "1", Cad.History.ToString());
         }
 
@@ -111,7 +82,7 @@ namespace BELSAZO.Tests
             Cad.Type("DGZHW", "0,0", "100,0");
             Cad.Type("TJZHX", "50,0", "abc", "30,-15", "");
             Assert.Contains(Cad.Text("${res:CMD.Prompt.Offset.Need Distance Or Two Point Or Parameter}"), Cad.History.ToString());
-            Assert.Equal(new List<string> { "0,-15 100,-15", "0,0 100,0" }, Lines());
+            Assert.Equal(new List<string> { "0,-15 100,-15", "0,0 100,0" }, Cad.Lines());
             Assert.All(Cad.Figures(), f => Assert.Equal("轴线", f.LayerName));
         }
 
@@ -123,7 +94,7 @@ namespace BELSAZO.Tests
             Cad.Type("DGZHW", "45,-5", "55,-5");
             Cad.Type("Line", "0,5", "100,5", "");
             Cad.Type("ZHXJC", "40,-10", "60,10");
-            Assert.Equal(new List<string> { "0,0 40,0", "0,5 100,5", "60,0 100,0" }, Lines());
+            Assert.Equal(new List<string> { "0,0 40,0", "0,5 100,5", "60,0 100,0" }, Cad.Lines());
         }
     }
 }

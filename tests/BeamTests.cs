@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
+using System.Linq;
 using VDrawI5;
 using Xunit;
 using BELSAZO.CAD.Command;
@@ -32,51 +32,6 @@ namespace BELSAZO.Tests
             Cad.Type("CHFZH", astrPoints);
         }
 
-        private static string P(double x, double y)
-        {
-            return x.ToString(CultureInfo.InvariantCulture) + "," + y.ToString(CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>
-        /// The live lines of the layer as "x1,y1 x2,y2" with the lower end first, sorted.
-        /// </summary>
-        private static List<string> Lines(string strLayer)
-        {
-            List<string> lines = new List<string>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                vdLine line = figure as vdLine;
-                if (line != null && line.LayerName == strLayer)
-                {
-                    string a = P(Math.Round(((double[])line.StartPoint)[0], 3), Math.Round(((double[])line.StartPoint)[1], 3));
-                    string b = P(Math.Round(((double[])line.EndPoint)[0], 3), Math.Round(((double[])line.EndPoint)[1], 3));
-                    lines.Add(string.CompareOrdinal(a, b) < 0 ? a + " " + b : b + " " + a);
-                }
-            }
-            lines.Sort(string.CompareOrdinal);
-            return lines;
-        }
-
-        private static List<string> Sorted(params string[] astrLines)
-        {
-            List<string> lines = new List<string>(astrLines);
-            lines.Sort(string.CompareOrdinal);
-            return lines;
-        }
-
-        private static List<T> Of<T>(IEnumerable figures) where T : vdFigure
-        {
-            List<T> list = new List<T>();
-            foreach (object figure in figures)
-            {
-                if (figure is T)
-                {
-                    list.Add((T)figure);
-                }
-            }
-            return list;
-        }
-
         /// <summary>
         /// A 250 beam along y = 0 from x = 0 to 60, its borders drawn on 梁.
         /// </summary>
@@ -97,11 +52,11 @@ namespace BELSAZO.Tests
             Line("轴线", "30,-10", "30,70");
             Columns("0,0", "60,0", "0,60", "60,60");
             Cad.Type("ZHXBL", "-20,-20", "80,80");
-            Assert.Equal(Sorted(
+            Assert.Equal(Cad.Sorted(
                 "2.5,-1.25 57.5,-1.25", "2.5,1.25 28.75,1.25", "31.25,1.25 57.5,1.25",
                 "2.5,61.25 57.5,61.25", "2.5,58.75 28.75,58.75", "31.25,58.75 57.5,58.75",
                 "-1.25,2.5 -1.25,57.5", "1.25,2.5 1.25,57.5", "58.75,2.5 58.75,57.5", "61.25,2.5 61.25,57.5",
-                "28.75,1.25 28.75,58.75", "31.25,1.25 31.25,58.75"), Lines("梁"));
+                "28.75,1.25 28.75,58.75", "31.25,1.25 31.25,58.75"), Cad.Lines("梁"));
         }
 
         [Fact]
@@ -110,7 +65,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Line("轴线", "0,-10", "0,70");
             Cad.Type("JLJL", "0,30", "d", "3000", "5,10", "8,50");
-            Assert.Equal(Sorted("28.75,10 28.75,50", "31.25,10 31.25,50"), Lines("梁"));
+            Assert.Equal(Cad.Sorted("28.75,10 28.75,50", "31.25,10 31.25,50"), Cad.Lines("梁"));
         }
 
         [Fact]
@@ -118,10 +73,10 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("HZHXL", "100,0", "150,0", "a", "175,25", "150,50", "l", "100,50", "");
-            Assert.Equal(Sorted("100,-1.25 150,-1.25", "100,1.25 150,1.25", "100,48.75 150,48.75", "100,51.25 150,51.25"), Lines("梁"));
-            List<vdArc> arcs = Of<vdArc>(Cad.Figures());
+            Assert.Equal(Cad.Sorted("100,-1.25 150,-1.25", "100,1.25 150,1.25", "100,48.75 150,48.75", "100,51.25 150,51.25"), Cad.Lines("梁"));
+            List<vdArc> arcs = Cad.Figures<vdArc>();
             Assert.Equal(2, arcs.Count);
-            Assert.Equal(new double[] { 150, 25 }, new double[] { ((double[])arcs[0].CenterPoint)[0], ((double[])arcs[0].CenterPoint)[1] });
+            Assert.Equal(new double[] { 150, 25 }, Cad.XY(arcs[0].CenterPoint));
             Assert.Equal(2.5, Math.Abs(arcs[0].Radius - arcs[1].Radius), 6);
         }
 
@@ -131,7 +86,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Beam();
             Cad.Type("FZHLX", "30,1.25", "", "0,0", "0,20");
-            Assert.Equal(Sorted("0,-1.25 60,-1.25", "0,1.25 60,1.25", "0,18.75 60,18.75", "0,21.25 60,21.25"), Lines("梁"));
+            Assert.Equal(Cad.Sorted("0,-1.25 60,-1.25", "0,1.25 60,1.25", "0,18.75 60,18.75", "0,21.25 60,21.25"), Cad.Lines("梁"));
         }
 
         [Fact]
@@ -141,8 +96,8 @@ namespace BELSAZO.Tests
             Beam();
             Line("轴线", "0,0", "60,0");
             Cad.Type("SHCHLX", "30,1.25", "30,0", "");
-            Assert.Equal(Sorted("0,-1.25 60,-1.25"), Lines("梁"));
-            Assert.Single(Lines("轴线"));
+            Assert.Equal(Cad.Sorted("0,-1.25 60,-1.25"), Cad.Lines("梁"));
+            Assert.Single(Cad.Lines("轴线"));
         }
 
         [Fact]
@@ -154,7 +109,7 @@ namespace BELSAZO.Tests
             Line("梁", "20,5", "20,20");
             Cad.Type("LJLX", "-20,0", "5,0", "20,10");
             Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdBeamJoinBorder.invalid entity,re-select}"), Cad.History.ToString());
-            Assert.Equal(Sorted("0,0 20,0", "20,0 20,20"), Lines("梁"));
+            Assert.Equal(Cad.Sorted("0,0 20,0", "20,0 20,20"), Cad.Lines("梁"));
         }
 
         [Fact]
@@ -162,18 +117,8 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Beam();
-            int nWait = 0;
-            System.ComponentModel.HandledEventHandler clickTheBorder = delegate
-            {
-                if (++nWait == 2)
-                {
-                    Cad.VDraw.PostCommandString("30,1.25");
-                }
-            };
-            Cad.VDraw.InputRequested += clickTheBorder;
-            Cad.Type("GBLK", "400");
-            Cad.VDraw.InputRequested -= clickTheBorder;
-            Assert.Equal(Sorted("0,-2 60,-2", "0,2 60,2"), Lines("梁"));
+            Cad.TypeThenClick("30,1.25", "GBLK", "400");
+            Assert.Equal(Cad.Sorted("0,-2 60,-2", "0,2 60,2"), Cad.Lines("梁"));
         }
 
         [Fact]
@@ -184,7 +129,7 @@ namespace BELSAZO.Tests
             Line("梁", "20,0", "50,0");
             Line("梁", "0,5", "50,5");
             Cad.Type("XCHLX");
-            Assert.Equal(Sorted("0,0 50,0", "0,5 50,5"), Lines("梁"));
+            Assert.Equal(Cad.Sorted("0,0 50,0", "0,5 50,5"), Cad.Lines("梁"));
         }
 
         [Fact]
@@ -193,9 +138,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Beam();
             Cad.Type("LXSHBH", "30,1.25", "");
-            Assert.Equal(Sorted("0,1.25 60,1.25"), Lines("梁_虚线"));
+            Assert.Equal(Cad.Sorted("0,1.25 60,1.25"), Cad.Lines("梁_虚线"));
             Cad.Type("LXSHBH", "30,1.25", "");
-            Assert.Empty(Lines("梁_虚线"));
+            Assert.Empty(Cad.Lines("梁_虚线"));
         }
 
         [Fact]
@@ -205,7 +150,7 @@ namespace BELSAZO.Tests
             Beam();
             Columns("60,0");
             Cad.Type("JXCHL", "-10,-10", "70,10");
-            Assert.Equal(Sorted("0,-1.25 57.5,-1.25", "0,1.25 57.5,1.25"), Lines("梁"));
+            Assert.Equal(Cad.Sorted("0,-1.25 57.5,-1.25", "0,1.25 57.5,1.25"), Cad.Lines("梁"));
         }
 
         [Fact]
@@ -217,7 +162,7 @@ namespace BELSAZO.Tests
             Line("梁", "1.25,-20", "1.25,20");
             Line("梁", "-1.25,-20", "-1.25,20");
             Cad.Type("LDJ", "-10,1.25", "-10,-1.25", "1.25,10", "-1.25,10", "", "s", "0,10");
-            vdPolyline stirrup = Assert.Single(Of<vdPolyline>(Cad.Figures()));
+            vdPolyline stirrup = Assert.Single(Cad.Figures<vdPolyline>());
             Assert.Equal("钢筋线", stirrup.LayerName);
             double[] box = (double[])stirrup.GetBoundingBox();
             Assert.Equal(new double[] { -0.833, -2.917, 0.833, 2.917 }, new double[] { Math.Round(box[0], 3), Math.Round(box[1], 3), Math.Round(box[2], 3), Math.Round(box[3], 3) });
@@ -240,8 +185,8 @@ namespace BELSAZO.Tests
             Beam();
             Cad.AnswerDialog<BeamCentralLabelDlg>(delegate { });
             Cad.Type("LJZHB", "10,1.25", "14,20");
-            Assert.Equal(Sorted("10,1.25 10,20"), Lines("0"));
-            List<vdText> texts = Of<vdText>(Cad.Figures());
+            Assert.Equal(Cad.Sorted("10,1.25 10,20"), Cad.Lines("0"));
+            List<vdText> texts = Cad.Figures<vdText>();
             Assert.Equal(new string[] { "KL1(2) 250x600", "%%1308@100/200(2)", "2%%13120;4%%13122" }, texts.ConvertAll(t => t.TextString).ToArray());
             Assert.Equal(4, texts[0].Height, 6);
             Assert.Equal(3, texts[1].Height, 6);
@@ -254,7 +199,7 @@ namespace BELSAZO.Tests
             Line("梁", "1.25,0", "1.25,60");
             Cad.AnswerDialog<ColumnOrgLabelDlg>(delegate { });
             Cad.Type("LYWB", "1.25,30", "5,30");
-            vdText text = Assert.Single(Of<vdText>(Cad.Figures()));
+            vdText text = Assert.Single(Cad.Figures<vdText>());
             Assert.Equal("KZ1", text.TextString);
             Assert.Equal(Math.PI / 2, text.Rotation, 6);
             Assert.Equal(3, text.Height, 6);
@@ -266,14 +211,14 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.AnswerDialog<BeamSectionDlg>(delegate { });
             Cad.Type("LJM", "100,100");
-            vdInsert section = Assert.Single(Of<vdInsert>(Cad.Figures()));
+            vdInsert section = Assert.Single(Cad.Figures<vdInsert>());
             vdBlock block = Cad.VDraw.ActiveDocument.Blocks.FindName(section.BlockName);
-            Assert.Equal(4, Of<vdLine>(block).Count);
-            Assert.Equal(new string[] { "300", "600" }, Of<vdDimension>(block).ConvertAll(d => d.dimText).ToArray());
-            Assert.Equal(2 + 4 + 4, Of<vdCircle>(block).Count);
-            Assert.Equal(3, Of<vdPolyline>(block).Count);
-            Assert.Equal(new string[] { "2%%13120", "%%1308@100(2)", "4%%13122" }, Of<vdText>(block).ConvertAll(t => t.TextString).ToArray());
-            double[] box = (double[])Of<vdLine>(block)[0].GetBoundingBox();
+            Assert.Equal(4, block.OfType<vdLine>().Count());
+            Assert.Equal(new string[] { "300", "600" }, block.OfType<vdDimension>().Select(d => d.dimText));
+            Assert.Equal(2 + 4 + 4, block.OfType<vdCircle>().Count());
+            Assert.Equal(3, block.OfType<vdPolyline>().Count());
+            Assert.Equal(new string[] { "2%%13120", "%%1308@100(2)", "4%%13122" }, block.OfType<vdText>().Select(t => t.TextString));
+            double[] box = (double[])block.OfType<vdLine>().First().GetBoundingBox();
             Assert.Equal(10, box[2] - box[0], 6);
         }
 
@@ -284,7 +229,7 @@ namespace BELSAZO.Tests
             ArrayList beam = new ArrayList { Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 1.25, 0 }, new double[] { 60, 1.25, 0 }), Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, -1.25, 0 }, new double[] { 60, -1.25, 0 }) };
             ArrayList wall = new ArrayList { Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 30, -20, 0 }, new double[] { 30, 20, 0 }), Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 32, -20, 0 }, new double[] { 32, 20, 0 }) };
             DisposeCrossing.ExcuteCross(Cad.VDraw, beam, wall, new ArrayList());
-            Assert.Equal(Sorted("0,-1.25 30,-1.25", "0,1.25 30,1.25", "32,-1.25 60,-1.25", "32,1.25 60,1.25", "30,-20 30,20", "32,-20 32,20"), Lines("0"));
+            Assert.Equal(Cad.Sorted("0,-1.25 30,-1.25", "0,1.25 30,1.25", "32,-1.25 60,-1.25", "32,1.25 60,1.25", "30,-20 30,20", "32,-20 32,20"), Cad.Lines("0"));
         }
 
         [Fact]
@@ -297,7 +242,7 @@ namespace BELSAZO.Tests
             beams.Add(Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 58.75, 0, 0 }, new double[] { 58.75, 40, 0 }));
             beams.Add(Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 61.25, 0, 0 }, new double[] { 61.25, 40, 0 }));
             DisposeCrossing.ExcuteCross(Cad.VDraw, beams, new ArrayList(), new ArrayList());
-            Assert.Equal(Sorted("0,-1.25 61.25,-1.25", "0,1.25 58.75,1.25", "58.75,1.25 58.75,40", "61.25,-1.25 61.25,40"), Lines("0"));
+            Assert.Equal(Cad.Sorted("0,-1.25 61.25,-1.25", "0,1.25 58.75,1.25", "58.75,1.25 58.75,40", "61.25,-1.25 61.25,40"), Cad.Lines("0"));
         }
 
         [Fact]
@@ -307,7 +252,7 @@ namespace BELSAZO.Tests
             Beam();
             Columns("30,0");
             Cad.Type("JXCHL", "-10,-10", "70,10");
-            Assert.Equal(Sorted("0,-1.25 27.5,-1.25", "0,1.25 27.5,1.25", "32.5,-1.25 60,-1.25", "32.5,1.25 60,1.25"), Lines("梁"));
+            Assert.Equal(Cad.Sorted("0,-1.25 27.5,-1.25", "0,1.25 27.5,1.25", "32.5,-1.25 60,-1.25", "32.5,1.25 60,1.25"), Cad.Lines("梁"));
         }
 
         [Fact]

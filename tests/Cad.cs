@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using AxVDrawLib5;
 using VDrawI5;
 using Xunit;
@@ -17,8 +21,8 @@ namespace BELSAZO.Tests
     public static class Cad
     {
         public static readonly StringBuilder History = new StringBuilder();
-        private static readonly System.Collections.Generic.Queue<string> typedLines = new System.Collections.Generic.Queue<string>();
-        private static readonly System.Collections.Generic.List<AxVDraw> fedControls = new System.Collections.Generic.List<AxVDraw>();
+        private static readonly Queue<string> typedLines = new Queue<string>();
+        private static readonly List<AxVDraw> fedControls = new List<AxVDraw>();
 
         static Cad()
         {
@@ -88,38 +92,11 @@ namespace BELSAZO.Tests
         }
 
         /// <summary>
-        /// Answers the next modal dialog of type T that the program shows: sets its members with
-        /// fill, then closes it with OK (or with Cancel when fill is null).
-        /// </summary>
-        public static void AnswerDialog<T>(System.Action<T> fill) where T : System.Windows.Forms.Form
-        {
-            System.EventHandler onIdle = null;
-            onIdle = delegate
-            {
-                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
-                {
-                    T dialog = form as T;
-                    if (dialog != null && dialog.Visible && dialog.Modal)
-                    {
-                        System.Windows.Forms.Application.Idle -= onIdle;
-                        if (fill != null)
-                        {
-                            fill(dialog);
-                        }
-                        dialog.DialogResult = fill != null ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel;
-                        return;
-                    }
-                }
-            };
-            System.Windows.Forms.Application.Idle += onIdle;
-        }
-
-        /// <summary>
         /// The entities of the drawing that are not erased.
         /// </summary>
         public static vdFigure[] Figures()
         {
-            System.Collections.Generic.List<vdFigure> figures = new System.Collections.Generic.List<vdFigure>();
+            List<vdFigure> figures = new List<vdFigure>();
             foreach (vdFigure figure in VDraw.ActiveDocument.Entities)
             {
                 if (!figure.Deleted)
@@ -131,15 +108,73 @@ namespace BELSAZO.Tests
         }
 
         /// <summary>
+        /// The entities of type T that are not erased, of the layer when one is given.
+        /// </summary>
+        public static List<T> Figures<T>(string strLayer = null) where T : vdFigure
+        {
+            return Figures().OfType<T>().Where(figure => strLayer == null || figure.LayerName == strLayer).ToList();
+        }
+
+        /// <summary>
+        /// The lines of the layer (of every layer when null) as text, sorted.
+        /// </summary>
+        public static List<string> Lines(string strLayer = null)
+        {
+            return Sorted(Figures<vdLine>(strLayer).ConvertAll(LineText).ToArray());
+        }
+
+        /// <summary>
+        /// A line as "x1,y1 x2,y2", rounded to 3 decimals, the end with the lower x (then y) first.
+        /// </summary>
+        public static string LineText(vdLine line)
+        {
+            double[] a = Round((double[])line.StartPoint);
+            double[] b = Round((double[])line.EndPoint);
+            if (a[0] > b[0] || a[0] == b[0] && a[1] > b[1])
+            {
+                double[] c = a;
+                a = b;
+                b = c;
+            }
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1} {2},{3}", a[0], a[1], b[0], b[1]);
+        }
+
+        /// <summary>
+        /// The point's x and y rounded to 3 decimals, without a negative zero.
+        /// </summary>
+        private static double[] Round(double[] p)
+        {
+            return new double[] { System.Math.Round(p[0], 3) + 0.0, System.Math.Round(p[1], 3) + 0.0 };
+        }
+
+        /// <summary>
+        /// The point's x and y, rounded to 6 decimals.
+        /// </summary>
+        public static double[] XY(object point)
+        {
+            return new double[] { System.Math.Round(((double[])point)[0], 6), System.Math.Round(((double[])point)[1], 6) };
+        }
+
+        /// <summary>
+        /// The lines of text in the order Lines gives them.
+        /// </summary>
+        public static List<string> Sorted(params string[] astrLines)
+        {
+            List<string> lines = new List<string>(astrLines);
+            lines.Sort(string.CompareOrdinal);
+            return lines;
+        }
+
+        /// <summary>
         /// Sets the members of the modeless dialog of type T with fill at the first prompt that
         /// the running command shows while the dialog is open, as a user does before a pick.
         /// </summary>
-        public static void FillModeless<T>(System.Action<T> fill) where T : System.Windows.Forms.Form
+        public static void FillModeless<T>(System.Action<T> fill) where T : Form
         {
             System.Action<string> onPrompt = null;
             onPrompt = delegate
             {
-                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                foreach (Form form in Application.OpenForms)
                 {
                     T dialog = form as T;
                     if (dialog != null && dialog.Visible && !dialog.Modal)
@@ -157,7 +192,7 @@ namespace BELSAZO.Tests
         /// A private control of a dialog by its field name, for a test to type into or choose in
         /// as a user would.
         /// </summary>
-        public static T Field<T>(System.Windows.Forms.Form dialog, string strName) where T : System.Windows.Forms.Control
+        public static T Field<T>(Form dialog, string strName) where T : Control
         {
             return (T)dialog.GetType().GetField(strName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
         }
@@ -168,48 +203,81 @@ namespace BELSAZO.Tests
         /// </summary>
         public static void AnswerFileDialog(string strPath)
         {
-            AnswerDialog<System.Windows.Forms.Form>(strPath == null ? null : new System.Action<System.Windows.Forms.Form>(delegate(System.Windows.Forms.Form dialog)
+            AnswerDialog<Form>(delegate(Form dialog)
             {
-                foreach (System.Windows.Forms.Control control in dialog.Controls)
+                if (strPath == null)
                 {
-                    System.Windows.Forms.ComboBox box = control as System.Windows.Forms.ComboBox;
-                    if (box != null && box.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown)
+                    dialog.DialogResult = DialogResult.Cancel;
+                    return;
+                }
+                foreach (Control control in dialog.Controls)
+                {
+                    ComboBox box = control as ComboBox;
+                    if (box != null && box.DropDownStyle == ComboBoxStyle.DropDown)
                     {
                         box.Text = strPath;
                     }
                 }
-                ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
-            }));
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
         }
 
         /// <summary>
-        /// Answers the next showings of a modal dialog of type T in turn, one action each; an
-        /// action closes its dialog itself, as a button of it would (DialogResult).
+        /// Answers the next showings of a modal dialog of type T in turn, one answer each: it
+        /// sets the dialog's members and closes it with OK, unless it closed it itself (a
+        /// DialogResult, as a button of it would).
         /// </summary>
-        public static void AnswerDialogs<T>(params System.Action<T>[] actions) where T : System.Windows.Forms.Form
+        public static void AnswerDialog<T>(params System.Action<T>[] answers) where T : Form
         {
             int nDone = 0;
             T answered = null;
             System.EventHandler onIdle = null;
             onIdle = delegate
             {
-                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                foreach (Form form in Application.OpenForms)
                 {
                     T dialog = form as T;
                     if (dialog != null && dialog != answered && dialog.Visible && dialog.Modal)
                     {
-                        if (++nDone == actions.Length)
+                        if (++nDone == answers.Length)
                         {
-                            System.Windows.Forms.Application.Idle -= onIdle;
+                            Application.Idle -= onIdle;
                         }
                         answered = dialog;
                         dialog.VisibleChanged += delegate { answered = null; };
-                        actions[nDone - 1](dialog);
+                        // A dialog shown again keeps the result it was closed with before.
+                        dialog.DialogResult = DialogResult.None;
+                        answers[nDone - 1](dialog);
+                        if (dialog.DialogResult == DialogResult.None)
+                        {
+                            dialog.DialogResult = DialogResult.OK;
+                        }
                         return;
                     }
                 }
             };
-            System.Windows.Forms.Application.Idle += onIdle;
+            Application.Idle += onIdle;
+        }
+
+        /// <summary>
+        /// Types the command with its input queued, then clicks the point when the command
+        /// waits with that input used up: a pick that the command line would not take.
+        /// </summary>
+        public static void TypeThenClick(string strClick, string strCommand, params string[] astrInput)
+        {
+            bool bClicked = false;
+            System.ComponentModel.HandledEventHandler click = delegate(object sender, System.ComponentModel.HandledEventArgs e)
+            {
+                if (!e.Handled && !bClicked)
+                {
+                    bClicked = true;
+                    VDraw.PostCommandString(strClick);
+                    e.Handled = true;
+                }
+            };
+            VDraw.InputRequested += click;
+            Type(strCommand, astrInput);
+            VDraw.InputRequested -= click;
         }
     }
 }

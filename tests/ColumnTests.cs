@@ -33,19 +33,6 @@ namespace BELSAZO.Tests
             Cad.Type("CHFZH", "0,0", "60,0");
         }
 
-        private static List<T> Figures<T>(string strLayer) where T : vdFigure
-        {
-            List<T> list = new List<T>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is T && (strLayer == null || figure.LayerName == strLayer))
-                {
-                    list.Add((T)figure);
-                }
-            }
-            return list;
-        }
-
         private static double[] Box(vdFigure figure)
         {
             return (double[])figure.GetBoundingBox();
@@ -57,7 +44,7 @@ namespace BELSAZO.Tests
             Grid();
             Cad.AnswerDialog<AddRectColDlg>(dlg => { Cad.Field<ComboBox>(dlg, "comboBoxPlacement").SelectedIndex = 1; Cad.Field<TextBox>(dlg, "textBoxHorOffset").Text = "100"; Cad.Field<TextBox>(dlg, "textBoxVerOffset").Text = "-200"; });
             Cad.Type("CHFZH", "-5,-5", "65,5");
-            List<vdPolyline> columns = Figures<vdPolyline>("柱");
+            List<vdPolyline> columns = Cad.Figures<vdPolyline>("柱");
             Assert.Equal(2, columns.Count);
             Assert.Equal(new double[] { -1.5, -4.5, 3.5, 0.5 }, new double[] { Box(columns[0])[0], Box(columns[0])[1], Box(columns[0])[2], Box(columns[0])[3] });
             Assert.Equal(58.5, Box(columns[1])[0], 6);
@@ -69,7 +56,7 @@ namespace BELSAZO.Tests
             Grid();
             Cad.AnswerDialog<AddCircleColDlg>(dlg => Cad.Field<TextBox>(dlg, "textBoxBorder").Text = "50");
             Cad.Type("CHYZH", "60,60");
-            List<vdCircle> columns = Figures<vdCircle>("柱");
+            List<vdCircle> columns = Cad.Figures<vdCircle>("柱");
             Assert.Equal(2, columns.Count);
             Assert.Equal(2.5, columns[0].Radius, 6);
             Assert.Equal(2.0, columns[1].Radius, 6);
@@ -82,10 +69,10 @@ namespace BELSAZO.Tests
             GridWithColumns();
             Cad.AnswerDialog<ColumnCentraLabelDlg>(dlg => { });
             Cad.Type("ZHJZHB", "2,2", "10,10");
-            List<vdText> texts = Figures<vdText>(null);
+            List<vdText> texts = Cad.Figures<vdText>();
             Assert.Equal(new string[] { "KZ1", "500x500", "12%%13120", "%%1308@100/200" }, texts.ConvertAll(t => t.TextString).ToArray());
-            Assert.Equal(new double[] { 10, 22 }, new double[] { ((double[])texts[0].InsertionPoint)[0], ((double[])texts[0].InsertionPoint)[1] });
-            vdLine leader = Figures<vdLine>("0")[0];
+            Assert.Equal(new double[] { 10, 22 }, Cad.XY(texts[0].InsertionPoint));
+            vdLine leader = Cad.Figures<vdLine>("0")[0];
             Assert.Equal(new double[] { 2, 2, 0 }, (double[])leader.StartPoint);
         }
 
@@ -95,7 +82,7 @@ namespace BELSAZO.Tests
             GridWithColumns();
             Cad.AnswerDialog<ColumnOrgLabelDlg>(dlg => { });
             Cad.Type("ZHYWB", "2.5,1", "10,0");
-            vdText text = Assert.Single(Figures<vdText>(null));
+            vdText text = Assert.Single(Cad.Figures<vdText>());
             Assert.Equal("KZ1", text.TextString);
             Assert.Equal(System.Math.PI / 2, text.Rotation, 6);
         }
@@ -106,8 +93,8 @@ namespace BELSAZO.Tests
             GridWithColumns();
             Cad.AnswerDialog<MultiColumnLabelDlg>(dlg => { });
             Cad.Type("DZHBZH", "-10,-10", "70,10");
-            Assert.Equal(2, Figures<vdText>(null).Count);
-            Assert.Equal(4, Figures<vdLine>("0").Count);
+            Assert.Equal(2, Cad.Figures<vdText>().Count);
+            Assert.Equal(4, Cad.Figures<vdLine>("0").Count);
         }
 
         [Fact]
@@ -115,7 +102,7 @@ namespace BELSAZO.Tests
         {
             GridWithColumns();
             Cad.Type("BZHCHC", "2.5,1");
-            List<vdDimension> dims = Figures<vdDimension>(null);
+            List<vdDimension> dims = Cad.Figures<vdDimension>();
             Assert.Equal(4, dims.Count);
             Assert.All(dims, d => Assert.Equal("250", d.dimText));
             Assert.Equal(new double[] { 0, -2.5, 0 }, (double[])dims[0].DefPoint1);
@@ -128,7 +115,7 @@ namespace BELSAZO.Tests
             Cad.AnswerDialog<AddRectColDlg>(dlg => { });
             Cad.Type("CHFZH", "30,30");
             Cad.Type("BZHCHC", "32.5,30");
-            List<vdDimension> dims = Figures<vdDimension>(null);
+            List<vdDimension> dims = Cad.Figures<vdDimension>();
             Assert.Equal(2, dims.Count);
             Assert.All(dims, d => Assert.Equal("500", d.dimText));
         }
@@ -139,9 +126,9 @@ namespace BELSAZO.Tests
             GridWithColumns();
             Cad.Type("BZHCHC", "2.5,1");
             Cad.Type("ZHFD", "2.5,1", "100", "20");
-            Assert.Equal(-12.5, Box(Figures<vdPolyline>("柱")[0])[0], 6);
-            Assert.All(Figures<vdDimension>(null), d => Assert.Equal("1250", d.dimText));
-            Assert.Equal(12.5, Figures<vdDimension>(null)[0].DimLength, 6);
+            Assert.Equal(-12.5, Box(Cad.Figures<vdPolyline>("柱")[0])[0], 6);
+            Assert.All(Cad.Figures<vdDimension>(), d => Assert.Equal("1250", d.dimText));
+            Assert.Equal(12.5, Cad.Figures<vdDimension>()[0].DimLength, 6);
         }
 
         [Fact]
@@ -149,9 +136,9 @@ namespace BELSAZO.Tests
         {
             GridWithColumns();
             Cad.Type("XSHBH", "2.5,1", "");
-            Assert.Equal(VdConstPen.vdpsDot, Figures<vdPolyline>("柱")[0].PenStyle);
+            Assert.Equal(VdConstPen.vdpsDot, Cad.Figures<vdPolyline>("柱")[0].PenStyle);
             Cad.Type("XSHBH", "2.5,1", "");
-            Assert.Equal(VdConstPen.vdpsSolid, Figures<vdPolyline>("柱")[0].PenStyle);
+            Assert.Equal(VdConstPen.vdpsSolid, Cad.Figures<vdPolyline>("柱")[0].PenStyle);
         }
 
         [Fact]
@@ -159,7 +146,7 @@ namespace BELSAZO.Tests
         {
             GridWithColumns();
             Cad.Type("YDZHZ", "2.5,1", "", "0,0", "10,20");
-            Assert.Equal(7.5, Box(Figures<vdPolyline>("柱")[0])[0], 6);
+            Assert.Equal(7.5, Box(Cad.Figures<vdPolyline>("柱")[0])[0], 6);
         }
 
         [Fact]
@@ -167,8 +154,8 @@ namespace BELSAZO.Tests
         {
             GridWithColumns();
             Cad.Type("SHCHZHZ", "2.5,1", "0,30", "");
-            Assert.Single(Figures<vdPolyline>("柱"));
-            Assert.Equal(4, Figures<vdLine>("轴线").Count);
+            Assert.Single(Cad.Figures<vdPolyline>("柱"));
+            Assert.Equal(4, Cad.Figures<vdLine>("轴线").Count);
         }
 
         [Fact]
@@ -176,9 +163,9 @@ namespace BELSAZO.Tests
         {
             GridWithColumns();
             Cad.Type("ZHTSH", "2.5,1", "");
-            Assert.NotEqual(VdConstFill.vdcNoFill, Figures<vdPolyline>("柱")[0].FillMode);
+            Assert.NotEqual(VdConstFill.vdcNoFill, Cad.Figures<vdPolyline>("柱")[0].FillMode);
             Cad.Type("ZHKX", "2.5,1", "");
-            Assert.Equal(VdConstFill.vdcNoFill, Figures<vdPolyline>("柱")[0].FillMode);
+            Assert.Equal(VdConstFill.vdcNoFill, Cad.Figures<vdPolyline>("柱")[0].FillMode);
         }
     }
 }

@@ -6,31 +6,12 @@ namespace BELSAZO.Tests
 {
     public class DimensionTests
     {
-        private static vdDimension[] Dimensions()
-        {
-            List<vdDimension> dims = new List<vdDimension>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is vdDimension)
-                {
-                    dims.Add((vdDimension)figure);
-                }
-            }
-            return dims.ToArray();
-        }
-
-        private static double[] Point(object point)
-        {
-            double[] p = (double[])point;
-            return new double[] { p[0], p[1] };
-        }
-
         [Fact]
         public void AlignedDimensionMeasuresOnTheDimensionLayerAndRestoresTheLayer()
         {
             Cad.NewDrawing();
             Cad.Type("DQBZH", "0,0", "30,40", "0,20");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(VdConstDimType.vdDimAligned, dim.dimType);
             Assert.Equal(50, dim.DimLength, 6);
             Assert.Equal("一般尺寸标注", dim.LayerName);
@@ -42,7 +23,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("XXBZH", "0,0", "100,30", "150,10");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(30, dim.DimLength, 6);
             Assert.Equal("3000", dim.dimText);
             Assert.Equal("一般尺寸标注", dim.LayerName);
@@ -55,7 +36,7 @@ namespace BELSAZO.Tests
             Cad.Type("Line", "-100,0", "100,0", "");
             Cad.Type("Line", "0,-60", "0,100", "");
             Cad.Type("JDBZH", "50,0", "0,50", "-30,-30");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(VdConstDimType.VD_DIMANGULAR, dim.dimType);
             Assert.Equal(90, dim.DimLength, 6);
         }
@@ -66,11 +47,11 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.VDraw.ActiveDocument.Entities.AddCircle(new double[] { 0, 0, 0 }, 50);
             Cad.Type("BJBZH", "50,0", "80,80");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(VdConstDimType.VDDIM_RADIAL, dim.dimType);
             Assert.Equal(50, dim.DimLength, 6);
-            Assert.Equal(35.355, Point(dim.DefPoint1)[0], 3);
-            Assert.Equal(35.355, Point(dim.DefPoint1)[1], 3);
+            Assert.Equal(35.355, Cad.XY(dim.DefPoint1)[0], 3);
+            Assert.Equal(35.355, Cad.XY(dim.DefPoint1)[1], 3);
         }
 
         [Fact]
@@ -79,7 +60,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.VDraw.ActiveDocument.Entities.AddCircle(new double[] { 0, 0, 0 }, 50);
             Cad.Type("ZHJBZH", "0,50", "0,80");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(VdConstDimType.VDDIM_DIAMETRIC, dim.dimType);
             Assert.Equal(100, dim.DimLength, 6);
         }
@@ -90,7 +71,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 50, 0, System.Math.PI / 2);
             Cad.Type("HCHBZH", "35.3553,35.3553", "60,60");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(VdConstDimType.vdDimArcLength, dim.dimType);
             Assert.Equal(string.Format("{0:N0}", 7854), dim.dimText);
             Assert.Equal("ArcLength", dim.XProperties.FindName("dimName").Value);
@@ -101,10 +82,10 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("PXBZH", "500,500", "0,0", "100,0", "50,20", "150,0", "250,0", "");
-            vdDimension[] dims = Dimensions();
-            Assert.Equal(new string[] { "10000", "5000", "10000" }, System.Array.ConvertAll(dims, d => d.dimText));
-            Assert.Equal(new double[] { 100, 0 }, Point(dims[0].DefPoint2));
-            Assert.Equal(new double[] { 150, 0 }, Point(dims[2].DefPoint1));
+            List<vdDimension> dims = Cad.Figures<vdDimension>();
+            Assert.Equal(new string[] { "10000", "5000", "10000" }, dims.ConvertAll(d => d.dimText));
+            Assert.Equal(new double[] { 100, 0 }, Cad.XY(dims[0].DefPoint2));
+            Assert.Equal(new double[] { 150, 0 }, Cad.XY(dims[2].DefPoint1));
         }
 
         [Fact]
@@ -112,7 +93,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("PXBZH", "a", "30", "0,0", "100,0", "50,50", "");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(System.Math.PI / 6, dim.Rotation, 6);
             Assert.Equal("8660", dim.dimText);
         }
@@ -124,8 +105,8 @@ namespace BELSAZO.Tests
             Cad.Type("DQBZH", "0,0", "100,0", "50,20");
             Cad.Type("DQBZH", "100,0", "250,0", "175,20");
             Cad.Type("BZHHB", "50,20", "175,20");
-            vdDimension dim = Assert.Single(Dimensions());
-            Assert.Equal(new double[] { 250, 0 }, Point(dim.DefPoint2));
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
+            Assert.Equal(new double[] { 250, 0 }, Cad.XY(dim.DefPoint2));
             Assert.Equal("25000", dim.dimText);
         }
 
@@ -143,8 +124,8 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("DQBZH", "0,0", "300,0", "150,20");
             Cad.Type("BZHDK", "150,20", "n", "3");
-            vdDimension[] dims = Dimensions();
-            Assert.Equal(3, dims.Length);
+            List<vdDimension> dims = Cad.Figures<vdDimension>();
+            Assert.Equal(3, dims.Count);
             Assert.All(dims, d => Assert.Equal("10000", d.dimText));
             Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdDimDivide.notice.success}"), Cad.History.ToString());
         }
@@ -156,9 +137,9 @@ namespace BELSAZO.Tests
             Cad.Type("DQBZH", "0,0", "300,0", "150,20");
             Cad.Type("BZHDK", "290,20", "120");
             Cad.Type("GCHCZH", "ABC", "50,20", "");
-            vdDimension[] dims = Dimensions();
-            Assert.Equal(new double[] { 180, 0 }, Point(dims[0].DefPoint2));
-            Assert.Equal(new string[] { "ABC", "12000" }, System.Array.ConvertAll(dims, d => d.dimText));
+            List<vdDimension> dims = Cad.Figures<vdDimension>();
+            Assert.Equal(new double[] { 180, 0 }, Cad.XY(dims[0].DefPoint2));
+            Assert.Equal(new string[] { "ABC", "12000" }, dims.ConvertAll(d => d.dimText));
         }
 
         [Fact]
@@ -183,7 +164,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("DQBZH", "0,0", "100,0", "50,20");
             Cad.Type("GCHCZH", "ABC", "50,20");
-            Assert.Equal("ABC", Assert.Single(Dimensions()).dimText);
+            Assert.Equal("ABC", Assert.Single(Cad.Figures<vdDimension>()).dimText);
         }
 
         [Fact]
@@ -192,9 +173,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("DQBZH", "0,0", "100,0", "50,20");
             Cad.Type("CHDQQ", "40,-10", "50,20", "");
-            vdDimension dim = Assert.Single(Dimensions());
-            Assert.Equal(new double[] { 0, -10 }, Point(dim.DefPoint1));
-            Assert.Equal(new double[] { 100, -10 }, Point(dim.DefPoint2));
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
+            Assert.Equal(new double[] { 0, -10 }, Cad.XY(dim.DefPoint1));
+            Assert.Equal(new double[] { 100, -10 }, Cad.XY(dim.DefPoint2));
         }
 
         [Fact]
@@ -203,9 +184,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("DQBZH", "0,0", "100,0", "50,20");
             Cad.Type("KDQQ", "130,5", "50,20", "");
-            vdDimension dim = Assert.Single(Dimensions());
-            Assert.Equal(new double[] { 0, 0 }, Point(dim.DefPoint1));
-            Assert.Equal(new double[] { 130, 0 }, Point(dim.DefPoint2));
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
+            Assert.Equal(new double[] { 0, 0 }, Cad.XY(dim.DefPoint1));
+            Assert.Equal(new double[] { 130, 0 }, Cad.XY(dim.DefPoint2));
         }
 
         [Fact]
@@ -215,7 +196,7 @@ namespace BELSAZO.Tests
             Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 50, 0, System.Math.PI / 2);
             Cad.Type("JDBZH", "35.3553,35.3553", "60,60");
             Cad.Type("JDHCH", "60,60");
-            vdDimension dim = Assert.Single(Dimensions());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal("79", dim.dimText);
             Cad.Type("JDHCH", "60,60");
             Assert.Equal(string.Empty, dim.dimText);

@@ -11,17 +11,6 @@ namespace BELSAZO.Tests
 {
     public class DrawTests
     {
-        private static T[] Of<T>() where T : vdFigure
-        {
-            return Cad.Figures().OfType<T>().ToArray();
-        }
-
-        private static double[] XY(object point)
-        {
-            double[] p = (double[])point;
-            return new double[] { p[0], p[1] };
-        }
-
         private static void Near(double[] expected, object actual)
         {
             double[] values = (double[])actual;
@@ -41,8 +30,8 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("Arc", "100,0", "50,50", "0,0");
-            vdArc arc = Assert.Single(Of<vdArc>());
-            Near(new double[] { 50, 0 }, XY(arc.CenterPoint));
+            vdArc arc = Assert.Single(Cad.Figures<vdArc>());
+            Near(new double[] { 50, 0 }, Cad.XY(arc.CenterPoint));
             Assert.Equal(50, arc.Radius, 9);
             Assert.Equal(0, arc.StartAngle, 9);
             Assert.Equal(Math.PI, arc.EndAngle, 9);
@@ -54,8 +43,8 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Arc", "c", "0,0", "abc", "50,0", "0,50");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
-            vdArc arc = Assert.Single(Of<vdArc>());
-            Near(new double[] { 0, 0 }, XY(arc.CenterPoint));
+            vdArc arc = Assert.Single(Cad.Figures<vdArc>());
+            Near(new double[] { 0, 0 }, Cad.XY(arc.CenterPoint));
             Assert.Equal(50, arc.Radius, 9);
             Assert.Equal(Math.PI / 2, arc.EndAngle - arc.StartAngle, 9);
         }
@@ -66,8 +55,8 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Circle", "c", "10,20", "abc", "50");
             Assert.True(Told("CMD.Prompt.Circle.Need Radius Or Point"));
-            vdCircle circle = Assert.Single(Of<vdCircle>());
-            Assert.Equal(new double[] { 10, 20 }, XY(circle.CenterPoint));
+            vdCircle circle = Assert.Single(Cad.Figures<vdCircle>());
+            Assert.Equal(new double[] { 10, 20 }, Cad.XY(circle.CenterPoint));
             Assert.Equal(50, circle.Radius, 9);
         }
 
@@ -78,9 +67,9 @@ namespace BELSAZO.Tests
             Cad.Type("Circle", "2p", "0,0", "100,0");
             Cad.Type("Circle", "c", "0,0", "d", "10");
             Cad.Type("Circle", "c", "0,0", "30,40");
-            vdCircle[] circles = Of<vdCircle>();
-            Assert.Equal(new double[] { 50, 0 }, XY(circles[0].CenterPoint));
-            Assert.Equal(new double[] { 50, 5, 50 }, Array.ConvertAll(circles, c => Math.Round(c.Radius, 9)));
+            List<vdCircle> circles = Cad.Figures<vdCircle>();
+            Assert.Equal(new double[] { 50, 0 }, Cad.XY(circles[0].CenterPoint));
+            Assert.Equal(new double[] { 50, 5, 50 }, circles.ConvertAll(c => Math.Round(c.Radius, 9)));
         }
 
         [Fact]
@@ -89,7 +78,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Ellipse", "0,0", "0,100", "abc", "20");
             Assert.True(Told("CMD.Prompt.Need Numerical Distance Or The Second Point"));
-            vdEllipse ellipse = Assert.Single(Of<vdEllipse>());
+            vdEllipse ellipse = Assert.Single(Cad.Figures<vdEllipse>());
             Near(new double[] { -20, 0, 20, 100 }, ellipse.GetBoundingBox());
         }
 
@@ -99,7 +88,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Rect", "abc", "0,0", "100,50");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
-            vdPolyline rect = Assert.Single(Of<vdPolyline>());
+            vdPolyline rect = Assert.Single(Cad.Figures<vdPolyline>());
             Near(new double[] { 0, 0, 100, 50 }, rect.GetBoundingBox());
         }
 
@@ -109,7 +98,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Polygon", "6.5", "6", "0,0", "i", "50");
             Assert.True(Told("CMD.Prompt.Polygon.Need a Integer"));
-            vdPolyline hexagon = Assert.Single(Of<vdPolyline>());
+            vdPolyline hexagon = Assert.Single(Cad.Figures<vdPolyline>());
             Assert.Equal(7, hexagon.GetNumVerticies());
             for (int i = 0; i < 6; i++)
             {
@@ -122,17 +111,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("DoubleLine", "w", "abc", "10", "0,0", "100,0", "100,100", "");
-            vdLine[] lines = Of<vdLine>();
-            Assert.Equal(4, lines.Length);
-            List<string> ends = new List<string>();
-            foreach (vdLine line in lines)
-            {
-                double[] s = XY(line.StartPoint);
-                double[] e = XY(line.EndPoint);
-                ends.Add(string.Format("{0:0},{1:0}-{2:0},{3:0}", s[0], s[1], e[0], e[1]));
-            }
-            ends.Sort();
-            Assert.Equal(new[] { "0,-5-105,-5", "0,5-95,5", "105,-5-105,100", "95,5-95,100" }, ends.ToArray());
+            Assert.Equal(Cad.Sorted("0,-5 105,-5", "0,5 95,5", "105,-5 105,100", "95,5 95,100"), Cad.Lines());
         }
 
         [Fact]
@@ -141,7 +120,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("PolyLine", "0,0", "abc", "100,0", "a", "150,50", "100,100");
             Assert.True(Told("CMD.Prompt.Need Point Or Parameter"));
-            vdPolyline pline = Assert.Single(Of<vdPolyline>());
+            vdPolyline pline = Assert.Single(Cad.Figures<vdPolyline>());
             Assert.Equal(3, pline.GetNumVerticies());
             Assert.Equal(0, pline.GetBulge(0), 9);
             Assert.Equal(1, pline.GetBulge(1), 9);
@@ -152,7 +131,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("PolyLine2", "0,0", "100,0", "arc", "150,50", "100,100", "");
-            vdPolyline pline = Assert.Single(Of<vdPolyline>());
+            vdPolyline pline = Assert.Single(Cad.Figures<vdPolyline>());
             Assert.Equal(3, pline.GetNumVerticies());
             Assert.Equal(1, pline.GetBulge(1), 9);
         }
@@ -163,9 +142,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Line2", "0,0", "100,0", "100,50", "u", "0,50");
             Cad.Type("Line", "0,100", "");
-            vdLine[] lines = Of<vdLine>();
-            Assert.Equal(3, lines.Length);
-            Assert.Equal(new double[] { 0, 50 }, XY(lines[2].StartPoint));
+            List<vdLine> lines = Cad.Figures<vdLine>();
+            Assert.Equal(3, lines.Count);
+            Assert.Equal(new double[] { 0, 50 }, Cad.XY(lines[2].StartPoint));
         }
 
         [Fact]
@@ -174,9 +153,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Text", "10,20", "abc", "5", "30", "Hello");
             Assert.True(Told("CMD.Prompt.Need Numerical Distance Or The Second Point"));
-            vdText text = Assert.Single(Of<vdText>());
+            vdText text = Assert.Single(Cad.Figures<vdText>());
             Assert.Equal("Hello", text.TextString);
-            Near(new double[] { 10, 20 }, XY(text.InsertionPoint));
+            Near(new double[] { 10, 20 }, Cad.XY(text.InsertionPoint));
             Assert.Equal(5, text.Height, 9);
             Assert.Equal(Math.PI / 6, text.Rotation, 9);
         }
@@ -186,8 +165,8 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("CmdDrawText2", "10,20", "abc", "5", "Hello", "30");
-            vdText text = Array.Find(Of<vdText>(), t => t.TextString == "Hello");
-            Near(new double[] { 10, 20 }, XY(text.InsertionPoint));
+            vdText text = Cad.Figures<vdText>().Find(t => t.TextString == "Hello");
+            Near(new double[] { 10, 20 }, Cad.XY(text.InsertionPoint));
             Assert.Equal(5, text.Height, 9);
             Assert.Equal(Math.PI / 6, text.Rotation, 9);
         }
@@ -203,10 +182,10 @@ namespace BELSAZO.Tests
             Cad.AnswerDialog<InsertBlockDialog>(d => { Cad.Field<TextBox>(d, "textBoxXScale").Text = "2"; Cad.Field<TextBox>(d, "textBoxRotation").Text = "90"; });
             Cad.Type("InsertBlock", "abc", "200,100");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
-            vdInsert insert = Assert.Single(Of<vdInsert>());
+            vdInsert insert = Assert.Single(Cad.Figures<vdInsert>());
             Assert.Equal("B1", insert.BlockName);
             Near(new double[] { 180, 100, 200, 120 }, insert.GetBoundingBox());
-            Assert.Equal(2, Of<vdLine>().Length);
+            Assert.Equal(2, Cad.Figures<vdLine>().Count);
         }
 
         [Fact]
@@ -222,11 +201,11 @@ namespace BELSAZO.Tests
             Cad.Type("MakeBlock");
             Cad.AnswerDialog<InsertBlockDialog>(d => { });
             Cad.Type("InsertBlock", "100,0", "Beam1");
-            vdInsert insert = Assert.Single(Of<vdInsert>());
+            vdInsert insert = Assert.Single(Cad.Figures<vdInsert>());
             vdText shown = (vdText)Array.Find((object[])insert.Explode(false), p => p is vdText);
             Assert.Equal("Beam1", shown.TextString);
             Assert.Equal(Math.PI / 2, shown.Rotation, 9);
-            Near(new double[] { 105, 5 }, XY(shown.InsertionPoint));
+            Near(new double[] { 105, 5 }, Cad.XY(shown.InsertionPoint));
         }
 
         [Fact]
@@ -235,13 +214,12 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "10,0", "");
             Cad.Type("Select", "5,0", "");
-            Cad.AnswerDialogs<MakeBlockDialog>(
+            Cad.AnswerDialog<MakeBlockDialog>(
                 d => { d.IsPickingBasePoint = true; d.DialogResult = DialogResult.Cancel; },
                 d =>
                 {
                     Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B3";
                     Cad.Field<ComboBox>(d, "comboBoxSource").SelectedIndex = 1;
-                    d.DialogResult = DialogResult.OK;
                 });
             Cad.Type("MakeBlock", "abc", "10,0");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
@@ -258,7 +236,7 @@ namespace BELSAZO.Tests
             Cad.Type("Text", "0,0", "5", "0", "Old");
             Cad.AnswerDialog<CmdTextModifyDlg>(d => d.textBox_Content.Text = "New");
             Cad.Type("TYBJ", "20,-10", "2,2", "");
-            Assert.Equal("New", Assert.Single(Of<vdText>()).TextString);
+            Assert.Equal("New", Assert.Single(Cad.Figures<vdText>()).TextString);
         }
 
         [Fact]
@@ -268,10 +246,10 @@ namespace BELSAZO.Tests
             Cad.AnswerDialog<CmdTextMultiInputDlg>(d => d.richTextBox_Content.Text = "first\nsecond\nthird");
             Cad.Type("DHSHR", "abc", "0,100");
             Assert.True(Told("CMD.Prompt.Invalid Point"));
-            vdText[] texts = Of<vdText>();
-            Assert.Equal(new[] { "first", "second", "third" }, Array.ConvertAll(texts, t => t.TextString));
+            List<vdText> texts = Cad.Figures<vdText>();
+            Assert.Equal(new[] { "first", "second", "third" }, texts.ConvertAll(t => t.TextString));
             Assert.Equal(3.5, texts[0].Height, 9);
-            Near(new double[] { 0, 100 - 2 * 5.25 }, XY(texts[2].InsertionPoint));
+            Near(new double[] { 0, 100 - 2 * 5.25 }, Cad.XY(texts[2].InsertionPoint));
         }
     }
 }

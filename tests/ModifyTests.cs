@@ -8,19 +8,6 @@ namespace BELSAZO.Tests
 {
     public class ModifyTests
     {
-        private static T[] Of<T>() where T : vdFigure
-        {
-            List<T> found = new List<T>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is T)
-                {
-                    found.Add((T)figure);
-                }
-            }
-            return found.ToArray();
-        }
-
         /// <summary>
         /// The ends of a line as x1, y1, x2, y2, rounded to 6 places.
         /// </summary>
@@ -29,12 +16,6 @@ namespace BELSAZO.Tests
             double[] p = (double[])((vdLine)line).StartPoint;
             double[] q = (double[])((vdLine)line).EndPoint;
             return new double[] { Math.Round(p[0], 6), Math.Round(p[1], 6), Math.Round(q[0], 6), Math.Round(q[1], 6) };
-        }
-
-        private static double[] Point(object point)
-        {
-            double[] p = (double[])point;
-            return new double[] { Math.Round(p[0], 6), Math.Round(p[1], 6) };
         }
 
         [Fact]
@@ -74,8 +55,8 @@ namespace BELSAZO.Tests
             Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 10, 0, Math.PI / 2);
             Cad.Type("Line", "0,0", "10,0", "");
             Cad.Type("Rotate", "all", "", "0,0", "90");
-            Assert.Equal(new double[] { 0, 0, 0, 10 }, Ends(Assert.Single(Of<vdLine>())));
-            Assert.Equal(Math.PI / 2, Assert.Single(Of<vdArc>()).StartAngle, 6);
+            Assert.Equal(new double[] { 0, 0, 0, 10 }, Ends(Assert.Single(Cad.Figures<vdLine>())));
+            Assert.Equal(Math.PI / 2, Assert.Single(Cad.Figures<vdArc>()).StartAngle, 6);
         }
 
         [Fact]
@@ -144,10 +125,10 @@ namespace BELSAZO.Tests
             Cad.Type("Line", "-50,0", "50,0", "");
             Cad.Type("Line", "0,-50", "0,50", "");
             Cad.Type("Fillet", "5", "30,0", "0,30");
-            Assert.Equal(new double[] { 5, 0, 50, 0 }, Ends(Of<vdLine>()[0]));
-            Assert.Equal(new double[] { 0, 5, 0, 50 }, Ends(Of<vdLine>()[1]));
-            vdArc arc = Assert.Single(Of<vdArc>());
-            Assert.Equal(new double[] { 5, 5 }, Point(arc.CenterPoint));
+            Assert.Equal(new double[] { 5, 0, 50, 0 }, Ends(Cad.Figures<vdLine>()[0]));
+            Assert.Equal(new double[] { 0, 5, 0, 50 }, Ends(Cad.Figures<vdLine>()[1]));
+            vdArc arc = Assert.Single(Cad.Figures<vdArc>());
+            Assert.Equal(new double[] { 5, 5 }, Cad.XY(arc.CenterPoint));
             Assert.Equal(5, arc.Radius, 6);
             Assert.Equal(Math.PI, arc.StartAngle, 6);
             Assert.Equal(Math.PI * 1.5, arc.EndAngle, 6);
@@ -159,9 +140,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("PolyLine", "0,0", "100,0", "a", "150,50", "100,100", "");
             Cad.Type("Explode", "50,0", "");
-            Assert.Single(Of<vdLine>());
-            Assert.Equal(50, Assert.Single(Of<vdArc>()).Radius, 6);
-            Assert.Empty(Of<vdPolyline>());
+            Assert.Single(Cad.Figures<vdLine>());
+            Assert.Equal(50, Assert.Single(Cad.Figures<vdArc>()).Radius, 6);
+            Assert.Empty(Cad.Figures<vdPolyline>());
         }
 
         [Fact]
@@ -170,9 +151,9 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("PolyLine", "0,0", "400,0", "400,200", "0,200", "c");
             Cad.Type("Stretch", "c", "350,150", "450,250", "", "400,200", "420,220");
-            vdPolyline rectangle = Assert.Single(Of<vdPolyline>());
-            Assert.Equal(new double[] { 420, 220 }, Point(rectangle.GetVertexAt(2)));
-            Assert.Equal(new double[] { 400, 0 }, Point(rectangle.GetVertexAt(1)));
+            vdPolyline rectangle = Assert.Single(Cad.Figures<vdPolyline>());
+            Assert.Equal(new double[] { 420, 220 }, Cad.XY(rectangle.GetVertexAt(2)));
+            Assert.Equal(new double[] { 400, 0 }, Cad.XY(rectangle.GetVertexAt(1)));
         }
 
         [Fact]
@@ -184,11 +165,11 @@ namespace BELSAZO.Tests
             Assert.NotNull(Cad.VDraw.ActiveDocument.Blocks.FindName("B1"));
             Cad.AnswerDialog<System.Windows.Forms.Form>(delegate { });
             Cad.Type("aaaaa1", "50,50", "2", "90");
-            vdInsert insert = Assert.Single(Of<vdInsert>());
-            Assert.Equal(new double[] { 50, 50 }, Point(insert.InsertionPoint));
+            vdInsert insert = Assert.Single(Cad.Figures<vdInsert>());
+            Assert.Equal(new double[] { 50, 50 }, Cad.XY(insert.InsertionPoint));
             Assert.Equal(2, insert.Xscale, 6);
             Assert.Equal(Math.PI / 2, insert.Rotation, 6);
-            Assert.Single(Of<vdLine>());
+            Assert.Single(Cad.Figures<vdLine>());
         }
 
         [Fact]

@@ -14,19 +14,6 @@ namespace BELSAZO.Tests
     /// </summary>
     public class RebarTests
     {
-        private static List<T> Figures<T>() where T : vdFigure
-        {
-            List<T> figures = new List<T>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is T)
-                {
-                    figures.Add((T)figure);
-                }
-            }
-            return figures;
-        }
-
         /// <summary>
         /// A rebar polyline through the points (x0, y0, x1, y1, ...) on the layer.
         /// </summary>
@@ -89,7 +76,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.FillModeless<RebarArrayDlg>(delegate(RebarArrayDlg dialog) { Find<ComboBox>(dialog).SelectedIndex = 2; });
             Cad.Type("HZGJ", "0,0", "10,0", "0,5");
-            List<vdPolyline> bars = Figures<vdPolyline>();
+            List<vdPolyline> bars = Cad.Figures<vdPolyline>();
             Assert.Equal(3, bars.Count);
             for (int i = 0; i < 3; i++)
             {
@@ -105,7 +92,7 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("HDGJ", "0,0", "3,0", "");
-            List<vdCircle> dots = Figures<vdCircle>();
+            List<vdCircle> dots = Cad.Figures<vdCircle>();
             Assert.Equal(2, dots.Count);
             Assert.Equal(3, ((double[])dots[1].CenterPoint)[0]);
             Assert.Equal(0.6, dots[1].Radius, 6);
@@ -119,7 +106,7 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.FillModeless<DotRebarDlg>(delegate(DotRebarDlg dialog) { Find<CheckBox>(dialog).Checked = true; });
             Cad.Type("HDGJ", "0,0", "0,0", "8,0");
-            List<vdCircle> dots = Figures<vdCircle>();
+            List<vdCircle> dots = Cad.Figures<vdCircle>();
             Assert.Equal(5, dots.Count);
             for (int i = 0; i < 5; i++)
             {
@@ -138,7 +125,7 @@ namespace BELSAZO.Tests
                 Find<ComboBox>(dialog).SelectedIndex = 1;
             });
             Cad.Type("HDGJ", "1,0", "1,0", "8,0.5", "5,-3");
-            List<vdCircle> dots = Figures<vdCircle>();
+            List<vdCircle> dots = Cad.Figures<vdCircle>();
             Assert.Equal(new double[] { 1, -0.6, 3, -0.6, 5, -0.6, 7, -0.6 }, new double[] {
                 ((double[])dots[0].CenterPoint)[0], ((double[])dots[0].CenterPoint)[1], ((double[])dots[1].CenterPoint)[0], ((double[])dots[1].CenterPoint)[1],
                 ((double[])dots[2].CenterPoint)[0], ((double[])dots[2].CenterPoint)[1], ((double[])dots[3].CenterPoint)[0], ((double[])dots[3].CenterPoint)[1] });
@@ -224,9 +211,9 @@ namespace BELSAZO.Tests
             Cad.Type("GJBH", "3", "5,0", "5,-3");
             Cad.AnswerDialog<RebarLabelDlg>(delegate { });
             Cad.Type("GJBH", "4", "5,5", "5,8");
-            List<vdInsert> numbers = Figures<vdInsert>();
+            List<vdInsert> numbers = Cad.Figures<vdInsert>();
             Assert.Equal(2, numbers.Count);
-            Assert.Equal(new double[] { 5, 8 }, new double[] { ((double[])numbers[1].InsertionPoint)[0], ((double[])numbers[1].InsertionPoint)[1] });
+            Assert.Equal(new double[] { 5, 8 }, Cad.XY(numbers[1].InsertionPoint));
             Assert.Equal("一般尺寸标注", numbers[0].LayerName);
             string[] texts = new string[2];
             for (int i = 0; i < 2; i++)
@@ -249,7 +236,7 @@ namespace BELSAZO.Tests
             Bar("0", 0, 0, 10, 0);
             Cad.AnswerDialog<RebarLabelDlg>(delegate { });
             Cad.Type("GJBH", "3", "5,0");
-            Assert.Empty(Figures<vdInsert>());
+            Assert.Empty(Cad.Figures<vdInsert>());
         }
 
         [Fact]
@@ -270,12 +257,12 @@ namespace BELSAZO.Tests
             Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 10, 0 }, new double[] { 10, 10, 0 });
             Cad.Type("GJFW", "5,-2", "5,4", "3,10", "3,0", "8,1");
             Assert.Contains("所选图元不在\"钢筋线\"层，请从新选取！", Cad.History.ToString());
-            vdDimension dim = Assert.Single(Figures<vdDimension>());
+            vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(6, dim.DimLength, 6);
             Assert.Equal(Math.PI / 2, dim.Rotation, 6);
             Assert.Equal("钢筋线", dim.LayerName);
-            vdCircle circle = Assert.Single(Figures<vdCircle>());
-            Assert.Equal(new double[] { 8, 0 }, new double[] { Math.Round(((double[])circle.CenterPoint)[0], 6), Math.Round(((double[])circle.CenterPoint)[1], 6) + 0 });
+            vdCircle circle = Assert.Single(Cad.Figures<vdCircle>());
+            Assert.Equal(new double[] { 8, 0 }, Cad.XY(circle.CenterPoint));
             Assert.Equal(1, circle.Radius, 6);
         }
 

@@ -15,7 +15,7 @@ namespace BELSAZO.Tests
             Assert.Equal(3, lines.Length);
             double[] end = (double[])((vdLine)lines[1]).EndPoint;
             Assert.Equal(new double[] { 100, 50 }, new double[] { end[0], end[1] });
-            Assert.Equal(new double[] { 0, 0 }, new double[] { ((double[])((vdLine)lines[2]).EndPoint)[0], ((double[])((vdLine)lines[2]).EndPoint)[1] });
+            Assert.Equal(new double[] { 0, 0 }, Cad.XY(((vdLine)lines[2]).EndPoint));
         }
 
         [Fact]

@@ -28,56 +28,16 @@ namespace BELSAZO.Tests
             return line;
         }
 
-        /// <summary>
-        /// A line as "x1,y1 x2,y2" rounded to whole units.
-        /// </summary>
-        private static string Text(vdLine line)
-        {
-            double[] a = (double[])line.StartPoint;
-            double[] b = (double[])line.EndPoint;
-            return string.Format("{0},{1} {2},{3}", Math.Round(a[0]) + 0.0, Math.Round(a[1]) + 0.0, Math.Round(b[0]) + 0.0, Math.Round(b[1]) + 0.0);
-        }
-
-        private static List<vdLine> WallLines()
-        {
-            List<vdLine> lines = new List<vdLine>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is vdLine && figure.LayerName == "墙")
-                {
-                    lines.Add((vdLine)figure);
-                }
-            }
-            return lines;
-        }
-
-        /// <summary>
-        /// The wall lines as text, sorted.
-        /// </summary>
-        private static List<string> Walls()
-        {
-            List<string> lines = WallLines().ConvertAll(Text);
-            lines.Sort(string.CompareOrdinal);
-            return lines;
-        }
-
-        private static List<string> Sorted(params string[] astrLines)
-        {
-            List<string> lines = new List<string>(astrLines);
-            lines.Sort(string.CompareOrdinal);
-            return lines;
-        }
-
         private static vdLine WallAt(string strLine)
         {
-            return WallLines().Find(line => Text(line) == strLine);
+            return Cad.Figures<vdLine>("墙").Find(line => Cad.LineText(line) == strLine);
         }
 
         [Fact]
         public void WallsAlongTheGridAreTwoThickAndJoinedAtTheCrossings()
         {
             GridWalls();
-            List<string> walls = Walls();
+            List<string> walls = Cad.Lines("墙");
             Assert.Equal(28, walls.Count);
             // The outer borders run round the grid; inner faces stop at the crossing walls.
             Assert.Contains("-1,-1 181,-1", walls);
@@ -95,18 +55,12 @@ namespace BELSAZO.Tests
             Cad.NewDrawing();
             Cad.Type("HZHXQ", "0,0", "0,60", "a", "30,90", "0,120", "l", "-50,120");
             // The arc turns off the straight wall at a right angle: the inner border runs on to
-            // the inner arc and the outer one stops at the outer arc.
+            // the inner arc at y = dMeet (61.017) and the outer one stops at the outer arc at
+            // y = dStop (59.016).
             double dMeet = 90 - Math.Sqrt(29 * 29 - 1);
             double dStop = 90 - Math.Sqrt(31 * 31 - 1);
-            Assert.Equal(Sorted("-1,0 -1," + Math.Round(dMeet), "1,0 1," + Math.Round(dStop), "0,121 -50,121", "0,119 -50,119"), Walls());
-            List<vdArc> arcs = new List<vdArc>();
-            foreach (vdFigure figure in Cad.Figures())
-            {
-                if (figure is vdArc)
-                {
-                    arcs.Add((vdArc)figure);
-                }
-            }
+            Assert.Equal(Cad.Sorted("-1,0 -1,61.017", "1,0 1,59.016", "-50,121 0,121", "-50,119 0,119"), Cad.Lines("墙"));
+            List<vdArc> arcs = Cad.Figures<vdArc>();
             arcs.Sort((a, b) => a.Radius.CompareTo(b.Radius));
             Assert.Equal(new double[] { 29, 31 }, arcs.ConvertAll(a => a.Radius).ToArray());
             Assert.All(arcs, a => Assert.Equal("墙", a.LayerName));
@@ -120,7 +74,7 @@ namespace BELSAZO.Tests
         {
             GridWalls();
             Cad.Type("FZHQX", "30,1", "", "0,0", "0,-20");
-            List<string> walls = Walls();
+            List<string> walls = Cad.Lines("墙");
             Assert.Equal(30, walls.Count);
             Assert.Contains("1,-19 59,-19", walls);
             Assert.Contains("-1,-21 181,-21", walls);
@@ -135,25 +89,15 @@ namespace BELSAZO.Tests
             Cad.Type("DGZHW", "0,50", "100,50");
             Cad.Type("LJQX", "50,50", "50,1", "119,60");
             Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdWallJoinBorder.invalid entity,re-select}"), Cad.History.ToString());
-            Assert.Equal(Sorted("0,1 119,1", "0,-1 100,-1", "119,1 119,100", "121,20 121,100"), Walls());
+            Assert.Equal(Cad.Sorted("0,1 119,1", "0,-1 100,-1", "119,1 119,100", "121,20 121,100"), Cad.Lines("墙"));
         }
 
         [Fact]
         public void ModifyWidthWidensTheClickedWallAndRejoinsItsCrossings()
         {
             GridWalls();
-            int nWait = 0;
-            System.ComponentModel.HandledEventHandler clickTheBorder = delegate
-            {
-                if (++nWait == 2)
-                {
-                    Cad.VDraw.PostCommandString("59,20");
-                }
-            };
-            Cad.VDraw.InputRequested += clickTheBorder;
-            Cad.Type("GBQK", "400");
-            Cad.VDraw.InputRequested -= clickTheBorder;
-            List<string> walls = Walls();
+            Cad.TypeThenClick("59,20", "GBQK", "400");
+            List<string> walls = Cad.Lines("墙");
             Assert.Contains("58,1 58,44", walls);
             Assert.Contains("62,1 62,44", walls);
             Assert.Contains("1,1 58,1", walls);
@@ -166,7 +110,7 @@ namespace BELSAZO.Tests
         {
             GridWalls();
             Cad.Type("QXPY", "30,1", "", "0,0", "0,5");
-            List<string> walls = Walls();
+            List<string> walls = Cad.Lines("墙");
             Assert.Contains("1,6 59,6", walls);
             Assert.DoesNotContain("1,1 59,1", walls);
         }
@@ -178,7 +122,7 @@ namespace BELSAZO.Tests
             Cad.Type("HZHXQ", "0,0", "100,0");
             Cad.Type("HZHXQ", "0,0", "100,0");
             Cad.Type("XCHQX");
-            Assert.Equal(Sorted("0,1 100,1", "0,-1 100,-1"), Walls());
+            Assert.Equal(Cad.Sorted("0,1 100,1", "0,-1 100,-1"), Cad.Lines("墙"));
         }
 
         [Fact]
@@ -187,7 +131,7 @@ namespace BELSAZO.Tests
             GridWalls();
             Cad.Type("QXJC", "30,0", "30,1", "");
             Assert.Equal(50, (int)WallAt("1,1 59,1").LineWeight);
-            Assert.Equal(1, Array.FindAll(Cad.Figures(), f => (int)f.LineWeight > 0).Length);
+            Assert.Single(Array.FindAll(Cad.Figures(), f => (int)f.LineWeight > 0));
             Cad.Type("QUXJC", "30,1", "");
             Assert.Equal((VdConstLineWeight)(-1), WallAt("1,1 59,1").LineWeight);
         }
