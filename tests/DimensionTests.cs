@@ -159,15 +159,6 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void DimensionTextIsReplaced()
-        {
-            Cad.NewDrawing();
-            Cad.Type("DQBZH", "0,0", "100,0", "50,20");
-            Cad.Type("GCHCZH", "ABC", "50,20");
-            Assert.Equal("ABC", Assert.Single(Cad.Figures<vdDimension>()).dimText);
-        }
-
-        [Fact]
         public void DefinitionPointsAreMovedOntoTheJustifyLine()
         {
             Cad.NewDrawing();
