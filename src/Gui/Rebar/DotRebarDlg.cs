@@ -6,7 +6,7 @@ namespace BELSAZO.CAD.Gui.Rebar
     /// <summary>
     /// Modeless parameters of dot bars: one at each pick, or a row by count or by spacing.
     /// </summary>
-    public class DotRebarDlg : ParameterDlg
+    public class DotRebarDlg : ModelessParameterDlg
     {
         private CheckBox checkBoxMulti;
         private ComboBox comboBoxMode;
@@ -30,10 +30,5 @@ namespace BELSAZO.CAD.Gui.Rebar
         public int DotCount { get { return ToInt(textBoxDotCount); } }
         /// <summary>Spacing of the dots, model mm.</summary>
         public double DotDis { get { return ToDouble(textBoxDotDis); } }
-
-        protected override bool ShowWithoutActivation
-        {
-            get { return true; }
-        }
     }
 }

@@ -6,7 +6,7 @@ namespace BELSAZO.CAD.Gui.Rebar
     /// <summary>
     /// Modeless parameters of a bar drawn point by point, read again while the command draws.
     /// </summary>
-    public class FreehandRebarDlg : ParameterDlg
+    public class FreehandRebarDlg : ModelessParameterDlg
     {
         private TextBox textBoxOffsetDistance;
         private TextBox textBoxRebarWidth;
@@ -37,10 +37,5 @@ namespace BELSAZO.CAD.Gui.Rebar
         public int HookType { get { return comboBoxHookType.SelectedIndex; } }
         /// <summary>0 up or left, 1 down or right.</summary>
         public int HookDir { get { return comboBoxHookDir.SelectedIndex; } }
-
-        protected override bool ShowWithoutActivation
-        {
-            get { return true; }
-        }
     }
 }

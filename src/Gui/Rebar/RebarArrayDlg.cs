@@ -6,7 +6,7 @@ namespace BELSAZO.CAD.Gui.Rebar
     /// <summary>
     /// Modeless parameters of a row of bars, read again while the command draws.
     /// </summary>
-    public class RebarArrayDlg : ParameterDlg
+    public class RebarArrayDlg : ModelessParameterDlg
     {
         private TextBox textBoxDistance;
         private TextBox textBoxRebarWidth;
@@ -27,10 +27,5 @@ namespace BELSAZO.CAD.Gui.Rebar
         public double RebarWidth { get { return ToDouble(textBoxRebarWidth); } }
         /// <summary>0 none, 1 straight, 2 arc, 3 diagonal.</summary>
         public int HookType { get { return comboBoxHookType.SelectedIndex; } }
-
-        protected override bool ShowWithoutActivation
-        {
-            get { return true; }
-        }
     }
 }

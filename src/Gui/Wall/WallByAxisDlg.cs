@@ -1,18 +1,13 @@
-using System;
 using System.Windows.Forms;
 using BELSAZO.MAF.AddInSystem.Services;
 
 namespace BELSAZO.CAD.Gui.Wall
 {
     /// <summary>
-    /// Modeless wall parameters, read again while the command draws. Closing the dialog hides
-    /// it and raises eventAbort, so that the command stops waiting for input.
+    /// Modeless wall parameters, read again while the command draws.
     /// </summary>
-    public class WallByAxisDlg : ParameterDlg
+    public class WallByAxisDlg : MemberByAxisDlg
     {
-        public delegate void AbortEventHandler(object sender, EventArgs e);
-        public event AbortEventHandler eventAbort;
-
         private TextBox textBoxWallWidth;
         private TextBox textBoxEccent;
         private ComboBox comboBoxWallType;
@@ -27,7 +22,6 @@ namespace BELSAZO.CAD.Gui.Wall
             comboBoxWallType = AddComboBox("WallType", 2, 0);
             checkBoxSeries = AddCheckBox("Series", true);
             comboBoxLine = AddComboBox("Line", 2, 0);
-            AddButton("DIALOG.Button.Close", DialogResult.None, delegate { Close(); });
         }
 
         /// <summary>Wall width, model mm.</summary>
@@ -40,36 +34,5 @@ namespace BELSAZO.CAD.Gui.Wall
         public bool IsSeriesWall { get { return checkBoxSeries.Checked; } }
         /// <summary>Solid border lines; false draws them dashed.</summary>
         public bool IsRealLine { get { return comboBoxLine.SelectedIndex == 0; } }
-
-        /// <summary>
-        /// Sets the texts, with the title for "WallByAxis" or "WallByLine".
-        /// </summary>
-        public void InitializeLanguage(string strMode)
-        {
-            SetTexts(strMode);
-        }
-
-        protected override bool ShowWithoutActivation
-        {
-            get { return true; }
-        }
-
-        /// <summary>
-        /// The user's close only hides the dialog, which the command shows again later.
-        /// </summary>
-        protected override void OnFormClosing(FormClosingEventArgs e)
-        {
-            base.OnFormClosing(e);
-            if (e.CloseReason != CloseReason.UserClosing)
-            {
-                return;
-            }
-            e.Cancel = true;
-            Hide();
-            if (eventAbort != null)
-            {
-                eventAbort(this, EventArgs.Empty);
-            }
-        }
     }
 }
