@@ -559,21 +559,6 @@ namespace AxVDrawLib5
         }
     }
 
-    /// <summary>
-    /// The arguments of CommandActionDraw: the cursor point and the render to draw previews with.
-    /// </summary>
-    public class _DVdrawEvents_CommandActionDrawEvent
-    {
-        public vdxyz currentPoint;
-        public vdRender render;
-
-        internal _DVdrawEvents_CommandActionDrawEvent(vdxyz currentPoint, vdRender render)
-        {
-            this.currentPoint = currentPoint;
-            this.render = render;
-        }
-    }
-
     public delegate void _DVdrawEvents_CommandActionDrawEventHandler(object sender, _DVdrawEvents_CommandActionDrawEvent e);
 
     public delegate void PromptEventHandler(object sender, string prompt);
