@@ -75,6 +75,23 @@ namespace VDrawI5
         }
 
         /// <summary>
+        /// Replaces the curve by a line or arc for each of its pieces and returns them.
+        /// </summary>
+        internal static vdFigure[] Explode(vdFigure f)
+        {
+            List<vdFigure> pieces = new List<vdFigure>();
+            foreach (Segment s in f.Segments())
+            {
+                vdFigure piece = s.IsArc ? (vdFigure)new vdArc() : new vdLine();
+                piece.CopyProperties(f);
+                piece.SetRun(new List<Segment> { s });
+                pieces.Add(piece);
+            }
+            Replace(f, pieces);
+            return pieces.ToArray();
+        }
+
+        /// <summary>
         /// Gives the figure the first run and a new figure the second; a figure that cannot take
         /// a run is replaced. Returns the figures of the two runs (null for a missing run).
         /// </summary>

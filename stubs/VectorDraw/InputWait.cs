@@ -100,7 +100,7 @@ namespace VDrawI5
             }
             else if (Kind == Angle && isNumber)
             {
-                Finish(vdUtility.FixAngle(number * Math.PI / 180));
+                Finish(Geometry.Normalize(number * Math.PI / 180));
             }
             else if (Kind == Line && isNumber && From != null)
             {
@@ -137,7 +137,7 @@ namespace VDrawI5
             else if (Kind == Distance || Kind == Angle)
             {
                 double[] from = From ?? owner.LastPoint;
-                Finish(Kind == Distance ? vdUtility.Distance(from, p) : vdUtility.FixAngle(Math.Atan2(p[1] - from[1], p[0] - from[0])));
+                Finish(Kind == Distance ? vdUtility.Distance(from, p) : Geometry.Normalize(Math.Atan2(p[1] - from[1], p[0] - from[0])));
             }
             else if (Kind == Entity)
             {

@@ -1,7 +1,6 @@
 // Stand-in for the third-party drawing control VectorDraw (namespaces VDrawI5 and AxVDrawLib5).
 // Not the real product: a small plain implementation of the members the program calls.
 using System;
-using System.Collections.Generic;
 
 namespace VDrawI5
 {
@@ -59,14 +58,27 @@ namespace VDrawI5
             get { return ShowsValue ? ValueString : TagString; }
         }
 
-        private double[][] Corners()
+        /// <summary>
+        /// An unattached text of what it shows, with its properties; it gives the attribute's
+        /// box, grip and drawing.
+        /// </summary>
+        internal vdText ToText()
         {
-            return Geometry.TextCorners(Shown, insertion, Height, Rotation * Math.PI / 180, HorJustify, VerJustify);
+            vdText text = new vdText();
+            text.CopyProperties(this);
+            text.TextString = Shown;
+            text.InsertionPoint = insertion;
+            text.Height = Height;
+            text.Rotation = Rotation * Math.PI / 180;
+            text.HorJustify = HorJustify;
+            text.VerJustify = VerJustify;
+            text.StyleName = StyleName;
+            return text;
         }
 
         public override object Grips
         {
-            get { return Geometry.ToRows(new List<double[]> { insertion }); }
+            get { return ToText().Grips; }
         }
 
         internal override void Attach(vdDocument doc)
@@ -80,20 +92,19 @@ namespace VDrawI5
 
         internal override double[] Box()
         {
-            return Geometry.Bounds(Corners());
+            return ToText().Box();
         }
 
         internal override double Distance(double x, double y)
         {
-            return Geometry.PolygonDistance(Corners(), Geometry.Point(x, y));
+            return ToText().Distance(x, y);
         }
 
         internal override void Draw(vdRender r)
         {
             if (!(Invisible && ShowsValue))
             {
-                r.Drawtext(Shown, insertion[0], insertion[1], insertion[2], Document == null ? null : Document.TextStyles.FindName(StyleName),
-                    Height, Rotation * Math.PI / 180, HorJustify, VerJustify);
+                ToText().Draw(r);
             }
         }
 

@@ -1,24 +1,16 @@
 // Stand-in for the third-party drawing control VectorDraw (namespaces VDrawI5 and AxVDrawLib5).
 // Not the real product: a small plain implementation of the members the program calls.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace VDrawI5
 {
-    public class vdBlocks : IEnumerable
+    public class vdBlocks : NamedList<vdBlock>
     {
         private vdDocument document;
-        private List<vdBlock> blocks = new List<vdBlock>();
 
         internal vdBlocks(vdDocument doc)
+            : base(b => b.Name)
         {
             document = doc;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return blocks.GetEnumerator();
         }
 
         /// <summary>
@@ -26,12 +18,7 @@ namespace VDrawI5
         /// </summary>
         public vdBlock Start
         {
-            get { return blocks.Count > 0 ? blocks[0] : null; }
-        }
-
-        public vdBlock FindName(string n)
-        {
-            return blocks.Find(b => string.Equals(b.Name, n, StringComparison.OrdinalIgnoreCase));
+            get { return Items.Count > 0 ? Items[0] : null; }
         }
 
         /// <summary>
@@ -39,13 +26,7 @@ namespace VDrawI5
         /// </summary>
         public vdBlock Add(string n, object p)
         {
-            vdBlock block = FindName(n);
-            if (block == null)
-            {
-                block = new vdBlock(document, n, vdUtility.ToPoint(p));
-                blocks.Add(block);
-            }
-            return block;
+            return FindOrAdd(n, () => new vdBlock(document, n, p));
         }
     }
 }

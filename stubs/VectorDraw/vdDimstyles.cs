@@ -1,23 +1,13 @@
 // Stand-in for the third-party drawing control VectorDraw (namespaces VDrawI5 and AxVDrawLib5).
 // Not the real product: a small plain implementation of the members the program calls.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace VDrawI5
 {
-    public class vdDimstyles : IEnumerable
+    public class vdDimstyles : NamedList<vdDimstyle>
     {
-        private List<vdDimstyle> styles = new List<vdDimstyle>();
-
-        public IEnumerator GetEnumerator()
+        internal vdDimstyles()
+            : base(s => s.Name)
         {
-            return styles.GetEnumerator();
-        }
-
-        public vdDimstyle FindName(string n)
-        {
-            return styles.Find(s => string.Equals(s.Name, n, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
@@ -25,13 +15,7 @@ namespace VDrawI5
         /// </summary>
         public vdDimstyle Add(string n)
         {
-            vdDimstyle style = FindName(n);
-            if (style == null)
-            {
-                style = new vdDimstyle(n);
-                styles.Add(style);
-            }
-            return style;
+            return FindOrAdd(n, () => new vdDimstyle(n));
         }
     }
 }

@@ -88,7 +88,7 @@ namespace VDrawI5
         /// </summary>
         public vdFigure GetEntityFromPOINT(object p)
         {
-            double[] point = vdUtility.ToPoint(p);
+            double[] point = Geometry.Point(p);
             return Owner.PickAt(point[0], point[1]);
         }
 
@@ -130,7 +130,7 @@ namespace VDrawI5
             }
             foreach (vdBlock block in Blocks)
             {
-                double[] origin = vdUtility.ToPoint(block.origin);
+                double[] origin = Geometry.Point(block.origin);
                 text.Append("BLOCK\t" + block.Name + "\t" + string.Join("\t", Array.ConvertAll(origin, x => x.ToString("R", CultureInfo.InvariantCulture))) + "\n");
                 foreach (vdFigure fig in block)
                 {
@@ -223,7 +223,7 @@ namespace VDrawI5
                 }
                 else if (parts[0] == "BLOCK")
                 {
-                    block = Blocks.Add(parts[1], vdUtility.ToPoint(Array.ConvertAll(new[] { parts[2], parts[3], parts[4] }, x => double.Parse(x, CultureInfo.InvariantCulture))));
+                    block = Blocks.Add(parts[1], Geometry.Point(Array.ConvertAll(new[] { parts[2], parts[3], parts[4] }, x => double.Parse(x, CultureInfo.InvariantCulture))));
                 }
                 else if (parts[0] == "ENTITIES")
                 {
@@ -342,27 +342,28 @@ namespace VDrawI5
 
         internal bool UndoStep()
         {
-            if (undoGroups.Count == 0)
-            {
-                return false;
-            }
-            vdFigure[][] group = undoGroups[undoGroups.Count - 1];
-            undoGroups.RemoveAt(undoGroups.Count - 1);
-            redoGroups.Add(group);
-            RestoreEntities(group[0]);
-            return true;
+            return Step(undoGroups, redoGroups, 0);
         }
 
         internal bool RedoStep()
         {
-            if (redoGroups.Count == 0)
+            return Step(redoGroups, undoGroups, 1);
+        }
+
+        /// <summary>
+        /// Moves the last group of one list to the other and restores the entities as they were
+        /// before (0) or after (1) it; false when there is none.
+        /// </summary>
+        private bool Step(List<vdFigure[][]> from, List<vdFigure[][]> to, int state)
+        {
+            if (from.Count == 0)
             {
                 return false;
             }
-            vdFigure[][] group = redoGroups[redoGroups.Count - 1];
-            redoGroups.RemoveAt(redoGroups.Count - 1);
-            undoGroups.Add(group);
-            RestoreEntities(group[1]);
+            vdFigure[][] group = from[from.Count - 1];
+            from.RemoveAt(from.Count - 1);
+            to.Add(group);
+            RestoreEntities(group[state]);
             return true;
         }
     }

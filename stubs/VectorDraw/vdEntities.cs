@@ -1,80 +1,19 @@
 // Stand-in for the third-party drawing control VectorDraw (namespaces VDrawI5 and AxVDrawLib5).
 // Not the real product: a small plain implementation of the members the program calls.
-using System.Collections;
-using System.Collections.Generic;
 
 namespace VDrawI5
 {
     /// <summary>
-    /// The entities of a document in the order they were added; erased ones stay with Deleted
-    /// set. Start, Next, Previous and Last move one cursor.
+    /// The entities of a document, or the figures of a block, in the order they were added;
+    /// erased ones stay with Deleted set.
     /// </summary>
-    public class vdEntities : IEnumerable
+    public class vdEntities : FigureList
     {
         private vdDocument document;
-        private int cursor;
-
-        internal List<vdFigure> Items = new List<vdFigure>();
 
         internal vdEntities(vdDocument doc)
         {
             document = doc;
-        }
-
-        public int Count
-        {
-            get { return Items.Count; }
-        }
-
-        public vdFigure this[int i]
-        {
-            get { return Items[i]; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return Items.ToArray().GetEnumerator();
-        }
-
-        public vdFigure Start
-        {
-            get
-            {
-                cursor = 0;
-                return Current();
-            }
-        }
-
-        public vdFigure Next
-        {
-            get
-            {
-                cursor++;
-                return Current();
-            }
-        }
-
-        public vdFigure Previous
-        {
-            get
-            {
-                cursor--;
-                return Current();
-            }
-        }
-
-        public vdFigure Last
-        {
-            get
-            {
-                cursor = Items.Count - 1;
-                return Current();
-            }
-        }
-
-        private vdFigure Current()
-        {
-            return cursor >= 0 && cursor < Items.Count ? Items[cursor] : null;
         }
 
         /// <summary>

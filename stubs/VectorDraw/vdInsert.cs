@@ -138,16 +138,7 @@ namespace VDrawI5
                 vdAttrib attribute = pieces[i] as vdAttrib;
                 if (attribute != null)
                 {
-                    vdText text = new vdText();
-                    text.CopyProperties(attribute);
-                    text.TextString = attribute.ValueString;
-                    text.InsertionPoint = attribute.Insertion;
-                    text.Height = attribute.Height;
-                    text.Rotation = attribute.Rotation * Math.PI / 180;
-                    text.HorJustify = attribute.HorJustify;
-                    text.VerJustify = attribute.VerJustify;
-                    text.StyleName = attribute.StyleName;
-                    pieces[i] = text;
+                    pieces[i] = attribute.ToText();
                 }
             }
             CurveEdit.Replace(this, pieces);

@@ -198,16 +198,7 @@ namespace VDrawI5
         /// </summary>
         public override object Explode(bool b)
         {
-            List<vdFigure> pieces = new List<vdFigure>();
-            foreach (Segment s in Segments())
-            {
-                vdFigure piece = s.IsArc ? (vdFigure)new vdArc() : new vdLine();
-                piece.CopyProperties(this);
-                piece.SetRun(new List<Segment> { s });
-                pieces.Add(piece);
-            }
-            CurveEdit.Replace(this, pieces);
-            return pieces.ToArray();
+            return CurveEdit.Explode(this);
         }
 
         internal override void Transform(vdmatrix m)

@@ -63,16 +63,7 @@ namespace VDrawI5
         /// </summary>
         public override object Explode(bool b)
         {
-            List<vdFigure> pieces = new List<vdFigure>();
-            foreach (Segment s in Segments())
-            {
-                vdLine line = new vdLine();
-                line.CopyProperties(this);
-                line.SetRun(new List<Segment> { s });
-                pieces.Add(line);
-            }
-            CurveEdit.Replace(this, pieces);
-            return pieces.ToArray();
+            return CurveEdit.Explode(this);
         }
 
         internal override void Transform(vdmatrix m)

@@ -1,19 +1,16 @@
 // Stand-in for the third-party drawing control VectorDraw (namespaces VDrawI5 and AxVDrawLib5).
 // Not the real product: a small plain implementation of the members the program calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace VDrawI5
 {
     /// <summary>
-    /// An ordered set of figures with a Start/Next/Previous cursor.
+    /// A named selection set: figures in the order they were added.
     /// </summary>
-    public class vdSelection : IEnumerable
+    public class vdSelection : FigureList
     {
         private vdDocument document;
-        private List<vdFigure> items = new List<vdFigure>();
-        private int cursor;
         private VdConstHighLight highLight;
 
         internal vdSelection(vdDocument doc, string name)
@@ -23,21 +20,6 @@ namespace VDrawI5
         }
 
         internal string Name { get; private set; }
-
-        public IEnumerator GetEnumerator()
-        {
-            return items.ToArray().GetEnumerator();
-        }
-
-        public vdFigure this[int i]
-        {
-            get { return items[i]; }
-        }
-
-        public int Count
-        {
-            get { return items.Count; }
-        }
 
         /// <summary>
         /// Adds the entity of the document that has this handle.
@@ -56,30 +38,30 @@ namespace VDrawI5
 
         public void AddItem(vdFigure f)
         {
-            if (f != null && !items.Contains(f))
+            if (f != null && !Items.Contains(f))
             {
-                items.Add(f);
+                Items.Add(f);
             }
         }
 
         public void RemoveItem(vdFigure f)
         {
-            items.Remove(f);
+            Items.Remove(f);
         }
 
         public void RemoveAll()
         {
-            items.Clear();
+            Items.Clear();
         }
 
         public void Free()
         {
-            items.Clear();
+            Items.Clear();
         }
 
         public vdFigure FindName(object handle)
         {
-            return items.Find(f => Equals(f.Handle, handle));
+            return Items.Find(f => Equals(f.Handle, handle));
         }
 
         /// <summary>
@@ -87,7 +69,7 @@ namespace VDrawI5
         /// </summary>
         public void ApplyFilter(vdFilterObject f)
         {
-            items.RemoveAll(fig => !f.Accepts(fig));
+            Items.RemoveAll(fig => !f.Accepts(fig));
         }
 
         /// <summary>
@@ -99,7 +81,7 @@ namespace VDrawI5
             set
             {
                 highLight = value;
-                foreach (vdFigure fig in items)
+                foreach (vdFigure fig in Items)
                 {
                     fig.HighLight = value;
                 }
@@ -109,38 +91,6 @@ namespace VDrawI5
         public void Invalidate()
         {
             document.Owner.Invalidate();
-        }
-
-        public vdFigure Start
-        {
-            get
-            {
-                cursor = 0;
-                return Current();
-            }
-        }
-
-        public vdFigure Next
-        {
-            get
-            {
-                cursor++;
-                return Current();
-            }
-        }
-
-        public vdFigure Previous
-        {
-            get
-            {
-                cursor--;
-                return Current();
-            }
-        }
-
-        private vdFigure Current()
-        {
-            return cursor >= 0 && cursor < items.Count ? items[cursor] : null;
         }
 
         /// <summary>
@@ -159,8 +109,8 @@ namespace VDrawI5
         {
             List<vdFigure> found = new List<vdFigure>();
             bool all = mode.ToUpper() == "ALL";
-            double[] a = all ? null : vdUtility.ToPoint(p1);
-            double[] b = all ? null : vdUtility.ToPoint(p2);
+            double[] a = all ? null : Geometry.Point(p1);
+            double[] b = all ? null : Geometry.Point(p2);
             if (!all && (a == null || b == null))
             {
                 return found;
@@ -193,7 +143,7 @@ namespace VDrawI5
         /// </summary>
         public vdFigure SelectAtPoint(object p)
         {
-            double[] point = vdUtility.ToPoint(p);
+            double[] point = Geometry.Point(p);
             vdFigure fig = document.Owner.PickAt(point[0], point[1]);
             AddItem(fig);
             return fig;
@@ -206,17 +156,17 @@ namespace VDrawI5
         /// </summary>
         public void StartSelectAtWindow(object p, bool remove)
         {
-            double[] corner = document.Owner.Wait(new InputWait(InputWait.Window, vdUtility.ToPoint(p))) as double[];
+            double[] corner = document.Owner.Wait(new InputWait(InputWait.Window, Geometry.Point(p))) as double[];
             if (corner == null)
             {
                 return;
             }
-            string mode = corner[0] >= vdUtility.ToPoint(p)[0] ? "W" : "C";
+            string mode = corner[0] >= Geometry.Point(p)[0] ? "W" : "C";
             foreach (vdFigure fig in Matching(mode, p, corner))
             {
                 if (remove)
                 {
-                    items.Remove(fig);
+                    Items.Remove(fig);
                 }
                 else
                 {
@@ -230,11 +180,11 @@ namespace VDrawI5
         /// </summary>
         public void ClearAll()
         {
-            foreach (vdFigure fig in items)
+            foreach (vdFigure fig in Items)
             {
                 fig.Erase();
             }
-            items.Clear();
+            Items.Clear();
         }
     }
 }

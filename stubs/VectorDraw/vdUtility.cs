@@ -20,28 +20,9 @@ namespace VDrawI5
             this.owner = owner;
         }
 
-        /// <summary>
-        /// The point as double[3], or null when p is not a double[] of two or three values.
-        /// </summary>
-        internal static double[] ToPoint(object p)
-        {
-            double[] values = p as double[];
-            if (values == null || values.Length < 2)
-            {
-                return null;
-            }
-            return new double[] { values[0], values[1], values.Length > 2 ? values[2] : 0 };
-        }
-
         internal static double Distance(double[] a, double[] b)
         {
             return Math.Sqrt((b[0] - a[0]) * (b[0] - a[0]) + (b[1] - a[1]) * (b[1] - a[1]) + (b[2] - a[2]) * (b[2] - a[2]));
-        }
-
-        internal static double FixAngle(double a)
-        {
-            a %= 2 * Math.PI;
-            return a < 0 ? a + 2 * Math.PI : a;
         }
 
         /// <summary>
@@ -58,7 +39,7 @@ namespace VDrawI5
         /// </summary>
         public object GetLine(object p)
         {
-            return owner.Wait(new InputWait(InputWait.Line, ToPoint(p)));
+            return owner.Wait(new InputWait(InputWait.Line, Geometry.Point(p)));
         }
 
         /// <summary>
@@ -66,7 +47,7 @@ namespace VDrawI5
         /// </summary>
         public object GetCorner(object p)
         {
-            return owner.Wait(new InputWait(InputWait.Corner, ToPoint(p)));
+            return owner.Wait(new InputWait(InputWait.Corner, Geometry.Point(p)));
         }
 
         /// <summary>
@@ -74,7 +55,7 @@ namespace VDrawI5
         /// </summary>
         public object GetDist(object p)
         {
-            return owner.Wait(new InputWait(InputWait.Distance, ToPoint(p)));
+            return owner.Wait(new InputWait(InputWait.Distance, Geometry.Point(p)));
         }
 
         /// <summary>
@@ -83,7 +64,7 @@ namespace VDrawI5
         /// </summary>
         public object GetAngle(object p)
         {
-            return owner.Wait(new InputWait(InputWait.Angle, ToPoint(p)));
+            return owner.Wait(new InputWait(InputWait.Angle, Geometry.Point(p)));
         }
 
         /// <summary>
@@ -103,23 +84,25 @@ namespace VDrawI5
 
         public bool GetReal(ref double v)
         {
-            object value = owner.Wait(new InputWait(InputWait.Real, null));
-            if (value == null)
-            {
-                return false;
-            }
-            v = (double)value;
-            return true;
+            return GetValue(InputWait.Real, ref v);
         }
 
         public bool GetInt(ref int v)
         {
-            object value = owner.Wait(new InputWait(InputWait.Integer, null));
+            return GetValue(InputWait.Integer, ref v);
+        }
+
+        /// <summary>
+        /// Waits for a typed value of that kind into v; false, with v kept, when cancelled.
+        /// </summary>
+        private bool GetValue<T>(string kind, ref T v)
+        {
+            object value = owner.Wait(new InputWait(kind, null));
             if (value == null)
             {
                 return false;
             }
-            v = (int)value;
+            v = (T)value;
             return true;
         }
 
@@ -226,19 +209,19 @@ namespace VDrawI5
         /// </summary>
         public double geomAngle(object a, object b)
         {
-            double[] p = ToPoint(a);
-            double[] q = ToPoint(b);
-            return FixAngle(Math.Atan2(q[1] - p[1], q[0] - p[0]));
+            double[] p = Geometry.Point(a);
+            double[] q = Geometry.Point(b);
+            return Geometry.Normalize(Math.Atan2(q[1] - p[1], q[0] - p[0]));
         }
 
         public double geomDistance(object a, object b)
         {
-            return Distance(ToPoint(a), ToPoint(b));
+            return Distance(Geometry.Point(a), Geometry.Point(b));
         }
 
         public object geomPolar(object p, double a, double d)
         {
-            double[] point = ToPoint(p);
+            double[] point = Geometry.Point(p);
             return new double[] { point[0] + d * Math.Cos(a), point[1] + d * Math.Sin(a), point[2] };
         }
 
@@ -247,10 +230,10 @@ namespace VDrawI5
         /// </summary>
         public object geomInters(short m, object a1, object a2, object b1, object b2)
         {
-            double[] p = ToPoint(a1);
-            double[] p2 = ToPoint(a2);
-            double[] q = ToPoint(b1);
-            double[] q2 = ToPoint(b2);
+            double[] p = Geometry.Point(a1);
+            double[] p2 = Geometry.Point(a2);
+            double[] q = Geometry.Point(b1);
+            double[] q2 = Geometry.Point(b2);
             double dx1 = p2[0] - p[0], dy1 = p2[1] - p[1], dx2 = q2[0] - q[0], dy2 = q2[1] - q[1];
             double cross = dx1 * dy2 - dy1 * dx2;
             if (Math.Abs(cross) <= 1e-12 * Math.Sqrt((dx1 * dx1 + dy1 * dy1) * (dx2 * dx2 + dy2 * dy2)))
@@ -266,9 +249,9 @@ namespace VDrawI5
         /// </summary>
         public bool geom3PointCenter(object a, object b, object c, ref object r)
         {
-            double[] p = ToPoint(a);
-            double[] q = ToPoint(b);
-            double[] s = ToPoint(c);
+            double[] p = Geometry.Point(a);
+            double[] q = Geometry.Point(b);
+            double[] s = Geometry.Point(c);
             double d = 2 * (p[0] * (q[1] - s[1]) + q[0] * (s[1] - p[1]) + s[0] * (p[1] - q[1]));
             if (Math.Abs(d) < 1e-12)
             {
@@ -289,7 +272,7 @@ namespace VDrawI5
         /// </summary>
         public double geomFixAngle(double a)
         {
-            return FixAngle(a);
+            return Geometry.Normalize(a);
         }
 
         public double geomDegreesToRad(double d)
