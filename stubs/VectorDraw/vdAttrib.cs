@@ -44,7 +44,6 @@ namespace VDrawI5
 
         internal double[] Insertion
         {
-            get { return Geometry.Copy(insertion); }
             set { insertion = Geometry.Point(value) ?? insertion; }
         }
 

@@ -81,7 +81,7 @@ namespace VDrawI5
 
         public int OsnapMode { get; set; }
 
-        public short Luprec { get; set; }
+        public short Luprec { get; }
 
         /// <summary>
         /// The live entity under the point within a few pixels, or null.

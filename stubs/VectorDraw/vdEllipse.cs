@@ -21,7 +21,6 @@ namespace VDrawI5
 
         public object CenterPoint
         {
-            get { return Geometry.Copy(center); }
             set { center = Geometry.Point(value) ?? center; }
         }
 

@@ -21,7 +21,6 @@ namespace VDrawI5
 
         public object InsertionPoint
         {
-            get { return Geometry.Copy(insertion); }
             set { insertion = Geometry.Point(value) ?? insertion; }
         }
 

@@ -38,7 +38,6 @@ namespace VDrawI5
 
         public object AlignmentPoint
         {
-            get { return Geometry.Copy(alignment); }
             set { alignment = Geometry.Point(value); }
         }
 
