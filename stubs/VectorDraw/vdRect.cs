@@ -21,7 +21,6 @@ namespace VDrawI5
 
         public object InsertionPoint
         {
-            get { return Geometry.Copy(insertion); }
             set { insertion = Geometry.Point(value) ?? insertion; }
         }
 
@@ -63,16 +62,7 @@ namespace VDrawI5
         /// </summary>
         public override object Explode(bool b)
         {
-            List<vdFigure> pieces = new List<vdFigure>();
-            foreach (Segment s in Segments())
-            {
-                vdLine line = new vdLine();
-                line.CopyProperties(this);
-                line.SetRun(new List<Segment> { s });
-                pieces.Add(line);
-            }
-            CurveEdit.Replace(this, pieces);
-            return pieces.ToArray();
+            return CurveEdit.Explode(this);
         }
 
         internal override void Transform(vdmatrix m)
