@@ -63,23 +63,12 @@ namespace BELSAZO.CAD.Command
 
         /// <summary>
         /// Adds a polyline to the drawing, closed and with arc segments as the geometry polyline
-        /// has them, and returns it. Bulges are stored as arc heights and set as 2h/chord.
+        /// has them, and returns it.
         /// </summary>
         public static vdPolyline AddPolyLine(AxVDraw vdraw, Polyline2D pline)
         {
-            vdPolyline polyline = vdraw.ActiveDocument.Entities.AddPolyLine(TransPLineToDouble(pline));
-            if (pline.IsClosed)
-            {
-                polyline.flag = VdConstPlineFlag.vdPLINE_CLOSED;
-            }
-            for (int i = 0; i < pline.VertexCount; i++)
-            {
-                double dChord = GeometryEngine2D.Dist2P(pline.GetPoint(i), pline.GetPoint(i + 1));
-                if (dChord > 0)
-                {
-                    polyline.SetBulge(i, 2 * pline.GetBulge(i) / dChord);
-                }
-            }
+            vdPolyline polyline = RebarDraw.CreatePolyine(vdraw, pline);
+            vdraw.ActiveDocument.Entities.AddItem(polyline);
             return polyline;
         }
 
