@@ -11,7 +11,6 @@ namespace BELSAZO.DrawLib
     public class VCadDrawTool
     {
         private AxVDraw vdraw;
-        private double dDrawingScale = 1;
 
         public VCadDrawTool(AxVDraw vdraw)
         {
@@ -31,7 +30,7 @@ namespace BELSAZO.DrawLib
         /// </summary>
         public double GetDrawingScale()
         {
-            return dDrawingScale;
+            return 1;
         }
 
         /// <summary>

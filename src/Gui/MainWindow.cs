@@ -175,10 +175,18 @@ namespace BELSAZO.CAD.Gui
             }
             if (ActiveWorkbenchwindow != null)
             {
-                VDrawI5.vdDocument document = ((VDrawControl)ActiveWorkbenchwindow.ActiveViewContent.Control).VDraw.ActiveDocument;
+                VDrawI5.vdDocument document = ActiveDocument;
                 Msg.msgToolComboBoxInit.OnInitialize(document.ActiveColor, (int)document.ActivePenStyle, document.ActivePenWidth);
                 UpdateToolbars();
             }
+        }
+
+        /// <summary>
+        /// The drawing of the active window.
+        /// </summary>
+        private VDrawI5.vdDocument ActiveDocument
+        {
+            get { return ((VDrawControl)ActiveWorkbenchwindow.ActiveViewContent.Control).VDraw.ActiveDocument; }
         }
 
         private void ShowToggles(bool bSnap, bool bGrid, bool bOrtho, bool bOsnap)
@@ -195,7 +203,7 @@ namespace BELSAZO.CAD.Gui
             {
                 return;
             }
-            VDrawI5.vdDocument document = ((VDrawControl)ActiveWorkbenchwindow.ActiveViewContent.Control).VDraw.ActiveDocument;
+            VDrawI5.vdDocument document = ActiveDocument;
             document.SnapMode = toggles[0].Checked;
             document.GridMode = toggles[1].Checked;
             document.OrthoMode = toggles[2].Checked;
