@@ -156,9 +156,18 @@ namespace BELSAZO.CAD.Command
                         tempDim.DefPoint1 = interPt;
                         // Each arm ends at the line endpoint nearer the intersection, so when the
                         // intersection is near one end, the arm points toward that end rather than
-                        // across the longer part.
+                        // across the longer part; a line that ends at the intersection has its arm
+                        // run toward the point where it was picked.
                         tempDim.DefPoint3 = GetNearVertex(line1, interPt);
                         tempDim.DefPoint4 = GetNearVertex(line2, interPt);
+                        if (axvdpro.Utility.geomDistance(tempDim.DefPoint3, interPt) < m_dTolerance)
+                        {
+                            tempDim.DefPoint3 = point;
+                        }
+                        if (axvdpro.Utility.geomDistance(tempDim.DefPoint4, interPt) < m_dTolerance)
+                        {
+                            tempDim.DefPoint4 = ptr;
+                        }
                         break;
                     default:
                         dimState = STATE_DimUserAngle;

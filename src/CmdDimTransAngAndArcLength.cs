@@ -99,10 +99,10 @@ namespace BELSAZO.CAD.Command
                 // unchanged.
                 if (arcLength >= 0)
                 {
-                    // Arc length is rounded to a whole number. Example: 90° at radius 10 gives
-                    // 15.7, shown as 16.
+                    // Arc length is scaled by AntiScale and rounded to a whole number, as
+                    // HCHBZH writes it.
                     angularDim.dimText = string.Format("{0:N0}",
-                        BELSAZO.Common.MathTool.RoundValue(arcLength, 0));
+                        BELSAZO.Common.MathTool.RoundValue(AntiScale(arcLength), 0));
                     angularDim.XProperties.AddXProperty("dimName",
                         VDrawI5.VdConstXPropType.VdXpString,
                         "ArcLength");

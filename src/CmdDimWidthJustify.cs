@@ -135,6 +135,11 @@ namespace BELSAZO.CAD.Command
                 dim.DefPoint1 = (double[])dDefPoint1;
                 dim.DefPoint2 = (double[])dDefPoint2;
             }
+            // A written text gets the new length, written as XXBZH writes it.
+            if (!string.IsNullOrEmpty(dim.dimText))
+            {
+                dim.dimText = ((int)(AntiScale(dim.DimLength) + 0.005)).ToString();
+            }
             // Update rebuilds the dimension from the new points before the redraw.
             dim.Update();
             dim.Invalidate();

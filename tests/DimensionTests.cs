@@ -42,6 +42,16 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void AngularDimensionOfTwoLinesMeetingAtACorner()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            Cad.Type("Line", "0,0", "0,100", "");
+            Cad.Type("JDBZH", "50,0", "0,50", "30,30");
+            Assert.Equal(90, Assert.Single(Cad.Figures<vdDimension>()).DimLength, 6);
+        }
+
+        [Fact]
         public void RadialDimensionOfACircle()
         {
             Cad.NewDrawing();
@@ -173,11 +183,12 @@ namespace BELSAZO.Tests
         public void WidthJustifyMovesTheNearerEndToThePoint()
         {
             Cad.NewDrawing();
-            Cad.Type("DQBZH", "0,0", "100,0", "50,20");
+            Cad.Type("XXBZH", "0,0", "100,0", "50,20");
             Cad.Type("KDQQ", "130,5", "50,20", "");
             vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
             Assert.Equal(new double[] { 0, 0 }, Cad.XY(dim.DefPoint1));
             Assert.Equal(new double[] { 130, 0 }, Cad.XY(dim.DefPoint2));
+            Assert.Equal("13000", dim.dimText);
         }
 
         [Fact]
@@ -188,7 +199,7 @@ namespace BELSAZO.Tests
             Cad.Type("JDBZH", "35.3553,35.3553", "60,60");
             Cad.Type("JDHCH", "60,60");
             vdDimension dim = Assert.Single(Cad.Figures<vdDimension>());
-            Assert.Equal("79", dim.dimText);
+            Assert.Equal(string.Format("{0:N0}", 7854), dim.dimText);
             Cad.Type("JDHCH", "60,60");
             Assert.Equal(string.Empty, dim.dimText);
         }
