@@ -167,6 +167,7 @@ namespace BELSAZO.CAD.Command
                     break;
                 case "Select entities:":
                     strRunPrompt = AbstractCmd.stringParserService.Parse("${res:CMD.Prompt.Select.Select entities}");//选择实体
+                    nStep        = 0;
                     break;
                 default:
                     strRunPrompt = AbstractCmd.stringParserService.Parse("${res:CMD.Prompt.Default}");//"输入参数值";

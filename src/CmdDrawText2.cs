@@ -190,14 +190,12 @@ namespace BELSAZO.CAD.Command
                 try
                 {
                     dTextAngle = double.Parse(strIn) * Math.PI / 180.0;
-                    // A second text entity is added here and the command is ended with Esc,
-                    // instead of going on through the picked-line path.
-                    vdText ot = axvdpro.ActiveDocument.Entities.AddText(strText,
-                        ptText,
-                        dTextHeight) as vdText;
-                    ot.Rotate(ptText, dTextAngle);
+                    // The blanked text gets its string back and the typed angle, and the
+                    // command is ended with Esc, instead of going on through the picked-line path.
+                    obtext.TextString = strText;
+                    obtext.Rotate(ptText, dTextAngle);
 
-                    axvdpro.DrawEntity(ot, (short)0);
+                    axvdpro.DrawEntity(obtext, (short)0);
 
                     CmdMgr.Instance.DefaultVDrawCmd("Esc");
                 }

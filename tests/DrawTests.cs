@@ -165,7 +165,8 @@ namespace BELSAZO.Tests
         {
             Cad.NewDrawing();
             Cad.Type("CmdDrawText2", "10,20", "abc", "5", "Hello", "30");
-            vdText text = Cad.Figures<vdText>().Find(t => t.TextString == "Hello");
+            vdText text = Assert.Single(Cad.Figures<vdText>());
+            Assert.Equal("Hello", text.TextString);
             Near(new double[] { 10, 20 }, Cad.XY(text.InsertionPoint));
             Assert.Equal(5, text.Height, 9);
             Assert.Equal(Math.PI / 6, text.Rotation, 9);
@@ -226,6 +227,20 @@ namespace BELSAZO.Tests
             Near(new double[] { 10, 0, 0 }, Cad.VDraw.ActiveDocument.Blocks.FindName("B3").origin);
             vdInsert insert = (vdInsert)Assert.Single(Cad.Figures());
             Near(new double[] { 0, 0, 10, 0 }, insert.GetBoundingBox());
+        }
+
+        [Fact]
+        public void MakeBlockSelectionAfterABasePointPickEndsWithEnter()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.AnswerDialog<MakeBlockDialog>(
+                d => { d.IsPickingBasePoint = true; d.DialogResult = DialogResult.Cancel; },
+                d => { d.IsSelectingObject = true; d.DialogResult = DialogResult.Cancel; },
+                d => Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B4");
+            Cad.Type("MakeBlock", "10,0", "5,0", "");
+            Assert.False(Told("CMD.Prompt.Invalid Point"));
+            Assert.Equal(1, Cad.VDraw.ActiveDocument.Blocks.FindName("B4").Count);
         }
 
         [Fact]

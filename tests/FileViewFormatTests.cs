@@ -65,7 +65,7 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void CopyClipThenPasteClipAddsACopyAtTheTypedPoint()
+        public void CopyClipThenPasteClipAddsACopyAtTheTypedPointAlsoInAnotherDrawing()
         {
             Cad.NewDrawing();
             Cad.Type("Line", "0,0", "100,0", "100,50", "");
@@ -73,6 +73,9 @@ namespace BELSAZO.Tests
             Cad.Type("PasteClip", "200,200");
             Assert.Equal(3, Cad.Figures().Length);
             Assert.Equal(new double[] { 200, 200, 300, 250 }, (double[])Cad.Figures()[2].GetBoundingBox());
+            Cad.NewDrawing();
+            Cad.Type("PasteClip", "200,200");
+            Assert.Equal(new double[] { 200, 200, 300, 250 }, (double[])Assert.Single(Cad.Figures()).GetBoundingBox());
         }
 
         [Fact]

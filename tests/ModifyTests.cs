@@ -157,6 +157,18 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void StretchLeavesEveryArcInTheWindowAlone()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 10, 0, Math.PI / 2);
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 30, 0, 0 }, 10, 0, Math.PI / 2);
+            Cad.Type("Line", "40,0", "100,0", "");
+            Cad.Type("Stretch", "c", "-20,-20", "50,20", "", "0,0", "100,0");
+            Assert.Equal("100,0 140,0", Assert.Single(Cad.Lines()));
+            Assert.Equal(new double[] { 30, 0 }, Cad.XY(Cad.Figures<vdArc>()[1].CenterPoint));
+        }
+
+        [Fact]
         public void MakeBlockKeepsTheSourceAndInsertBlockPlacesIt()
         {
             Cad.NewDrawing();

@@ -65,6 +65,23 @@ namespace VDrawI5
             }
         }
 
+        /// <summary>
+        /// Removes the figure; the cursor stays before the figures that followed it, so Next
+        /// after removing the figure under the cursor returns the one after it.
+        /// </summary>
+        internal void Remove(vdFigure f)
+        {
+            int i = Items.IndexOf(f);
+            if (i >= 0)
+            {
+                Items.RemoveAt(i);
+                if (i <= cursor)
+                {
+                    cursor--;
+                }
+            }
+        }
+
         private vdFigure Current()
         {
             return cursor >= 0 && cursor < Items.Count ? Items[cursor] : null;

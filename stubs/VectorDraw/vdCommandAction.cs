@@ -34,7 +34,10 @@ namespace VDrawI5
         };
 
         private AxVDraw owner;
-        private List<vdFigure> clipboard = new List<vdFigure>();
+        /// <summary>
+        /// One clipboard for the program, as the system clipboard is.
+        /// </summary>
+        private static List<vdFigure> clipboard = new List<vdFigure>();
         private double filletRadius;
 
         internal vdCommandAction(AxVDraw owner)

@@ -34,7 +34,7 @@ namespace VDrawI5
 
         public void RemoveItem(vdFigure f)
         {
-            Items.Remove(f);
+            Remove(f);
             f.Invalidate();
         }
 

@@ -46,7 +46,7 @@ namespace VDrawI5
 
         public void RemoveItem(vdFigure f)
         {
-            Items.Remove(f);
+            Remove(f);
         }
 
         public void RemoveAll()
