@@ -14,14 +14,15 @@ namespace BELSAZO.CAD.Gui
         }
 
         /// <summary>
-        /// Creates the main window as the workbench and opens a new drawing in it.
+        /// Creates the main window as the workbench; it opens a new drawing when it loads, laid
+        /// out, so the first drawing gets the view a typed New gives.
         /// </summary>
         public static MainWindow CreateWorkbench()
         {
             MainWindow mainWindow = new MainWindow();
             WorkbenchSingleton.Workbench = mainWindow;
             mainWindow.InitializeComboBoxes();
-            CmdMgr.Instance.Run("New");
+            mainWindow.Load += delegate { CmdMgr.Instance.Run("New"); };
             return mainWindow;
         }
     }
