@@ -1,5 +1,7 @@
 using System;
 using BELSAZO.CAD.Command;
+using BELSAZO.CAD.Property;
+using BELSAZO.DrawLib;
 using VDrawI5;
 
 namespace BELSAZO.CAD.Command
@@ -16,12 +18,60 @@ namespace BELSAZO.CAD.Command
 
         public override bool Execute()
         {
-            return false;
+            int number = 0;
+            string text = null;
+            Settings.Instance.InitializeLayer(LayerEnum.DimentionLayer, DrawArea);
+            DrawArea.SetActiveLayer2("一般尺寸标注");
+            axvdpro.Prompt("input rebar number");
+            if (!axvdpro.Utility.GetInt(ref number))
+            {
+                return false;
+            }
+            axvdpro.Prompt("input label text");
+            if (!axvdpro.Utility.GetString(ref text))
+            {
+                return false;
+            }
+            axvdpro.Prompt("get insertpoint");
+            double[] insertPt = axvdpro.Utility.GetPoint() as double[];
+            if (insertPt == null)
+            {
+                return false;
+            }
+            return CreateLabel(number.ToString(), text, insertPt, 0);
         }
 
+        /// <summary>
+        /// Rebuilds the block of this number (circle radius 250 and text height 400, scaled as
+        /// GJBH's) and inserts it at the point with the rotation.
+        /// </summary>
         private bool CreateLabel(string number, string text, double[] insertPotin, double rotation)
         {
-            return false;
+            vdInsert insert = axvdpro.CreateInstance(VdConstObjectType.VdObjInsert) as vdInsert;
+            insert.BlockName = CreateRebarLabel("rebarLabel" + number, number, text, ApplyScale(400), ApplyScale(250)).Name;
+            insert.InsertionPoint = insertPotin;
+            insert.Rotation = rotation;
+            axvdpro.ActiveDocument.Entities.AddItem(insert);
+            axvdpro.ActiveDocument.Entities.Last.Invalidate();
+            return true;
+        }
+
+        public override string ConvertPrompt(string strPrompt)
+        {
+            string strParse = strPrompt;
+            switch (strPrompt)
+            {
+                case "input rebar number":
+                    strParse = AbstractCmd.stringParserService.Parse("${res:CMD.Prompt.CmdRebarNumber.input rebar number}");
+                    break;
+                case "input label text":
+                    strParse = AbstractCmd.stringParserService.Parse("${res:CMD.Prompt.Text.String}");
+                    break;
+                case "get insertpoint":
+                    strParse = AbstractCmd.stringParserService.Parse("${res:CMD.Prompt.CmdRebarNumber.get insertpoint}");
+                    break;
+            }
+            return strParse;
         }
 
         /// <summary>

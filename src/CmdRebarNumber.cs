@@ -180,6 +180,7 @@ namespace BELSAZO.CAD.Command
             // point is picked.
             rebarNumberInsert=axvdpro.CreateInstance(VdConstObjectType.VdObjInsert) as vdInsert;
             rebarNumberInsert.BlockName=rebarNumberBlock.Name;            
+            rebarNumberInsert.Rotation=textRotation;
             rebarNumberInsert.Update();
             
 

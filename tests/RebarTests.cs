@@ -240,12 +240,37 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
-        public void RebarLabelEndsAtOnceWithTheDrawingUnchanged()
+        public void RebarNumberTurnsWithTheBar()
         {
             Cad.NewDrawing();
-            Bar("钢筋线", 0, 0, 10, 0);
-            Cad.Type("GJBZH");
-            Assert.Single(Cad.Figures());
+            Cad.VDraw.ActiveDocument.Layers.Add("钢筋线");
+            Cad.VDraw.ActiveDocument.Entities.AddLine(new double[] { 0, 0, 0 }, new double[] { 20 * Math.Sqrt(3), 20, 0 }).LayerName = "钢筋线";
+            Cad.AnswerDialog<RebarLabelDlg>(delegate { });
+            Cad.Type("GJBH", "3", "17.3205,10", "5,-3");
+            Assert.Equal(Math.PI / 6, Assert.Single(Cad.Figures<vdInsert>()).Rotation, 6);
+        }
+
+        [Fact]
+        public void RebarLabelInsertsTheNumberAndGradeText()
+        {
+            Cad.NewDrawing();
+            Cad.Type("GJBZH", "3", "2D20", "10,10");
+            vdInsert label = Assert.Single(Cad.Figures<vdInsert>());
+            Assert.Equal(new double[] { 10, 10 }, Cad.XY(label.InsertionPoint));
+            List<string> texts = new List<string>();
+            foreach (vdFigure figure in Cad.VDraw.ActiveDocument.Blocks.FindName(label.BlockName))
+            {
+                texts.Add(figure is vdText ? ((vdText)figure).TextString : figure.GetType().Name);
+            }
+            Assert.Equal(new string[] { "vdCircle", "3", "2%%13120" }, texts);
+        }
+
+        [Fact]
+        public void RebarLabelCancelledAtTheNumberAddsNothing()
+        {
+            Cad.NewDrawing();
+            Cad.Type("GJBZH", "");
+            Assert.Empty(Cad.Figures());
             Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
         }
 
