@@ -199,8 +199,8 @@ namespace BELSAZO.CAD.Command
 			#region 处理箍筋
 			double dAngle1;
 			double dAngle2;
-			// listPL is never filled by the crossing routines, so this loop builds outlines only
-			// for entries it holds. Its index has to match listAngle1, listAngle2 and listCross.
+			// The crossing routines add one outline to listPL per crossing, from the two beams'
+			// widths. Its index has to match listAngle1, listAngle2 and listCross.
 			for(int i=0;i<listPL.Count;i++)
 			{
 				Polyline2D pl = (Polyline2D)listPL[i];
@@ -389,6 +389,7 @@ namespace BELSAZO.CAD.Command
 						dAngle1 = GeometryEngine2D.Degree(LineEntity1.ptStart,LineEntity1.ptEnd);
 						dAngle2 = GeometryEngine2D.Degree(LineEntity2.ptStart,LineEntity2.ptEnd);
 
+						listPL.Add(CmdBeamDJStirrup.AddStirrup(LineEntity1.Width,LineEntity2.Width));
 						listAngle1.Add(dAngle1);
 						listAngle2.Add(dAngle2);
 						listCross.Add(ptCross);
@@ -504,6 +505,7 @@ namespace BELSAZO.CAD.Command
 							// plus 90 degrees, which is the tangent.
 							double dAngle2 = GeometryEngine2D.Degree(ArcEntity1.ptCenter,pt_1)+90;
 
+							listPL.Add(CmdBeamDJStirrup.AddStirrup(LineEntity1.Width,ArcEntity1.Width));
 							listAngle1.Add(dAngle1);
 							listAngle2.Add(dAngle2);
 							listCross.Add(pt_1);
@@ -519,6 +521,7 @@ namespace BELSAZO.CAD.Command
 							double dAngle1 = GeometryEngine2D.Degree(LineEntity1.ptStart,LineEntity1.ptEnd);
 							double dAngle2 = GeometryEngine2D.Degree(ArcEntity1.ptCenter,pt_2)+90;
 
+							listPL.Add(CmdBeamDJStirrup.AddStirrup(LineEntity1.Width,ArcEntity1.Width));
 							listAngle1.Add(dAngle1);
 							listAngle2.Add(dAngle2);
 							listCross.Add(pt_2);
@@ -650,6 +653,7 @@ namespace BELSAZO.CAD.Command
 							double dAngle1 = GeometryEngine2D.Degree(ArcEntity1.ptCenter,pt_1)+90;
 							double dAngle2 = GeometryEngine2D.Degree(ArcEntity2.ptCenter,pt_1)+90;
 
+							listPL.Add(CmdBeamDJStirrup.AddStirrup(ArcEntity1.Width,ArcEntity2.Width));
 							listAngle1.Add(dAngle1);
 							listAngle2.Add(dAngle2);
 							listCross.Add(pt_1);
@@ -663,6 +667,7 @@ namespace BELSAZO.CAD.Command
 							double dAngle1 = GeometryEngine2D.Degree(ArcEntity1.ptCenter,pt_2)+90;
 							double dAngle2 = GeometryEngine2D.Degree(ArcEntity2.ptCenter,pt_2)+90;
 
+							listPL.Add(CmdBeamDJStirrup.AddStirrup(ArcEntity1.Width,ArcEntity2.Width));
 							listAngle1.Add(dAngle1);
 							listAngle2.Add(dAngle2);
 							listCross.Add(pt_2);

@@ -854,7 +854,7 @@ namespace BELSAZO.CAD.Command
         /// </summary>
         /// <param name="dW1">宽度1</param>
         /// <param name="dW2">宽度2</param>
-        Polyline2D AddStirrup( double dW1, double dW2 )
+        internal static Polyline2D AddStirrup( double dW1, double dW2 )
         {
             double dWidth1 = dW1;
             double dWidth2 = dW2;

@@ -162,10 +162,31 @@ namespace BELSAZO.Tests
             Line("梁", "1.25,-20", "1.25,20");
             Line("梁", "-1.25,-20", "-1.25,20");
             Cad.Type("LDJ", "-10,1.25", "-10,-1.25", "1.25,10", "-1.25,10", "", "s", "0,10");
+            Assert.Equal(new double[] { -0.833, -2.917, 0.833, 2.917 }, StirrupBox());
+        }
+
+        /// <summary>
+        /// The bounding box, rounded, of the one polyline of the drawing, which is on 钢筋线.
+        /// </summary>
+        private static double[] StirrupBox()
+        {
             vdPolyline stirrup = Assert.Single(Cad.Figures<vdPolyline>());
             Assert.Equal("钢筋线", stirrup.LayerName);
-            double[] box = (double[])stirrup.GetBoundingBox();
-            Assert.Equal(new double[] { -0.833, -2.917, 0.833, 2.917 }, new double[] { Math.Round(box[0], 3), Math.Round(box[1], 3), Math.Round(box[2], 3), Math.Round(box[3], 3) });
+            return ((double[])stirrup.GetBoundingBox()).Select(d => Math.Round(d, 3)).ToArray();
+        }
+
+        [Fact]
+        public void AdditionalStirrupLaysTheStirrupAlongThePickedBeamAtTheCrossing()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DGZHW", "0,-10", "0,70");
+            Cad.Type("DGZHW", "-10,0", "70,0");
+            Cad.Type("JLJL", "0,20", "d", "3000", "5,0", "5,60");
+            Cad.Type("JLJL", "20,0", "d", "3000", "0,5", "60,5");
+            Cad.Type("ZoomExtend");
+            // A crossing window over the crossing, its corners beyond the pick aperture of the borders.
+            Cad.Type("FJGJ", "40,40", "20,20", "", "30,40");
+            Assert.Equal(new double[] { 29.167, 27.083, 30.833, 32.917 }, StirrupBox());
         }
 
         [Fact]
