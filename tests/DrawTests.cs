@@ -147,12 +147,11 @@ namespace BELSAZO.Tests
             Assert.Equal(new double[] { 0, 50 }, Cad.XY(lines[2].StartPoint));
         }
 
-        [Fact]
-        public void TextOfHeightFiveAtAnAngleRefusesTextForTheHeight()
+        /// <summary>
+        /// The drawing holds one text, "Hello" at 10,20, of height 5, turned 30 degrees.
+        /// </summary>
+        private static void OneHelloAt10And20OfHeightFiveTurned30Degrees()
         {
-            Cad.NewDrawing();
-            Cad.Type("Text", "10,20", "abc", "5", "30", "Hello");
-            Assert.True(Told("CMD.Prompt.Need Numerical Distance Or The Second Point"));
             vdText text = Assert.Single(Cad.Figures<vdText>());
             Assert.Equal("Hello", text.TextString);
             Near(new double[] { 10, 20 }, Cad.XY(text.InsertionPoint));
@@ -161,15 +160,20 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void TextOfHeightFiveAtAnAngleRefusesTextForTheHeight()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Text", "10,20", "abc", "5", "30", "Hello");
+            Assert.True(Told("CMD.Prompt.Need Numerical Distance Or The Second Point"));
+            OneHelloAt10And20OfHeightFiveTurned30Degrees();
+        }
+
+        [Fact]
         public void SecondTextCommandByClassNameWithATypedAngle()
         {
             Cad.NewDrawing();
             Cad.Type("CmdDrawText2", "10,20", "abc", "5", "Hello", "30");
-            vdText text = Assert.Single(Cad.Figures<vdText>());
-            Assert.Equal("Hello", text.TextString);
-            Near(new double[] { 10, 20 }, Cad.XY(text.InsertionPoint));
-            Assert.Equal(5, text.Height, 9);
-            Assert.Equal(Math.PI / 6, text.Rotation, 9);
+            OneHelloAt10And20OfHeightFiveTurned30Degrees();
         }
 
         [Fact]

@@ -166,7 +166,7 @@ namespace VDrawI5
             {
                 if (remove)
                 {
-                    Items.Remove(fig);
+                    Remove(fig);
                 }
                 else
                 {
