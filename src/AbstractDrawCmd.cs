@@ -352,12 +352,16 @@ namespace BELSAZO.CAD.Command
 
         protected void SelectLast(vdSelection curSel, bool removeMode)
         {
-            // Walks back past deleted figures to find the last live one. There is no check for the
-            // start of the list.
+            // Walks back past deleted figures to find the last live one. It stops at the start of
+            // the list.
             vdFigure tmpFigure = axvdpro.ActiveDocument.Entities.Last;
-            while (tmpFigure.Deleted)
+            while (tmpFigure != null && tmpFigure.Deleted)
             {
                 tmpFigure = axvdpro.ActiveDocument.Entities.Previous;
+            }
+            if (tmpFigure == null)
+            {
+                return;
             }
 
             if (removeMode)
@@ -433,7 +437,7 @@ namespace BELSAZO.CAD.Command
         /// <summary>
         /// Runs the interactive pick loop into the previous-selection set until point input ends.
         /// It returns false if the command was terminated while waiting. The temporary set and the
-        /// event handler are removed only on the normal path.
+        /// event handler are removed on every path.
         /// </summary>
         protected bool Select()
         {
@@ -461,6 +465,11 @@ namespace BELSAZO.CAD.Command
             vdSelection preSel = axvdpro.ActiveDocument.Selections.FindName("VDRAW_PREVIOUS_SELSET");
 
             vdSelection curSel = axvdpro.ActiveDocument.Selections.Add("SELSE_TEMP_CmdSelect");
+            // Kept for the cleanup below: a terminated command has axvdpro cleared by then.
+            vdDocument curDocument = axvdpro.ActiveDocument;
+
+            try
+            {
 
             Msg.msgPromptChange.OnPromptChange(AbstractCmd.stringParserService.Parse("${res:CMD.Prompt.Select.Select entities}"));
             while ((pSelect1 = axvdpro.Utility.GetPoint()) != null)
@@ -713,9 +722,11 @@ namespace BELSAZO.CAD.Command
 
                 Msg.msgPromptChange.OnPromptChange(AbstractCmd.stringParserService.Parse("${res:CMD.Prompt.Select.Select entities}"));
             }
-
+            }
+            finally
+            {
             curSel.RemoveAll();
-            axvdpro.ActiveDocument.Selections.RemoveItem(curSel);
+            curDocument.Selections.RemoveItem(curSel);
 
             bSelect = false;
             if (bAdded)
@@ -726,6 +737,7 @@ namespace BELSAZO.CAD.Command
             nSelectStep = 0;
             nSelectMode = 2;
             bRemoveMode = false;
+            }
 
             return true;
         }
