@@ -152,8 +152,8 @@ namespace BELSAZO.CAD.Command
 			line.EndPoint=p2;
 			listGragh.Add(line);
 
-			// An arc-type instance is created and cast as a circle.
-			vdCircle circle=( vdCircle )axvdpro.CreateInstance(VdConstObjectType.VdObjectTypeArc );
+			// A circle-type instance is created and cast as a circle.
+			vdCircle circle=( vdCircle )axvdpro.CreateInstance(VdConstObjectType.VdObjectTypeCircle );
 			circle.CenterPoint=dist_center;
 			circle.Radius=Common.dUsedSymbolLarge;
 			listGragh.Add(circle);
