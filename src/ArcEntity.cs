@@ -361,9 +361,9 @@ namespace BELSAZO.CAD.Command
 			}
 			foreach(ArcGap arcgapTemp in m_listDownArcGap)
 			{
-				if(arcgapTemp.AngleEnd > m_dUpEndAngle)
+				if(arcgapTemp.AngleEnd > m_dDownEndAngle)
 					arcgapTemp.AngleEnd -= 2 * Math.PI;
-				if(arcgapTemp.AngleStart > m_dUpEndAngle)
+				if(arcgapTemp.AngleStart > m_dDownEndAngle)
 					arcgapTemp.AngleStart -= 2 * Math.PI;
 				if(arcgapTemp.AngleStart > arcgapTemp.AngleEnd)
 				{
