@@ -49,15 +49,18 @@ namespace BELSAZO.CAD.Command
 
                 for (int j = 0; j < BeamBorder.Count; j++)
                 {
-                    // Pairing is done against the live list. The partner is removed at once so no
-                    // later border in this pass can claim it too.
+                    // Pairing is done against the live list. The border and its partner are removed
+                    // at once so no later border in this pass can claim either of them.
                     figure = FindOptimalOtherBeamBorder((vdFigure)BeamBorder[j], (double)widths[i], BeamBorder);
                     if (figure != null)
                     {
                         DoubleLine csLine = new DoubleLine((vdFigure)BeamBorder[j], figure);
                         doubleLine.Add(csLine);
                         RemoveBorder.Add(BeamBorder[j]);
+                        int partnerIndex = BeamBorder.IndexOf(figure);
+                        BeamBorder.RemoveAt(j);
                         BeamBorder.Remove(figure);
+                        j -= (partnerIndex >= 0 && partnerIndex < j) ? 2 : 1;
                     }
                 }
                 // 删除所有 除去的边的  集合
@@ -538,12 +541,14 @@ namespace BELSAZO.CAD.Command
             {
                 vdArc arc = Axis as vdArc;
 
-               // For arcs the eccentricity shifts both radii outward by the same amount. These two
-               // arcs are not added to listLine; only the line branch fills it.
+               // For arcs the eccentricity shifts both radii outward by the same amount. Both
+               // arcs are added to listLine.
                vdArc arc1= axvdpro.ActiveDocument.Entities.AddArc(arc.CenterPoint, arc.Radius - BeamWidth/2+Eccent, arc.StartAngle, arc.EndAngle);
                arc1.Invalidate();
                vdArc arc2 = axvdpro.ActiveDocument.Entities.AddArc(arc.CenterPoint, arc.Radius + BeamWidth/2+Eccent, arc.StartAngle, arc.EndAngle);
                arc2.Invalidate();
+               listLine.Add(arc1);
+               listLine.Add(arc2);
             }
             // True is returned whatever the axis type, including when nothing was drawn.
             return true;
@@ -604,11 +609,13 @@ namespace BELSAZO.CAD.Command
 
             // Lines are matched with either endpoint order, so a reversed copy still counts as the
             // same figure. All comparisons are exact double equality.
-            if (line1 != null && line2 != null && ((double[])line1.StartPoint)[0] == ((double[])line2.StartPoint)[0] && ((double[])line1.EndPoint)[1] == ((double[])line2.EndPoint)[1])
+            if (line1 != null && line2 != null && ((double[])line1.StartPoint)[0] == ((double[])line2.StartPoint)[0] && ((double[])line1.StartPoint)[1] == ((double[])line2.StartPoint)[1]
+                && ((double[])line1.EndPoint)[0] == ((double[])line2.EndPoint)[0] && ((double[])line1.EndPoint)[1] == ((double[])line2.EndPoint)[1])
             {
                 return true;
             }
-            if (line1 != null && line2 != null && ((double[])line1.StartPoint)[0] == ((double[])line2.EndPoint)[0] && ((double[])line1.EndPoint)[1] == ((double[])line2.StartPoint)[1])
+            if (line1 != null && line2 != null && ((double[])line1.StartPoint)[0] == ((double[])line2.EndPoint)[0] && ((double[])line1.StartPoint)[1] == ((double[])line2.EndPoint)[1]
+                && ((double[])line1.EndPoint)[0] == ((double[])line2.StartPoint)[0] && ((double[])line1.EndPoint)[1] == ((double[])line2.StartPoint)[1])
             {
                 return true;
             }
