@@ -53,10 +53,10 @@ namespace BELSAZO.CAD.Command
                         + CoverThickness + diameter1 / 2,
                         outline1.InsertPoint[1]
                         + CoverThickness + diameter1 / 2 };  //箍筋参照点
-            // With cover 15 and diameter 8, the width is b0 - 30 + 8 = b0 - 22, and the height
-            // below is h0 - 22.
-            double b1 = outline1.b0 - 2 * CoverThickness + diameter1;   //箍筋宽度
-            double h1 = outline1.h0 - 2 * CoverThickness + diameter1;   //箍筋高度
+            // With cover 15 and diameter 8, the width is b0 - 30 - 8 = b0 - 38, and the height
+            // below is h0 - 38.
+            double b1 = outline1.b0 - 2 * CoverThickness - diameter1;   //箍筋宽度
+            double h1 = outline1.h0 - 2 * CoverThickness - diameter1;   //箍筋高度
 
             stirrup1 = new PlanRebar(insertion1, b1, h1, diameter1,
                 rebarClass1, index1);                       //箍筋
@@ -112,29 +112,29 @@ namespace BELSAZO.CAD.Command
                 //将上部纵筋列表中的钢筋转化为点筋，并保存到dotBarList中
                 for (int i = 0; i < upperLongitudinalBars1.Count; i++)
                 {
-                    dotBarList.Add(((DotRebarRow)upperLongitudinalBars1[i]).RebarList);
+                    dotBarList.AddRange(((DotRebarRow)upperLongitudinalBars1[i]).RebarList);
                 }
 
                 //将腰筋列表中的钢筋转化为点筋，并保存到dotBarList中
                 for (int i = 0; i < waistRebars1.Count; i++)
                 {
-                    dotBarList.Add(((DotRebarRow)waistRebars1[i]).RebarList);
+                    dotBarList.AddRange(((DotRebarRow)waistRebars1[i]).RebarList);
                 }
 
                 //将下部纵筋列表中的钢筋转化为点筋，并保存到dotBarList中
                 for (int i = 0; i < lowerLongitudinalBars1.Count; i++)
                 {
-                    dotBarList.Add(((DotRebarRow)lowerLongitudinalBars1[i]).RebarList);
+                    dotBarList.AddRange(((DotRebarRow)lowerLongitudinalBars1[i]).RebarList);
                 }
 
                 //将其它点筋列表中的列转化为点筋，并保存到dotBarList中
                 for (int i = 0; i < otherDotRebar1.Count; i++)
                 {
-                    dotBarList.Add(((DotRebarRow)otherDotRebar1[i]).RebarList);
+                    dotBarList.AddRange(((DotRebarRow)otherDotRebar1[i]).RebarList);
                 }
 
                 //返回点筋数组
-                DotRebar[] dotBar = (DotRebar[])dotBarList.ToArray(typeof(DotRebar[]));
+                DotRebar[] dotBar = (DotRebar[])dotBarList.ToArray(typeof(DotRebar));
                 return dotBar;
             }
         }
@@ -360,8 +360,8 @@ namespace BELSAZO.CAD.Command
             double[] insertion1 = new double[]{
                     outline1.InsertPoint[0] + CoverThickness + rebarDiameter / 2,
                     outline1.InsertPoint[1] + CoverThickness + rebarDiameter / 2 };  //箍筋参照点
-            double b1 = outline1.b0 - 2 * CoverThickness + rebarDiameter;   //箍筋宽度
-            double h1 = outline1.h0 - 2 * CoverThickness + rebarDiameter;   //箍筋高度
+            double b1 = outline1.b0 - 2 * CoverThickness - rebarDiameter;   //箍筋宽度
+            double h1 = outline1.h0 - 2 * CoverThickness - rebarDiameter;   //箍筋高度
 
             stirrup1 = new PlanRebar(insertion1, b1, h1, rebarDiameter, 
                 rebarClass, index);                       //箍筋
@@ -415,7 +415,7 @@ namespace BELSAZO.CAD.Command
         private bool Distribute(Point2D pt1, Point2D pt2, Vector2D dir, double dis,
             double RowSpace, ref ArrayList RowList1, out string information)
         {
-            DotRebarRow[] rowList = (DotRebarRow[])RowList1.ToArray(typeof(DotRebarRow[]));
+            DotRebarRow[] rowList = (DotRebarRow[])RowList1.ToArray(typeof(DotRebarRow));
 
             double totalDis = dis;                      //距离总长度
             double rebarTotalDia = 0;                   //钢筋总直径,不包含搭接距离
@@ -446,15 +446,15 @@ namespace BELSAZO.CAD.Command
                 for (int i = 1; i < rowList.Length; i++)
                 {
                     startPt = startPt + dir.Normalize() *
-                        (rowList[i - 1].MaxDiameter / 2 + RowSpace + rowList[i].MaxDiameter);
+                        (rowList[i - 1].MaxDiameter / 2 + RowSpace + rowList[i].MaxDiameter / 2);
                     endPt = endPt + dir.Normalize() *
-                        (rowList[i - 1].MaxDiameter / 2 + RowSpace + rowList[i].MaxDiameter);
+                        (rowList[i - 1].MaxDiameter / 2 + RowSpace + rowList[i].MaxDiameter / 2);
                     rowList[i].StartPoint = new Point2D(startPt.x, startPt.y);
                     rowList[i].EndPoint = new Point2D(endPt.x, endPt.y);
                 }
 
                 RowList1.Clear();
-                RowList1.Add(rowList);
+                RowList1.AddRange(rowList);
                 // The caller tests the return value. The message text is informational only.
                 information = "success";
                 return true;
