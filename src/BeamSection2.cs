@@ -455,10 +455,11 @@ namespace BELSAZO.CAD.Command
                 return GetTieRebarCorner();
             }
             int id = num;//relative index
-            // Bars are spread evenly across the full inner width, so each nested hoop steps inward
-            // by one bar spacing per side. For example, b0 = 10, disToboundary = 0.5 and 4 columns
-            // give 9 / 3 = 3.
-            double perSpace = (this.b0 - 2 * this.disToboundary) / (maxColumnCount - 1);
+            // Bars are spread evenly across the inner width less three line widths, matching
+            // DrawDotRebarRow, so each nested hoop steps inward by one bar spacing per side. For
+            // example, b0 = 10, disToboundary = 0.5, rebarLineWeight = 0.5 and 4 columns give
+            // 7.5 / 3 = 2.5.
+            double perSpace = (this.b0 - 2 * this.disToboundary - 3 * this.rebarLineWeight) / (maxColumnCount - 1);
             // The rebarLineWeight / 2 offsets keep the stirrup line centred half a line width
             // inside the cover line.
             double xL = this.insertPt[0] + this.disToboundary + this.rebarLineWeight / 2 + id * perSpace;//左下角的X轴
