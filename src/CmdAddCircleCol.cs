@@ -60,9 +60,9 @@ namespace BELSAZO.CAD.Command
 				IsFill = acc.IsFill;
 				IsThinline = acc.IsThinline;
 				if(IsCircle)
-					dShape_Thick = acc.dShape_Border;
+					dShape_Thick = acc.dShape_Thick;
 				else
-					dShape_Border = acc.dShape_Thick;
+					dShape_Border = acc.dShape_Border;
 				// The column layer must be prepared before any entity is added, because each draw
 				// call switches to the "柱" layer.
 				Settings.Instance.InitializeLayer(LayerEnum.CapPlateColumn, DrawArea);

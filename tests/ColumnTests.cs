@@ -54,7 +54,7 @@ namespace BELSAZO.Tests
         public void CircleColumnWithAWallGetsItsInnerCircle()
         {
             Grid();
-            Cad.AnswerDialog<AddCircleColDlg>(dlg => Cad.Field<TextBox>(dlg, "textBoxBorder").Text = "50");
+            Cad.AnswerDialog<AddCircleColDlg>(dlg => Cad.Field<TextBox>(dlg, "textBoxThick").Text = "50");
             Cad.Type("CHYZH", "60,60");
             List<vdCircle> columns = Cad.Figures<vdCircle>("柱");
             Assert.Equal(2, columns.Count);

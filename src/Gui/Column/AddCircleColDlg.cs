@@ -23,8 +23,8 @@ namespace BELSAZO.CAD.Gui.Column
         {
             comboBoxShape = AddComboBox("Shape", 2, 0);
             textBoxRadius = AddTextBox("Radius", "250");
-            textBoxBorder = AddTextBox("Border", "0");
-            textBoxThick = AddTextBox("Thick", "6");
+            textBoxThick = AddTextBox("Thick", "0");
+            textBoxBorder = AddTextBox("Border", "6");
             textBoxHorOffSet = AddTextBox("HorOffSet", "0");
             textBoxVerOffSet = AddTextBox("VerOffSet", "0");
             checkBoxFill = AddCheckBox("Fill", false);
@@ -37,9 +37,9 @@ namespace BELSAZO.CAD.Gui.Column
         public double dShape_HorOffSet { get { return ToDouble(textBoxHorOffSet); } }
         public double dShape_VerOffSet { get { return ToDouble(textBoxVerOffSet); } }
         /// <summary>Wall thickness of a hollow circle column; 0 draws it solid.</summary>
-        public double dShape_Border { get { return ToDouble(textBoxBorder); } }
+        public double dShape_Thick { get { return ToDouble(textBoxThick); } }
         /// <summary>Number of sides of the polygon.</summary>
-        public int dShape_Thick { get { return ToInt(textBoxThick); } }
+        public int dShape_Border { get { return ToInt(textBoxBorder); } }
         public bool IsCircle { get { return comboBoxShape.SelectedIndex == 0; } }
         public bool IsPolygon { get { return comboBoxShape.SelectedIndex == 1; } }
         public bool IsSingle { get { return comboBoxPlacement.SelectedIndex == 0; } }
