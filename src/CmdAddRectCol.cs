@@ -403,6 +403,10 @@ namespace BELSAZO.CAD.Command
             if (GeometryEngine2D.IsOnSeg(ret, point1, point2, m_dTolerance ) &&
                 GeometryEngine2D.IsOnSeg(ret, point3, point4, m_dTolerance))
             {
+                for (int k = 0; k < Num; k++)
+                {
+                    if (this.point[k].Equals(ret, m_dTolerance)) return;
+                }
                 this.point[Num++] = ret;
             }
         }
