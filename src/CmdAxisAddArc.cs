@@ -274,9 +274,9 @@ namespace BELSAZO.CAD.Command
             }
             //总弧长
             double dMinExtend = 0.0;
-            // dTotalAngle is in radians here, yet the formula divides by 360. The result only
+            // dTotalAngle is in radians here, so this is the outer arc length. The result only
             // feeds the overshoot size below.
-            double dLengthAngle = 2 * Math.PI * (radius + dTotalLength) * dTotalAngle / 360;
+            double dLengthAngle = (radius + dTotalLength) * dTotalAngle;
 
             if (listLength_Num.Count != 0)
             {
@@ -327,14 +327,14 @@ namespace BELSAZO.CAD.Command
                 {
                     // The stub always grows counterclockwise from startAngle, whatever IsDeasil
                     // is.
-                    AddArc(_refPoint, dMinArc, dStartAngle, dStartAngle + dSweepAngle, IsDeasil);
+                    AddArc(_refPoint, dMinArc, dStartAngle, dStartAngle + dSweepAngle, false);
                     for (int i = 0; i < listLength_Num.Count; i++)
                     {
                         for (int j = 0; j < (int)listLength_Num[i]; j++)
                         {
                             dTempLength += (double)listLength_Value[i];
                             AddArc(_refPoint, dTempLength, dStartAngle, dStartAngle + dSweepAngle,
-                                IsDeasil);
+                                false);
                         }
                     }
 
@@ -467,7 +467,7 @@ namespace BELSAZO.CAD.Command
             }
             //总弧长
             double dMinExtend = 0.0;
-            double dLengthAngle = 2 * Math.PI * (radius + dTotalLength) * dTotalAngle / 360;
+            double dLengthAngle = (radius + dTotalLength) * dTotalAngle;
 
             if (listLength_Num.Count != 0)
             {
@@ -510,13 +510,13 @@ namespace BELSAZO.CAD.Command
                 }
                 else
                 {
-                    AddArc(_refPoint, dMinArc, dStartAngle, dStartAngle + dSweepAngle, IsDeasil , e);
+                    AddArc(_refPoint, dMinArc, dStartAngle, dStartAngle + dSweepAngle, false , e);
                     for (int i = 0; i < listLength_Num.Count; i++)
                     {
                         for (int j = 0; j < (int)listLength_Num[i]; j++)
                         {
                             dTempLength += (double)listLength_Value[i];
-                            AddArc(_refPoint, dTempLength, dStartAngle, dStartAngle + dSweepAngle, IsDeasil, e);
+                            AddArc(_refPoint, dTempLength, dStartAngle, dStartAngle + dSweepAngle, false, e);
                         }
                     }
 
