@@ -655,7 +655,7 @@ namespace BELSAZO.CAD.Command
                 dDist = AntiScale(dDist);
                 // A gap within 1 unit of the previous distinct value extends that group's count.
                 // Gaps 6000, 6000.4, 3000 become counts {2,1} and values {6000,3000}. Values are
-                // truncated to int.
+                // rounded to int.
                 if (list_value.Count > 0 && Math.Abs(nLastValue - dDist) < 1 && nLastValue > 0)
                 {
                     nCount = (int)list_num[list_num.Count - 1];
@@ -666,8 +666,8 @@ namespace BELSAZO.CAD.Command
                 {
                     nCount = 1;
                     list_num.Add(nCount);
-                    list_value.Add((int)dDist);
-                    nLastValue = (int)dDist;
+                    list_value.Add((int)Math.Round(dDist));
+                    nLastValue = (int)Math.Round(dDist);
                 }
             }
         }
