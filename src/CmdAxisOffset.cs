@@ -237,10 +237,10 @@ namespace BELSAZO.CAD.Command
 
                                         double  dLen = axvdpro.Utility.geomDistance(dCur, CenterPoint);
 
-                                        // A signed change in radius. Example: a point 12 from the
-                                        // centre of a radius-10 arc gives +2, and one 8 away gives
-                                        // -2. The arc branch does not take the absolute value.
-                                        dDis = dLen - Arc.Radius;
+                                        // The change in radius, kept positive because CmdOffset
+                                        // takes the side from dCur. Example: a point 12 or 8 from
+                                        // the centre of a radius-10 arc gives 2.
+                                        dDis = Math.Abs(dLen - Arc.Radius);
                                     }
 
                                     axvdpro.CommandAction.CmdOffset(Arc, dDis, dCur);
