@@ -115,6 +115,8 @@ namespace BELSAZO.CAD.Command
                     }
                     break;
                 case Arc:
+                    if (MidPoint == null)
+                        break;
                     switch (ArcMode)
                     {
                         case Start_Mid_End://起点，圆心，终点
@@ -377,11 +379,9 @@ namespace BELSAZO.CAD.Command
                                 CurrentPoint = axvdpro.Utility.GetPoint();
                                 if (AfterWaitInput())
                                     return false;
-                                if (CurrentPoint != null)
-                                    arc = ThreePointArc(LastPoint, MidPoint, CurrentPoint);
-                                // If ThreePointArc fails on this pass, arc still holds the object
-                                // from an earlier pass, so this check does not guard the new input
-                                // alone.
+                                arc = CurrentPoint != null ? ThreePointArc(LastPoint, MidPoint, CurrentPoint) : null;
+                                // arc is null when no third point was given or ThreePointArc
+                                // fails on this pass.
                                 if (arc != null)
                                 {
                                     listPoint.Add(CurrentPoint);
@@ -399,8 +399,7 @@ namespace BELSAZO.CAD.Command
                                 MidPoint = axvdpro.Utility.GetPoint();
                                 if (AfterWaitInput())
                                     return false;
-                                if (MidPoint != null)
-                                    arc = ThreePointArc(LastPoint, MidPoint, CurrentPoint);
+                                arc = MidPoint != null ? ThreePointArc(LastPoint, MidPoint, CurrentPoint) : null;
                                 if (arc != null)
                                 {
                                     listPoint.Add(CurrentPoint);
@@ -433,13 +432,15 @@ namespace BELSAZO.CAD.Command
                                 break;
                             case Start_Center_Angle:
                                 axvdpro.Prompt("EndAngle of Arc or[Clock Anticlock]:");
-                                // GetAngle measures from the centre held in MidPoint. Its value is
+                                // GetAngle measures from the centre held in MidPoint. A picked value
+                                // gives the end direction, as in the preview. A typed value is
                                 // used as a sweep added to or subtracted from the start angle.
                                 endAnglePoint = axvdpro.Utility.GetAngle(MidPoint);
                                 if (AfterWaitInput())
                                     return false;
                                 if (endAnglePoint != null)
-                                    arc = CenterPointArc(MidPoint, LastPoint, (double)endAnglePoint, bIsClockWise);  //起点,Center第二点
+                                    arc = IsAngleByComLine ? CenterPointArc(MidPoint, LastPoint, (double)endAnglePoint, bIsClockWise)
+                                        : CenterPointArc(MidPoint, LastPoint, new double[3] { ((double[])MidPoint)[0] + Math.Cos((double)endAnglePoint), ((double[])MidPoint)[1] + Math.Sin((double)endAnglePoint), 0 }, bIsClockWise);  //起点,Center第二点
                                 if (arc != null)
                                 {
                                     double[] tmp = (double[])arc.CenterPoint;
@@ -771,9 +772,8 @@ namespace BELSAZO.CAD.Command
                             axvdpro.Prompt(("End point of Arc or[Line Center Mid Undo]:"));
                             curFigure = Arc;
                             ArcMode = Start_End_Mid;
-                            // Unlike the other mode keywords, this one breaks instead of
-                            // returning, so "e" is also posted after the mode switch.
-                            break;
+                            // Like the other mode keywords, this one returns without posting.
+                            return;
                         case "u":
                             strIn = "Undo";
                             goto End;
@@ -832,7 +832,7 @@ namespace BELSAZO.CAD.Command
                             axvdpro.Prompt(("End point of Arc or[Line Center Mid Undo]:"));
                             curFigure = Arc;
                             ArcMode = Start_End_Mid;
-                            break;
+                            return;
                         case "u":
                             strIn = "Undo";
                             goto End;
