@@ -77,7 +77,7 @@ namespace BELSAZO.CAD.Command
 		{
 			if(2 == nStep)
 			{
-				if(!bInputDir)
+				if(!bInputDir && listCross.Count > 0)
 				{
 					#region 自动判断方向
 					double[] arrPt = new double[3];arrPt[0] = e.currentPoint.x ; arrPt[1] = e.currentPoint.y ; arrPt[2] = e.currentPoint.z;
@@ -243,7 +243,7 @@ namespace BELSAZO.CAD.Command
 			#region 判断方向
 			// Same cursor-angle test as the preview, run on the point that was picked, unless a
 			// key already fixed the direction.
-			if(!bInputDir)
+			if(!bInputDir && listCross.Count > 0)
 			{
 				Point2D ptCross = (Point2D)listCross[0];
 				double dAngleHV = GeometryEngine2D.Degree(ptCross,new Point2D(((double[])ojGetInput)[0],((double[])ojGetInput)[1]));
@@ -447,8 +447,16 @@ namespace BELSAZO.CAD.Command
 						dAngleDiff += 2 * Math.PI;
 					Arc2D arc2d = new Arc2D(ArcEntity1.ptCenter,(ArcEntity1.OuterRadius+ArcEntity1.InnerRadius)*0.5,ArcEntity1.StartAngle,dAngleDiff);
 					// Replaces any pt_1 and pt_2 found along the edges with the two points where
-					// the straight centre line meets the curved beam's centre circle.
+					// the straight centre line meets the curved beam's centre circle. The one nearer
+					// an edge crossing is kept in pt_1.
 					GeometryEngine2D.CrossLineCircle(new Line2D(LineEntity1.ptStart,LineEntity1.ptEnd),arc2d.Center,arc2d.Radius,ref pt_1,ref pt_2);
+					Point2D ptRef = (nCross2 == 1) ? pt_3 : pt_5;
+					if(GeometryEngine2D.Dist2P(pt_2,ptRef) < GeometryEngine2D.Dist2P(pt_1,ptRef))
+					{
+						Point2D ptSwap = pt_1;
+						pt_1 = pt_2;
+						pt_2 = ptSwap;
+					}
 
 					if( (nCross1 == 1 && nCross2 == 1 && nCross3 == 1 && nCross4 == 1) ||
 						(nCross1 == 0 && nCross2 == 0 && nCross3 == 1 && nCross4 == 1) ||
@@ -600,8 +608,15 @@ namespace BELSAZO.CAD.Command
 						dAngleDiff += 2 * Math.PI;
 					Arc2D arctemp2 = new Arc2D(ArcEntity2.ptCenter,(ArcEntity2.OuterRadius+ArcEntity2.InnerRadius)*0.5,ArcEntity2.StartAngle,dAngleDiff);
 					// As with line and arc, the crossing points are replaced by where the two
-					// centre circles meet.
+					// centre circles meet. The one nearer an edge crossing is kept in pt_1.
 					GeometryEngine2D.CrossCircleCircle(arctemp1.Center,arctemp1.Radius,arctemp2.Center,arctemp2.Radius,ref pt_1,ref pt_2);
+					Point2D ptRef = (nCross2 == 1) ? pt_3 : pt_5;
+					if(GeometryEngine2D.Dist2P(pt_2,ptRef) < GeometryEngine2D.Dist2P(pt_1,ptRef))
+					{
+						Point2D ptSwap = pt_1;
+						pt_1 = pt_2;
+						pt_2 = ptSwap;
+					}
 
 					if( (nCross1 == 1 && nCross2 == 1 && nCross3 == 1 && nCross4 == 1) ||
 						(nCross1 == 0 && nCross2 == 0 && nCross3 == 1 && nCross4 == 1) ||
