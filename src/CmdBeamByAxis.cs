@@ -137,12 +137,17 @@ namespace BELSAZO.CAD.Command
 				// included. Their crossings are clipped to the window later.
 				SelectAxis.Select("C", pt1, pt2);
 				// 找到框选内有效的轴线
+				System.Collections.ArrayList listNotAxis = new System.Collections.ArrayList();
 				foreach (VDrawI5.vdFigure fig in SelectAxis)
 				{
 					if (!IsAxisArc(fig) && !IsAxisLine(fig))
 					{
-						SelectAxis.RemoveItem(fig);
+						listNotAxis.Add(fig);
 					}
+				}
+				foreach (VDrawI5.vdFigure fig in listNotAxis)
+				{
+					SelectAxis.RemoveItem(fig);
 				}
 				
 				// 获取当前轴线集中直线和单弧线的交点（交点在框选的窗口内）
