@@ -95,10 +95,9 @@ namespace BELSAZO.CAD.Command
                         {
                             vdLine tempLine = (vdLine)tempFigure;
 
-                            // downLeadAngle is 0 here, so this is a vertical line through the
-                            // pick. The start point becomes where that line meets the infinite
-                            // border line.
-                            double tempAngle = downLeadAngle + Math.PI / 2.0;
+                            // This is a line through the pick, square to the border. The start
+                            // point becomes where that line meets the infinite border line.
+                            double tempAngle = axvdpro.Utility.geomAngle(tempLine.StartPoint, tempLine.EndPoint) + Math.PI / 2.0;
                             object tempEnd = axvdpro.Utility.geomPolar(ent, tempAngle, 1.0);
 
                             ent = axvdpro.Utility.geomInters((short)0, tempLine.StartPoint, tempLine.EndPoint, ent, tempEnd);
