@@ -67,7 +67,7 @@ namespace BELSAZO.CAD.Command
             {
                 if (!BeamOperate.IsBeamBorder(pSelection[i]))
                 {
-                    pSelection.RemoveItem(pSelection.Previous);
+                    pSelection.RemoveItem(pSelection[i]);
                     i --;
                 }
             }
