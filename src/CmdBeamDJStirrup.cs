@@ -73,7 +73,7 @@ namespace BELSAZO.CAD.Command
             // below are already filled.
             if ( 2 == nStep )
             {
-                if ( !bInputDir )
+                if ( !bInputDir && listCross.Count > 0 )
                 {
                     // 选点
                     double[] pBasePoint = new double[3];
@@ -81,7 +81,7 @@ namespace BELSAZO.CAD.Command
                     pBasePoint[1] = e.currentPoint.y;
                     pBasePoint[2] = e.currentPoint.z;
                     // Only the first crossing and its angles decide the direction, and that choice
-                    // is applied to every crossing. An empty listCross throws here.
+                    // is applied to every crossing.
                     Point2D ptInter = (Point2D)listCross[0];
                     double angleThrow = GeometryEngine2D.Degree( ptInter, new Point2D( pBasePoint[0], pBasePoint[1] ) );
 
@@ -313,7 +313,7 @@ namespace BELSAZO.CAD.Command
 
             // Same direction test as in DrawDynamicDraft, now applied to the confirmed point; a
             // direction set by a typed key is kept.
-            if ( !bInputDir )
+            if ( !bInputDir && listCross.Count > 0 )
             {
                 // 选点
                 Point2D ptInter = (Point2D)listCross[0];
@@ -669,14 +669,14 @@ namespace BELSAZO.CAD.Command
                             double angle1 = GeometryEngine2D.Degree( le.ptStart, le.ptEnd );
 
                             // 旋转角度二
-                            double angle2 = GeometryEngine2D.Degree( arc.ptCenter, ptInter1 ) + 90;
+                            double angle2 = GeometryEngine2D.Degree( arc.ptCenter, ptInter2 ) + 90;
 
                             // 生成相应箍筋的矩形
                             Polyline2D pl = AddStirrup( le.Width, arc.Width );
                             listPL.Add( pl );
                             listAngle1.Add( angle1 );
                             listAngle2.Add( angle2 );
-                            listCross.Add( ptInter1 );
+                            listCross.Add( ptInter2 );
                         }
                     }
                 }
