@@ -250,10 +250,10 @@ namespace BELSAZO.CAD.Command
 
         public bool JoinArcArc(vdArc arc1, double[] remainPt1, vdArc arc2, double[] remainPt2)
         {
-            // Concentric arcs of different radius cannot meet, so they are merged into one arc
+            // Arcs on the same circle have no single joint, so they are merged into one arc
             // instead: the longer arc is kept and takes over the shorter arc's span.
             double dist = GeometryEngine2D.Dist2P((Point2D)(double[])arc1.CenterPoint, (Point2D)(double[])arc2.CenterPoint);
-            if ((dist < m_dTolerance) && (Math.Abs(arc1.Radius - arc2.Radius) > m_dTolerance))
+            if ((dist < m_dTolerance) && (Math.Abs(arc1.Radius - arc2.Radius) < m_dTolerance))
             {
                 // Sweep from start to end counterclockwise, wrapped into 0..2π. For example, start
                 // 5.5 and end 0.5 gives -5.0 + 6.283 = 1.283 rad.
