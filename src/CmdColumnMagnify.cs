@@ -74,6 +74,19 @@ namespace BELSAZO.CAD.Command
                 pSelect.RemoveAll();
             }
         }
+
+        /// <summary>
+        /// Removes a named selection set left in the document, if there is one.
+        /// </summary>
+        private void removeSelection(string name)
+        {
+            VDrawI5.vdSelection pSelect = axvdpro.ActiveDocument.Selections.FindName(name);
+            if (pSelect != null)
+            {
+                pSelect.RemoveAll();
+                axvdpro.ActiveDocument.Selections.RemoveItem(pSelect);
+            }
+        }
         #region 选择柱子
         /// <summary>
         /// 选择柱子 即将其外边的尺寸线放大
@@ -88,6 +101,8 @@ namespace BELSAZO.CAD.Command
             
             // Two temporary selection sets: pSelect holds the user's pick or window, and pSelect1
             // holds every figure in the drawing so the axis lines and arcs can be collected.
+            removeSelection("SELSE_TEMP_CmdSelect");
+            removeSelection("SELSE_TEMP_Select");
             VDrawI5.vdSelection pSelect = axvdpro.ActiveDocument.Selections.Add("SELSE_TEMP_CmdSelect");
             VDrawI5.vdSelection pSelect1 = axvdpro.ActiveDocument.Selections.Add("SELSE_TEMP_Select");
             pSelect.HighLight = VdConstHighLight.vdhlUnknown;
@@ -164,6 +179,8 @@ namespace BELSAZO.CAD.Command
                         // Ratio of current to target scale. For example, a current scale of 100
                         // and a target of 50 give 2, so the column and its dimensions grow to
                         // twice their size.
+                        if (dZoom == 0)
+                            throw new DivideByZeroException();
                         dScale = dCurzoom / dZoom;
                     }
                     catch
@@ -236,6 +253,8 @@ namespace BELSAZO.CAD.Command
                             }
                             try
                             {
+                                if (dZoom == 0)
+                                    throw new DivideByZeroException();
                                 dScale = dCurzoom / dZoom;
                             }
                             catch
@@ -469,6 +488,7 @@ namespace BELSAZO.CAD.Command
             // with lines
             if (nCount1 > 1)
             {
+                point[0] = new Point2D();
                 for (i = 0; i < nCount1; i++)
                 {
                     for (j = 0; j < nCount1; j++)
@@ -486,6 +506,7 @@ namespace BELSAZO.CAD.Command
             }
             else if (nCount1 == 1 && nCount2 == 1)
             {
+                point[0] = new Point2D();
                 // Only the case of exactly one line and one arc is handled here, producing up to
                 // two crossings.
                 this.crossLineArc(tempArc[0], tempvdLine[0]);
