@@ -23,6 +23,7 @@ namespace BELSAZO.CAD.Command
             // dimension that uses that style.
             vdDimstyle dimStyle=axvdpro.ActiveDocument.DimStyles.FindName(axvdpro.ActiveDocument.ActiveDimStyle);
             dimStyle.TextHeight=ApplyScale(450);
+            dim1=null;
 
             // 选取标注                        
             do
@@ -51,6 +52,7 @@ namespace BELSAZO.CAD.Command
             dim1.HighLight=VdConstHighLight.VdConstHighLightOn;
             dim1.Invalidate();
 
+            dim2=null;
             // Keeps asking for a second dimension until the combine succeeds or the pick is
             // cancelled.
             while(true)
