@@ -257,16 +257,19 @@ namespace BELSAZO.CAD.Command
 			double angleStart = this.axvdpro.Utility.geomFixAngle(arc.StartAngle);
 			double angleEnd = this.axvdpro.Utility.geomFixAngle(arc.EndAngle);
 
-			// Clamps to the sweep by plain comparison of normalised angles, so an arc whose end
-			// angle is below its start angle after normalisation is not handled like the radial
-			// command's wrap-around case.
-			if (angle <= angleStart)
+			// Clamps to the sweep by comparison of normalised angles; an arc whose end angle is
+			// below its start angle after normalisation wraps through zero and clamps to the nearer end.
+			if (angleStart <= angleEnd && angle <= angleStart)
 			{
 				angle = angleStart;
 			}
-			if (angle >= angleEnd)
+			if (angleStart <= angleEnd && angle >= angleEnd)
 			{
 				angle = angleEnd;
+			}
+			if (angleEnd < angleStart && angle > angleEnd && angle < angleStart)
+			{
+				angle = (angle - angleEnd <= angleStart - angle) ? angleEnd : angleStart;
 			}
 
 			point1 = this.axvdpro.Utility.geomPolar(arc.CenterPoint, angle, arc.Radius) as double[];
