@@ -85,10 +85,10 @@ namespace BELSAZO.CAD.Command
                 {
                     dimToDivide = (VDrawI5.vdDimension)pFig;
                     //仅针对线性标注和旋转标注
-                    if (dimToDivide.dimType != VDrawI5.VdConstDimType.vdLinearDimension &&
+                    if ((dimToDivide.dimType != VDrawI5.VdConstDimType.vdLinearDimension &&
                         dimToDivide.dimType != VDrawI5.VdConstDimType.vdRotatedDimension &&
-                        dimToDivide.dimType != VDrawI5.VdConstDimType.vdAlignedDimension &&
-                        dimToDivide.dimType != VDrawI5.VdConstDimType.vdAngularDimension)
+                        dimToDivide.dimType != VDrawI5.VdConstDimType.vdAlignedDimension) ||
+                        dimToDivide.dimType == VDrawI5.VdConstDimType.vdAngularDimension)
                     {
                         Notice("notice.nonLinear dim,continue pick dim");
                         dimToDivide = null;
