@@ -261,19 +261,21 @@ namespace BELSAZO.CAD.Command
 			{
 				double tempang1 = angle - angleStart;
 				double tempang2 = angle - angleEnd;
-				for ( ; tempang1 < 0; tempang1 += Math.PI)
+				for ( ; tempang1 < 0; tempang1 += 2 * Math.PI)
 				{
 				}
-				for ( ; tempang1 > Math.PI; tempang1 -= Math.PI)
+				for ( ; tempang1 > 2 * Math.PI; tempang1 -= 2 * Math.PI)
 				{
 				}
+				tempang1 = Math.Min(tempang1, 2 * Math.PI - tempang1);
 
-				for ( ; tempang2 < 0; tempang2 += Math.PI)
+				for ( ; tempang2 < 0; tempang2 += 2 * Math.PI)
 				{
 				}
-				for ( ; tempang2 > Math.PI; tempang2 -= Math.PI)
+				for ( ; tempang2 > 2 * Math.PI; tempang2 -= 2 * Math.PI)
 				{
 				}
+				tempang2 = Math.Min(tempang2, 2 * Math.PI - tempang2);
 				if (tempang1 > tempang2)
 				{
                     angle = this.axvdpro.Utility.geomFixAngle(arc.EndAngle);
