@@ -117,6 +117,7 @@ namespace BELSAZO.CAD.Command
 
 
       ComputePara();
+      if (null == adCenter) return false;
       CreateArc();
 
       return true;
@@ -158,6 +159,7 @@ namespace BELSAZO.CAD.Command
       if (2 == nStep)
       {
         ComputePara();
+        if (null == adCenter) return;
         e.render.Select_Pen(Common.DynamicDrawPen, Common.nDynamicDrawColor, 0);
         e.render.Drawarc(adCenter[0], adCenter[1], adCenter[2], dRadius, dStartAng, dEndAng);
       }
@@ -402,9 +404,9 @@ namespace BELSAZO.CAD.Command
       pt3.y = dPos[1];
 
       Point2D pt4 = new Point2D();
-      // For collinear points no centre exists. The method then returns early and keeps the
-      // previous arc parameters.
-      if (!GeometryEngine2D.CenterOfCircle(pt1, pt2, pt3, ref pt4)) return;
+      // For collinear points no centre exists. The method then clears the centre and returns
+      // early.
+      if (!GeometryEngine2D.CenterOfCircle(pt1, pt2, pt3, ref pt4)) { adCenter = null; return; }
       adCenter = new double[3] {pt4.x, pt4.y, 0};
 
       dRadius = GeometryEngine2D.Dist2P(pt1, pt4);
