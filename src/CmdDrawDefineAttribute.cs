@@ -50,13 +50,16 @@ namespace BELSAZO.CAD.Command
                         {
                             return false;
                         }
-                        vdAttrib tmpAttrib = this.axvdpro.ActiveDocument.Entities.AddAttrib(
-                            this.defAttribDialog.IsInVisible, strTag, strPrompt, strValue, oldPos, textHeight);
-                        tmpAttrib.HorJustify = horJustify;
-                        tmpAttrib.VerJustify = verJustify;
-                        tmpAttrib.StyleName = styleName;
-                        tmpAttrib.Rotation = rotationAngle;
-                        tmpAttrib.Invalidate();
+                        if (oldPos != null)
+                        {
+                            vdAttrib tmpAttrib = this.axvdpro.ActiveDocument.Entities.AddAttrib(
+                                this.defAttribDialog.IsInVisible, strTag, strPrompt, strValue, oldPos, textHeight);
+                            tmpAttrib.HorJustify = horJustify;
+                            tmpAttrib.VerJustify = verJustify;
+                            tmpAttrib.StyleName = styleName;
+                            tmpAttrib.Rotation = rotationAngle;
+                            tmpAttrib.Invalidate();
+                        }
                     }
                     else
                     {
