@@ -123,8 +123,8 @@ namespace BELSAZO.CAD.Command
 
 		/// <summary>
 		/// Trims the previous pair's end points and the new pair's start points to their
-		/// intersections so that each corner joins. It relies on IntersectWith returning at least
-		/// one point; parallel segments give none.
+		/// intersections so that each corner joins. Parallel segments give no intersection, and
+		/// those ends are left as they are.
 		/// </summary>
 		private void ModifyPreLine(vdLine l1, vdLine l2, vdLine lineLeft, vdLine lineRight)
 		{
@@ -138,16 +138,22 @@ namespace BELSAZO.CAD.Command
 			vdLine cL2 = (vdLine)l2.Copy();
 
 			oPnt = l1.IntersectWith(lineLeft, VdConstInters.vdLineFirstPnt);
-			double[] value = new double[]{((double[,])oPnt)[0,0],((double[,])oPnt)[0,1],((double[,])oPnt)[0,2]};
+			if (oPnt is double[,] && ((double[,])oPnt).GetLength(0) > 0)
+			{
+				double[] value = new double[]{((double[,])oPnt)[0,0],((double[,])oPnt)[0,1],((double[,])oPnt)[0,2]};
 
-			l1.EndPoint = value;
-			lineLeft.StartPoint = value;
+				l1.EndPoint = value;
+				lineLeft.StartPoint = value;
+			}
 
 			oPnt = l2.IntersectWith(lineRight, VdConstInters.vdLineFirstPnt);
-			value = new double[] { ((double[,])oPnt)[0, 0], ((double[,])oPnt)[0, 1], ((double[,])oPnt)[0, 2] };
+			if (oPnt is double[,] && ((double[,])oPnt).GetLength(0) > 0)
+			{
+				double[] value = new double[] { ((double[,])oPnt)[0, 0], ((double[,])oPnt)[0, 1], ((double[,])oPnt)[0, 2] };
 
-			l2.EndPoint = value;
-			lineRight.StartPoint = value;
+				l2.EndPoint = value;
+				lineRight.StartPoint = value;
+			}
 
 			cL1.Invalidate();
 			cL2.Invalidate();
