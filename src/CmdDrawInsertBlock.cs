@@ -58,6 +58,7 @@ namespace BELSAZO.CAD.Command
                 // argument makes that value be picked interactively.
                 int iState = iPick1 + iPick2 + iPick3;
                 vdInsert tempInsert = null;
+                object lastBeforeInsert = axvdpro.ActiveDocument.Entities.Last;
                 switch (iState)
                 {
                     case 0://不点选
@@ -142,6 +143,10 @@ namespace BELSAZO.CAD.Command
                                                                  insertBlockdialog.RotationAngle);
 
                             tempInsert = axvdpro.ActiveDocument.Entities.Last as vdInsert;
+                            if (tempInsert == null || (object)tempInsert == lastBeforeInsert)
+                            {
+                                return false;
+                            }
                             axvdpro.Prompt("X Scale Factor:");
                             axvdpro.Utility.GetReal(ref xScaleFactor);
                             if (AfterWaitInput())
@@ -203,13 +208,12 @@ namespace BELSAZO.CAD.Command
                                 return false;
                             }
 
-                            // The dialog rotation is used even though rotation was marked as
-                            // picked.
+                            // Rotation is picked by the user, as marked in the dialog.
                             axvdpro.CommandAction.CmdInsert(strBlock,
                                                                  insertBlockdialog.InsertPoint, 
                                                                  xScaleFactor,
                                                                 yScaleFactor, 
-                                                                 insertBlockdialog.RotationAngle);
+                                                                 "USER");
                         }
                         break;
                     // All three are picked. For separate X and Y, the block goes in at rotation 0,
@@ -233,6 +237,10 @@ namespace BELSAZO.CAD.Command
                                                                  0.0); 
 
                             tempInsert = axvdpro.ActiveDocument.Entities.Last as vdInsert;
+                            if (tempInsert == null || (object)tempInsert == lastBeforeInsert)
+                            {
+                                return false;
+                            }
 
                             axvdpro.Prompt("X Scale Factor:");
                             axvdpro.Utility.GetReal(ref xScaleFactor);
@@ -260,7 +268,7 @@ namespace BELSAZO.CAD.Command
                 // Read again after the switch so that every case, including those that never set
                 // tempInsert, reaches the explode and attribute steps.
                 tempInsert = axvdpro.ActiveDocument.Entities.Last as vdInsert;
-                if (tempInsert != null)
+                if (tempInsert != null && (object)tempInsert != lastBeforeInsert)
                 {
                     // Explode is called before the attribute values are asked for.
                     if (insertBlockdialog.IsExplode)
