@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Collections.Generic;
 
 
 using Msg = BELSAZO.CAD.Command.Msg;
@@ -42,7 +43,12 @@ namespace BELSAZO.CAD.Command
                         block = axvdpro.ActiveDocument.Blocks.FindName(makeBlockDialog.BlockName);
                         if (block.Count != 0)
                         {
+                            List<vdFigure> oldItems = new List<vdFigure>();
                             foreach (vdFigure item in block)
+                            {
+                                oldItems.Add(item);
+                            }
+                            foreach (vdFigure item in oldItems)
                             {
                                 block.RemoveItem(item);
                             }
@@ -77,11 +83,14 @@ namespace BELSAZO.CAD.Command
                     // The highlight on the last selection set is cleared and the set is emptied,
                     // so no stale selection remains after the dialog closes.
                     vdSelection oldSelect = axvdpro.ActiveDocument.Selections.FindName("VDRAW_PREVIOUS_SELSET");
-                    foreach (vdFigure item in oldSelect)
+                    if (oldSelect != null)
                     {
-                        item.HighLight = VdConstHighLight.vdhlNormal;
+                        foreach (vdFigure item in oldSelect)
+                        {
+                            item.HighLight = VdConstHighLight.vdhlNormal;
+                        }
+                        oldSelect.RemoveAll();
                     }
-                    oldSelect.RemoveAll();
                     axvdpro.Redraw();
 
                 }
@@ -121,11 +130,14 @@ namespace BELSAZO.CAD.Command
                 else if (makeBlockDialog.DialogResult == DialogResult.Cancel)
                 {
                     vdSelection oldSelect = axvdpro.ActiveDocument.Selections.FindName("VDRAW_PREVIOUS_SELSET");
-                    foreach (vdFigure item in oldSelect)
+                    if (oldSelect != null)
                     {
-                        item.HighLight = VdConstHighLight.vdhlNormal;
+                        foreach (vdFigure item in oldSelect)
+                        {
+                            item.HighLight = VdConstHighLight.vdhlNormal;
+                        }
+                        oldSelect.RemoveAll();
                     }
-                    oldSelect.RemoveAll();
                     axvdpro.Redraw();
                 }
             } while (makeBlockDialog.IsPickingBasePoint || makeBlockDialog.IsSelectingObject);
