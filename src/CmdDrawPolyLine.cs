@@ -144,10 +144,10 @@ namespace BELSAZO.CAD.Command
                     return;
                 }
             }
-            else if (4 == nStep)
+            else if (4 == nStep || 9 == nStep)
             {
-                // Step 4 accepts only the centre and radius keywords. Any other text falls through
-                // to the point check.
+                // Steps 4 and 9 accept only the centre and radius keywords. Any other text falls
+                // through to the point check.
                 if (strIn.ToLower() == "ce" || strIn.ToLower() == "r")
                 {
                     if (strIn.ToLower() == "ce")
