@@ -347,6 +347,7 @@ namespace BELSAZO.CAD.Command
                     // Picking a point first enters the pick-angle mode. The angle is then read
                     // relative to that point. A cancelled pick is not fatal here, unlike in the
                     // other steps; it only returns to step 10.
+                    case 19:
                     case 18:
                         if (p2 != null)
                         {
@@ -414,7 +415,8 @@ namespace BELSAZO.CAD.Command
             {
                 // The cursor angle is applied to Rect for this one frame only. The saved rotation
                 // is put back below, so the preview never changes the value the command will use.
-                double d1 = (double)axvdpro.Utility.geomAngle(rect.Corner1, mouseSite);
+                object a1 = axvdpro.Utility.geomAngle(rect.Corner1, mouseSite);
+                double d1 = a1 != null ? (double)a1 : rect.Rotation * Math.PI / 180;
                 double rota = rect.Rotation;
                 rect.Rotation = d1 * 180 / Math.PI;
                 ArrayList vals = rect.GetRect();
@@ -679,7 +681,7 @@ namespace BELSAZO.CAD.Command
                     nStep = 12;
                     Msg.msgPromptChange.OnPromptChange(GetPrompt(nStep));
 
-                    break;
+                    return;
                 case 12:
                     if (strIn == "")
                     {
@@ -800,7 +802,7 @@ namespace BELSAZO.CAD.Command
                             rect.Rotation = double.Parse(strIn);
                             axvdpro.ReFresh();
 
-                            break;
+                            return;
                     }
                     break;
                 case 18:
