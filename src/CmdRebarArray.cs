@@ -220,6 +220,7 @@ namespace BELSAZO.CAD.Command
                     arrayHookType1 = HookType.None;
                     break;
             }
+            arrayHookDir1 = arrayHookType1 == HookType.Prep ? HookDir.DownRight : HookDir.UpLeft;
             return true;
         }
 
