@@ -650,7 +650,7 @@ namespace BELSAZO.CAD.Command
             if (v.AbsoluteValue < m_dTolerance)
                 return null;
             double l = v.AbsoluteValue;
-            if (l < dis)
+            if (l < dis || dis < m_dTolerance)
                 return null;
             v = v.Normalize();
             ArrayList list = new ArrayList();
@@ -700,7 +700,7 @@ namespace BELSAZO.CAD.Command
         {
             if (arc.Length < Math.Abs(dis))
                 return null;
-            if (arc.Radius < m_dTolerance)
+            if (arc.Radius < m_dTolerance || Math.Abs(dis) < m_dTolerance)
                 return null;
             double delText = Math.Abs(dis) / arc.Radius;
             if (arc.SweepAng < 0)
