@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 using BELSAZO.CAD;
@@ -194,6 +195,8 @@ namespace BELSAZO.CAD.Command
             // secondPoint always holds the last committed vertex. The next segment or arc
             // rubber-bands from it.
             double[] secondPoint = FirstPoint;
+            List<double[]> committedPoints = new List<double[]>();
+            committedPoints.Add(FirstPoint);
 
             while (cmdState == CmdRebarFreehandState.WaitLinePoint)
             {
@@ -216,6 +219,7 @@ namespace BELSAZO.CAD.Command
                 if (thirdPoint != null)
                 {
                     rebarLine1.AddVertex((Point2D)thirdPoint);//插入第二个点
+                    committedPoints.Add(thirdPoint);
                     secondPoint = thirdPoint;
                     continue;
                 }
@@ -292,6 +296,7 @@ namespace BELSAZO.CAD.Command
                                     #endregion
 
                                     rebarLine1.AddVertex((Point2D)arcEndPoint);
+                                    committedPoints.Add(arcEndPoint);
 
                                     secondPoint = arcEndPoint;
                                 }
@@ -346,12 +351,49 @@ namespace BELSAZO.CAD.Command
                                             prompt14.DefaultValue = "顺时针";
 
                                             object arcEndAngle = GetArcEndAngle(ref prompt14, arcCenter, arcRadius, arcStartAngle, startHook1, startHookDir1, endHook1, endHookDir1);
+                                            if (AfterWaitInput())
+                                                return false;
+                                            if (arcEndAngle != null)
+                                            {
+                                                double endAngle = (double)arcEndAngle;
+                                                double[] arcEndOnCircle = (double[])arcCenter.Clone();
+                                                arcEndOnCircle[0] = arcCenter[0] + arcRadius * Math.Cos(endAngle);
+                                                arcEndOnCircle[1] = arcCenter[1] + arcRadius * Math.Sin(endAngle);
+                                                Arc2D arcByCenter = new Arc2D((Point2D)secondPoint, (Point2D)arcEndOnCircle, (Point2D)arcCenter, true);
+                                                rebarLine1.SetBulge(rebarLine1.VertexCount - 1, arcByCenter.Bulge);
+                                                rebarLine1.AddVertex((Point2D)arcEndOnCircle);
+                                                committedPoints.Add(arcEndOnCircle);
+                                                secondPoint = arcEndOnCircle;
+                                            }
                                         }
+                                        cmdState = CmdRebarFreehandState.WaitArcThirdPoint_NoMidPoint;
                                     }
                                     else
                                     if (prompt12.SelectedIndex == 2)//第二点
                                     {
                                         cmdState = CmdRebarFreehandState.WaitArcMidPoint_NoThirdPoint;
+                                        RebarCmdOption prompt15 = new RebarCmdOption();
+                                        prompt15.PrePrompt = "指定圆弧上一点";
+                                        double[] arcSecondPoint = GetRubberRebarLine(ref prompt15, secondPoint, startHook1, startHookDir1, endHook1, endHookDir1);
+                                        if (AfterWaitInput())
+                                            return false;
+                                        if (arcSecondPoint != null)
+                                        {
+                                            RebarCmdOption prompt16 = new RebarCmdOption();
+                                            prompt16.PrePrompt = "指定圆弧的终点";
+                                            double[] arcThirdPoint = GetArcThirdPoint(ref prompt16, secondPoint, arcSecondPoint, startHook1, startHookDir1, endHook1, endHookDir1);
+                                            if (AfterWaitInput())
+                                                return false;
+                                            if (arcThirdPoint != null)
+                                            {
+                                                Arc2D arcBySecond = new Arc2D((Point2D)secondPoint, (Point2D)arcSecondPoint, (Point2D)arcThirdPoint);
+                                                rebarLine1.SetBulge(rebarLine1.VertexCount - 1, arcBySecond.Bulge);
+                                                rebarLine1.AddVertex((Point2D)arcThirdPoint);
+                                                committedPoints.Add(arcThirdPoint);
+                                                secondPoint = arcThirdPoint;
+                                            }
+                                        }
+                                        cmdState = CmdRebarFreehandState.WaitArcThirdPoint_NoMidPoint;
                                     }
                                     else
                                     if (prompt12.SelectedIndex == 3)//回退
@@ -359,7 +401,12 @@ namespace BELSAZO.CAD.Command
                                         // The first vertex is never removed, so undo can shrink
                                         // the bar only down to its start point.
                                         if (rebarLine1.VertexCount >= 2)
+                                        {
                                             rebarLine1.RemoveVertex(rebarLine1.LastIndex);
+                                            committedPoints.RemoveAt(committedPoints.Count - 1);
+                                        }
+                                        rebarLine1.SetBulge(rebarLine1.VertexCount - 1, 0.0);
+                                        secondPoint = committedPoints[committedPoints.Count - 1];
 
                                         cmdState = CmdRebarFreehandState.WaitLinePoint;
                                     }
@@ -378,7 +425,12 @@ namespace BELSAZO.CAD.Command
                             // Same undo rule as in arc mode: at least the first vertex always
                             // stays.
                             if (rebarLine1.VertexCount >= 2)
+                            {
                                 rebarLine1.RemoveVertex(rebarLine1.LastIndex);
+                                committedPoints.RemoveAt(committedPoints.Count - 1);
+                            }
+                            rebarLine1.SetBulge(rebarLine1.VertexCount - 1, 0.0);
+                            secondPoint = committedPoints[committedPoints.Count - 1];
 
                             cmdState = CmdRebarFreehandState.WaitLinePoint;
                         }
