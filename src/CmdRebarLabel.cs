@@ -262,7 +262,12 @@ namespace BELSAZO.CAD.Command
             vdBlock block = axvdpro.ActiveDocument.Blocks.Add(blockName, basePt);
             if (block.Count > 0)
             {
+                System.Collections.Generic.List<vdFigure> oldFigs = new System.Collections.Generic.List<vdFigure>();
                 foreach (vdFigure fig in block)
+                {
+                    oldFigs.Add(fig);
+                }
+                foreach (vdFigure fig in oldFigs)
                 {
                     block.RemoveItem(fig);
                 }
@@ -276,7 +281,7 @@ namespace BELSAZO.CAD.Command
             double[] vecInsert = new double[2] { insert[0] - 0.42 * cirRadius, insert[1] - 0.60 * cirRadius };
             double[] vecAlign = new double[2] { insert[0] + 0.42 * cirRadius, insert[1] - 0.60 * cirRadius };
             vdText txt = block.AddText(number, vecInsert, textHeight);
-            if (text != null)
+            if (number != null)
             {
                 txt.TextString = number;
                 txt.InsertionPoint = vecInsert;
@@ -285,7 +290,7 @@ namespace BELSAZO.CAD.Command
                 txt.HorJustify = VdConstHorJust.VdTextMidX;
                 txt.AlignmentPoint = vecAlign;
             }
-            text = tranferWordContent(text);
+            if (text != null) text = tranferWordContent(text);
             double[] labelInsert = new double[2] { insert[0] + cirRadius, insert[1] - cirRadius };
  
             block.AddText(text, labelInsert, textHeight);
