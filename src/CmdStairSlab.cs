@@ -3096,10 +3096,9 @@ string.Format("{0}", nNum), pt_1, dTextSize);
             curdim.Invalidate();
             mysel.Add(curdim.Handle);
 
-            // The lower top bar of layout C still reaches one quarter, matching 0.25 in
-            // DrawStairRebar_C? No — that routine uses dOffsetL1 = 0.2. This dimension uses 0.25
-            // and labels it with /4.0.
-            dRange = 0.25 * dStepB * (nn - 1);
+            // The lower top bar of layout C reaches one fifth, matching dOffsetL1 = 0.2 in
+            // DrawStairRebar_C. This dimension uses 0.2 and labels it with /5.0.
+            dRange = 0.2 * dStepB * (nn - 1);
             curdim = DrawArea.VirtualVdraw.ActiveDocument.Entities.
             AddDimAligned(
            new double[] { dRange + pt[0],
@@ -3111,7 +3110,7 @@ string.Format("{0}", nNum), pt_1, dTextSize);
            dRange + pt[0],
            ((int)(dRange/dStepB) + 1) * dStepH + ApplyScale(200.0) + pt[1]  +
                ApplyScale(300.0), 0 });
-            curdim.dimText = string.Format("{0}", MathTool.RoundValue(dSubLength / 4.0 + 4, 2));
+            curdim.dimText = string.Format("{0}", MathTool.RoundValue(dSubLength / 5.0 + 4, 2));
             curdim.Invalidate();
             mysel.Add(curdim.Handle);
         }
