@@ -99,7 +99,7 @@ namespace BELSAZO.CAD.Command
                 // For example, height 5 with gap 2.5 gives a step of 7.5.
                 for (int i = 0; i < wordContent.Length; i++)
                 {
-                    if(wordContent[i].Length>int.Parse(dlg.textBox_MaxWords.Text))
+                    if(int.Parse(dlg.textBox_MaxWords.Text) > 0 && wordContent[i].Length>int.Parse(dlg.textBox_MaxWords.Text))
                     {
                         // Splits a long line into pieces of the maximum count, with a shorter last
                         // piece. For example, 25 characters with a maximum of 10 give pieces of
