@@ -95,7 +95,7 @@ namespace BELSAZO.CAD.Command
                 {
                     this.CurrentSelectedIndex = this.OldSelectedIndex;
                     OldSelectedIndex = -1;
-
+                    return true;
                 }
             }
             vdSelection ss = axvdpro.ActiveDocument.Selections.FindName("VDRAW_PREVIOUS_SELSET");
