@@ -185,7 +185,7 @@ namespace BELSAZO.CAD.Command
             // Upward: lines are stacked upward from the top line in typed order, each 1.1 text
             // heights higher. For example, with height 3 the first baseline is at +0.3 and the
             // second at +3.6.
-            if (pEnd[1] > pStart[1])
+            if (pEnd[1] >= pStart[1])
             {
                 // This step back cancels the first 1.1 step, so the first line sits 0.1 heights
                 // above the line.
@@ -349,7 +349,7 @@ namespace BELSAZO.CAD.Command
                 double dup_lead = 2.2;
                 adPtLeft[0] = pStart[0];
                 adPtLeft[1] = pEnd[1];
-                if (pEnd[1] > pStart[1])
+                if (pEnd[1] >= pStart[1])
                 {
                     if (adPtLeft[1] < pStart[1] + dup_lead * dHigh)
                     {
@@ -495,7 +495,7 @@ namespace BELSAZO.CAD.Command
                     HorJustify = VdConstHorJust.vdAlignRight;
                 }
 
-                if (pEnd[1] > pStart[1])
+                if (pEnd[1] >= pStart[1])
                 {
                     x[1] -= dHeight;
 
