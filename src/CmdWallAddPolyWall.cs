@@ -149,6 +149,7 @@ namespace BELSAZO.CAD.Command
                                     // A null arc here means the three points gave no circle, for
                                     // example when they lie on one line. In that case no preview
                                     // is drawn.
+                                    if (MidPoint == null) break;
                                     temparc = ThreePointArc(LastPoint, MidPoint, endPoint);
                                     if (temparc != null)
                                     {
@@ -163,6 +164,7 @@ namespace BELSAZO.CAD.Command
                                     endPoint = new double[3] { e.currentPoint.x,  e.currentPoint.y, 0 };
                                     // The cursor is taken as the end point, and MidPoint as a
                                     // point the arc passes through.
+                                    if (MidPoint == null) break;
                                     temparc = ThreePointArc(LastPoint, endPoint, MidPoint);
                                     if (temparc != null)
                                     {
@@ -181,6 +183,7 @@ namespace BELSAZO.CAD.Command
                                     endPoint = new double[3] { e.currentPoint.x,  e.currentPoint.y, 0 };
                                     // In this mode MidPoint holds the picked centre, and the
                                     // cursor sets the end direction.
+                                    if (MidPoint == null) break;
                                     temparc = CenterPointArc(MidPoint, LastPoint, endPoint, bIsClockWise);
                                     if (temparc != null)
                                     {
@@ -413,11 +416,6 @@ namespace BELSAZO.CAD.Command
                                     break;
                                 }
                         }
-
-                        // The walls made from this segment are added to the document first and
-                        // then joined with nearby beams and columns.
-                        AddNewGraph(WallAxisList);
-                        ExcuteBeamWallColumnCross(WallAxisList);
                     }
                     else if (curFigure == Arc && MidPoint != null)
                     {
@@ -436,11 +434,11 @@ namespace BELSAZO.CAD.Command
                                     if (CurrentPoint != null)
                                     {
                                         // If CurrentPoint is null, tmparc keeps its old value,
-                                        // which the next check then sees as not null.
+                                        // so the next check also tests CurrentPoint.
                                         tmparc = ThreePointArc(LastPoint, MidPoint, CurrentPoint);
                                     }
 
-                                    if (tmparc != null)
+                                    if (CurrentPoint != null && tmparc != null)
                                     {
                                         listPoint.Add(CurrentPoint);
                                         WallAxis.Add(tmparc);
@@ -469,7 +467,7 @@ namespace BELSAZO.CAD.Command
                                         tmparc = ThreePointArc(LastPoint, MidPoint, CurrentPoint);
                                     }
 
-                                    if (tmparc != null)
+                                    if (MidPoint != null && tmparc != null)
                                     {
                                         listPoint.Add(CurrentPoint);
                                         WallAxis.Add(tmparc);
@@ -524,7 +522,7 @@ namespace BELSAZO.CAD.Command
                                         tmparc = CenterPointArc(MidPoint, LastPoint, (double)endAnglePoint, bIsClockWise);
                                     }
 
-                                    if (tmparc != null)
+                                    if (endAnglePoint != null && tmparc != null)
                                     {
                                         pArcCenter = (tmparc.CenterPoint as double[]);
                                         double[] pPrompt = new double[3] { pArcCenter[0] + tmparc.Radius * Math.Cos(tmparc.EndAngle), pArcCenter[1] + tmparc.Radius * Math.Sin(tmparc.EndAngle), 0 };
@@ -546,8 +544,8 @@ namespace BELSAZO.CAD.Command
                         CurrentPoint = listPoint[listPoint.Count - 1];
                     }
 
-                    // Line branches have already passed their list on inside the block above. Here
-                    // the list is passed on again, or it is empty for arc and cancelled branches.
+                    // The walls of this segment are passed on here, once. The list is empty for arc
+                    // and cancelled branches.
                     AddNewGraph(WallAxisList);
                     ExcuteBeamWallColumnCross(WallAxisList);
                 }
