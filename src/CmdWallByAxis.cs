@@ -144,9 +144,10 @@ namespace BELSAZO.CAD.Command
                 // then trimmed to the window.
                 SelectAxis.Select("C", fPnt1, fPnt2);
                 // Keeps only axis lines and axis arcs, so crossings are looked for only between
-                // axes. Items are removed while the selection is being enumerated.
-                foreach (vdFigure curFigure in SelectAxis)
+                // axes. Items are removed while the selection is walked from its last item.
+                for (int selIndex = SelectAxis.Count - 1; selIndex >= 0; selIndex--)
                 {
+                    vdFigure curFigure = SelectAxis[selIndex];
                     if (!IsAxisArc(curFigure) && !IsAxisLine(curFigure))
                     {
                         SelectAxis.RemoveItem(curFigure);
@@ -381,7 +382,8 @@ namespace BELSAZO.CAD.Command
                     }
                     else
                     {
-                        bool isAntiClock = curArc.EndAngle - curArc.StartAngle > 0 ? true : false;
+                        // The axis arc always runs anticlockwise from StartAngle to EndAngle.
+                        bool isAntiClock = true;
 
                         Point2D curCenter = new Point2D(((double[])curArc.CenterPoint)[0], ((double[])curArc.CenterPoint)[1]);
                         Arc2D curArc2D = new Arc2D(crossNodeByAxis[0], crossNodeByAxis[crossNodeByAxis.Count-1], curCenter, isAntiClock);
@@ -583,7 +585,7 @@ namespace BELSAZO.CAD.Command
                     if (i >= -2 && i <= 2)
                     {
                         Vector2D pointVector = new Vector2D(Arc.Center,Pointlist[j]);
-                        double curDl = Math.Abs(pointVector.GetRad2PI - st.GetRad2PI);
+                        double curDl = AngleFromArcStart(pointVector, st);
                         if (tmpPointList.Count == 0)
                         {
                             tmpPointList.Add(Pointlist[j]);
@@ -599,9 +601,9 @@ namespace BELSAZO.CAD.Command
                             do
                             {
                                 Vector2D tempVector = new Vector2D(Arc.Center, tmpPointList[k]);
-                                lineVector =Math.Abs(tempVector.GetRad2PI - st.GetRad2PI);
+                                lineVector =AngleFromArcStart(tempVector, st);
                                 Vector2D lVector = new Vector2D(Arc.Center, tmpPointList[tmpPointList.Count - 1]);
-                                double finalVectorEnd = Math.Abs(lVector.GetRad2PI - st.GetRad2PI);
+                                double finalVectorEnd = AngleFromArcStart(lVector, st);
                                 if (curDl < lineVector)
                                 {
 
@@ -623,6 +625,25 @@ namespace BELSAZO.CAD.Command
                 }
             }
             return tmpPointList;
+        }
+
+        /// <summary>
+        /// 从弧线起点逆时针量到该向量的角度，范围为0到2π
+        /// </summary>
+        private double AngleFromArcStart(Vector2D Vector, Vector2D StartVector)
+        {
+            double angle = Vector.GetRad2PI - StartVector.GetRad2PI;
+            if (angle < 0)
+            {
+                angle += Math.PI * 2;
+            }
+            // A crossing on the arc's start point can come out a hair before the start; it
+            // counts as the start itself, not as a full turn away.
+            if (angle > Math.PI * 2 - 1e-6)
+            {
+                angle = 0;
+            }
+            return angle;
         }
         
         /// <summary>
