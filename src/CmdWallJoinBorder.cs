@@ -252,9 +252,9 @@ namespace BELSAZO.CAD.Command
 			//判断是否同心
 			double l = GeometryEngine2D.Dist2P( ( Point2D )( double[] )arc1.CenterPoint, ( Point2D )( double[] )arc2.CenterPoint );
 			// Arcs are merged only when the centres coincide within precision and the radii
-			// differ. Two arcs with the same centre and radius go to the intersection branch.
+			// match. Two arcs with the same centre but different radii go to the intersection branch.
 			if( l < precision &&
-			    Math.Abs( arc1.Radius - arc2.Radius ) > precision )
+			    Math.Abs( arc1.Radius - arc2.Radius ) < precision )
 			{
 				// Sweeps are taken counter-clockwise and wrapped into 0..2π, so an arc that
 				// crosses angle zero still gets a positive length.
