@@ -878,13 +878,13 @@ namespace BELSAZO.CAD.Command
 						}
 						pl.SetClose();
 
-						// Only edges between vertices that come one after another in VertexList
-						// are tested here. The closed polygon built above is used just for the
-						// inside tests.
-						for(int i=0;i<PointColumn.Length/3-1;i++)
+						// Every edge of the column is tested here, including the one from the last
+						// vertex back to the first. The closed polygon built above is used just for
+						// the inside tests.
+						for(int i=0;i<PointColumn.Length/3;i++)
 						{
 							p1 = new BELSAZO.Common.Geometry2D.Point2D(PointColumn[i,0],PointColumn[i,1]);
-							p2 = new BELSAZO.Common.Geometry2D.Point2D(PointColumn[i+1,0],PointColumn[i+1,1]);
+							p2 = new BELSAZO.Common.Geometry2D.Point2D(PointColumn[(i+1)%(PointColumn.Length/3),0],PointColumn[(i+1)%(PointColumn.Length/3),1]);
 
 							index = BELSAZO.Common.Geometry2D.GeometryEngine2D.CrossSegSeg(p1, p2,en.ptUpLineStart,en.ptUpLineEnd,ref PointTemp);
 
@@ -1032,10 +1032,10 @@ namespace BELSAZO.CAD.Command
 						}
 						pl.SetClose();
 
-						for(int i=0;i<PointColumn.Length/3-1;i++)
+						for(int i=0;i<PointColumn.Length/3;i++)
 						{
 							p1 = new BELSAZO.Common.Geometry2D.Point2D(PointColumn[i,0],PointColumn[i,1]);
-							p2 = new BELSAZO.Common.Geometry2D.Point2D(PointColumn[i+1,0],PointColumn[i+1,1]);
+							p2 = new BELSAZO.Common.Geometry2D.Point2D(PointColumn[(i+1)%(PointColumn.Length/3),0],PointColumn[(i+1)%(PointColumn.Length/3),1]);
 							
 							// Arc2D takes a sweep, not an end angle. When the end angle is below
 							// the start, the arc passes through 0 and 2π is added. For example,
@@ -2447,8 +2447,9 @@ namespace BELSAZO.CAD.Command
 					if(ab != ac)
 					{
 						// Each arc edge of ab is tested against each arc edge of ac. indexUp1 is
-						// outer×outer, indexDown1 is outer×inner, indexUp2 is inner×outer and
-						// indexDown2 is inner×inner. The point variables follow that order.
+						// outer×outer, indexUp2 is outer×inner, indexDown1 is inner×outer and
+						// indexDown2 is inner×inner, so the Up values lie on ab's outer edge and the
+						// Down values on its inner edge.
 						double dSweepA = ab.UpEndAngle-ab.UpStartAngle;
 						if(ab.UpEndAngle < ab.UpStartAngle) dSweepA = dSweepA+2*Math.PI;
 						arc2dOne = new BELSAZO.Common.Geometry2D.Arc2D(ab.ptCenter,ab.OuterRadius,ab.UpStartAngle,dSweepA);
@@ -2467,7 +2468,7 @@ namespace BELSAZO.CAD.Command
 						if(ac.DownEndAngle < ac.DownStartAngle) dSweepA = dSweepA+2*Math.PI;
 						arc2dTwo = new BELSAZO.Common.Geometry2D.Arc2D(ac.ptCenter,ac.InnerRadius,ac.DownStartAngle,dSweepA);
 
-						indexDown1 = BELSAZO.Common.Geometry2D.GeometryEngine2D.CrossArcArc(arc2dOne, arc2dTwo,ref PointTempDown_Start, ref PointTempDown_End);
+						indexUp2 = BELSAZO.Common.Geometry2D.GeometryEngine2D.CrossArcArc(arc2dOne, arc2dTwo,ref PointTempUp1_Start, ref PointTempUp1_End);
 
 						dSweepA = ab.DownEndAngle-ab.DownStartAngle;
 						if(ab.DownEndAngle < ab.DownStartAngle) dSweepA = dSweepA+2*Math.PI;
@@ -2477,7 +2478,7 @@ namespace BELSAZO.CAD.Command
 						if(ac.UpEndAngle < ac.UpStartAngle) dSweepA = dSweepA+2*Math.PI;
 						arc2dTwo = new BELSAZO.Common.Geometry2D.Arc2D(ac.ptCenter,ac.OuterRadius,ac.UpStartAngle,dSweepA);	
 
-						indexUp2 = BELSAZO.Common.Geometry2D.GeometryEngine2D.CrossArcArc(arc2dOne, arc2dTwo,ref PointTempUp1_Start, ref PointTempUp1_End);
+						indexDown1 = BELSAZO.Common.Geometry2D.GeometryEngine2D.CrossArcArc(arc2dOne, arc2dTwo,ref PointTempDown_Start, ref PointTempDown_End);
 							
 						dSweepA = ab.DownEndAngle-ab.DownStartAngle;
 						if(ab.DownEndAngle < ab.DownStartAngle) dSweepA = dSweepA+2*Math.PI;
