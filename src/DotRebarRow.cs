@@ -65,9 +65,9 @@ namespace BELSAZO.CAD.Command
         {
             Vector2D v = new Vector2D(startPoint, endPoint).Normalize();
             Point2D insert = startPoint + v * site;
-            // The rebar built here is never added to the list, so this overload leaves the row
-            // unchanged.
+            // The rebar built here is added at the given site without redistributing the row.
             DotRebar dotRebar = new DotRebar(insert, index, rebarClass, rebarDiameter);
+            sectionRebar.Add(dotRebar);
             return true;
         }
 
@@ -296,9 +296,9 @@ namespace BELSAZO.CAD.Command
                 return false;
             }
             Vector2D v = new Vector2D(pt1, pt2).Normalize();
-            // Dividing by (count - 1) means one bar gives a division by zero and an infinite
-            // interval; with two bars, the interval is the full length.
-            double interval = length / (rebarList.Length - 1);
+            // The length is divided by (count - 1); a single bar sits at the start with no
+            // interval, and with two bars the interval is the full length.
+            double interval = rebarList.Length > 1 ? length / (rebarList.Length - 1) : 0;
             int index1 = 0;
             int index2 = 0;
             for (int i = 0; i < rebarList.Length; i++)
