@@ -156,21 +156,27 @@ namespace BELSAZO.CAD.Command
             }
             //取平均方向角
             double dAngle = 0;
+            double dSumCos = 0;
+            double dSumSin = 0;
             double[] ptStartPoint = null;
             double[] ptEndPoint = null;
             for (int i = 0; i < m_listUpLine.Count; i++)
             {
                 ptStartPoint = (double[])((VDrawI5.vdLine)m_listUpLine[i]).StartPoint;
                 ptEndPoint = (double[])((VDrawI5.vdLine)m_listUpLine[i]).EndPoint;
-                dAngle += BELSAZO.Common.Geometry2D.GeometryEngine2D.Degree(new BELSAZO.Common.Geometry2D.Point2D(ptStartPoint[0], ptStartPoint[1]), new BELSAZO.Common.Geometry2D.Point2D(ptEndPoint[0], ptEndPoint[1]));
+                dAngle = BELSAZO.Common.Geometry2D.GeometryEngine2D.Degree(new BELSAZO.Common.Geometry2D.Point2D(ptStartPoint[0], ptStartPoint[1]), new BELSAZO.Common.Geometry2D.Point2D(ptEndPoint[0], ptEndPoint[1])) * Math.PI / 90;
+                dSumCos += Math.Cos(dAngle);
+                dSumSin += Math.Sin(dAngle);
             }
             for (int i = 0; i < m_listDownLine.Count; i++)
             {
                 ptStartPoint = (double[])((VDrawI5.vdLine)m_listDownLine[i]).StartPoint;
                 ptEndPoint = (double[])((VDrawI5.vdLine)m_listDownLine[i]).EndPoint;
-                dAngle += BELSAZO.Common.Geometry2D.GeometryEngine2D.Degree(new BELSAZO.Common.Geometry2D.Point2D(ptStartPoint[0], ptStartPoint[1]), new BELSAZO.Common.Geometry2D.Point2D(ptEndPoint[0], ptEndPoint[1]));
+                dAngle = BELSAZO.Common.Geometry2D.GeometryEngine2D.Degree(new BELSAZO.Common.Geometry2D.Point2D(ptStartPoint[0], ptStartPoint[1]), new BELSAZO.Common.Geometry2D.Point2D(ptEndPoint[0], ptEndPoint[1])) * Math.PI / 90;
+                dSumCos += Math.Cos(dAngle);
+                dSumSin += Math.Sin(dAngle);
             }
-            double dAlpha = dAngle / (m_listUpLine.Count + m_listDownLine.Count) * Math.PI / 180;
+            double dAlpha = Math.Atan2(dSumSin, dSumCos) / 2;
 
             ptStartPoint = (double[])((VDrawI5.vdLine)m_listUpLine[0]).StartPoint;
             ptEndPoint = (double[])((VDrawI5.vdLine)m_listUpLine[0]).EndPoint;
