@@ -99,6 +99,7 @@ namespace BELSAZO.CAD.Command
                             // are equal, which collapses that side.
                             temPoint[0] = fixPoint[0] + Math.Sign(newPoint[0] - fixPoint[0]) * length;
                             temPoint[1] = fixPoint[1] + Math.Sign(newPoint[1] - fixPoint[1]) * width;
+                            this.corner1 = temPoint;
                         }                                                
                     }
                     else
@@ -247,8 +248,8 @@ namespace BELSAZO.CAD.Command
             {
                 // The current extents are read before rotation is replaced, because Length and
                 // Width project onto the axes that come from rotation.
-                double width = this.Length;
-                double height = this.Width;
+                double width = (corner1 != null && corner2 != null) ? this.Length : 0;
+                double height = (corner1 != null && corner2 != null) ? this.Width : 0;
 
                 rotation = value * Math.PI / 180;
 
@@ -429,12 +430,12 @@ namespace BELSAZO.CAD.Command
                 {
                     if (corner1 != null)
                     {
-                        // The stored length is passed here rather than the new width.
-                        this.corner2 = SetCorner2(this.corner1, area, length, true);
+                        // The new width is passed here as the given side.
+                        this.corner2 = SetCorner2(this.corner1, area, width, true);
                     }
                     else if (corner2 != null)
                     {
-                        this.corner1 = SetCorner2(this.corner2, area, length, true);
+                        this.corner1 = SetCorner2(this.corner2, area, width, true);
                     }
                 }
                 else
@@ -789,8 +790,12 @@ namespace BELSAZO.CAD.Command
                         // This adds back the area that the fillets cut off, so the net area still
                         // matches the target. For example, area 100, r = 1 and length 10 give (100
                         // + 0.858) / 10 = 10.086.
-                        width = (area + filletRadius * filletRadius * 4 -
+                        if (isWidth)
+                            width = (area + filletRadius * filletRadius * 4 -
                                                               filletRadius * filletRadius * Math.PI) / length;
+                        else
+                            length = (area + filletRadius * filletRadius * 4 -
+                                                              filletRadius * filletRadius * Math.PI) / width;
                     }
                 }
                 else  if (isWidth)
