@@ -334,6 +334,7 @@ namespace BELSAZO.CAD.Command
                         vdArc tmpArc = arcArr[i];
                         arcArr[i] = arcArr[j];
                         arcArr[j] = tmpArc;
+                        ai = aj;
                     }
                 }
             }
@@ -358,7 +359,7 @@ namespace BELSAZO.CAD.Command
             bool bStartAngleIsOk = false;
 
             startAngle = 0;
-            for (int i = 0; i < arcArr.Length; i++){
+            for (int i = 0; i < arcArr.Length && bStartAngleIsOk == false; i++){
                 if (bStartAngleIsOk == false && arcArr[i] != null){
                     startAngle = arcArr[i].StartAngle;
                     bStartAngleIsOk = true;
