@@ -18,9 +18,8 @@ namespace BELSAZO.CAD.Command
 		private ArrayList superposeLines;
 		public SuperposeLines(){
 			this.superposeLines = new ArrayList();
-			// The tolerance field is static, so building any group resets it to 0.01 for every
-			// other group and for the static tests.
-			tolerance = 0.01;
+			// The tolerance field is static, so it is shared by every group and by the static
+			// tests.
 		}
 
 		/// <summary>
@@ -298,6 +297,7 @@ namespace BELSAZO.CAD.Command
 						vdLine tmpLin = lins[i];
 						lins[i] = lins[j];
 						lins[j] = tmpLin;
+						sp = jSp;
 					}
 				}
 			}
