@@ -46,7 +46,12 @@ namespace BELSAZO.CAD.Command
                 {
                     // The search list still holds WallBorder[j] itself, but a figure compared with
                     // itself yields a zero overlap, so it cannot match itself.
-                    OtherBorder = WallOperate.FindOptimalOtherWallBorder((vdFigure)WallBorder[j], (double)WallWids[i], WallBorder);
+                    ArrayList candidates = new ArrayList(WallBorder);
+                    foreach (object paired in delLst)
+                    {
+                        candidates.Remove(paired);
+                    }
+                    OtherBorder = WallOperate.FindOptimalOtherWallBorder((vdFigure)WallBorder[j], (double)WallWids[i], candidates);
                     if (OtherBorder != null)
                     {
                         DoubleLine WallLine = new DoubleLine((vdFigure)WallBorder[j], OtherBorder);
@@ -177,7 +182,7 @@ namespace BELSAZO.CAD.Command
                     borderArc.Radius -= distance;
                 }
                 else if (borderArc.EndAngle < borderArc.StartAngle)
-                    borderArc.Radius += distance;
+                    borderArc.Radius -= distance;
                 borderArc.Invalidate();
             }
             return true;
@@ -220,7 +225,7 @@ namespace BELSAZO.CAD.Command
                 }
                 else
                 {
-                    NewRadius = borderArc.Radius + distance;
+                    NewRadius = borderArc.Radius - distance;
                 }
                 if (DeleOld == true)
                 {
