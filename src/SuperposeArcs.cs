@@ -18,9 +18,8 @@ namespace BELSAZO.CAD.Command
         private ArrayList arcs;
         public SuperposeArcs(){
             this.arcs = new ArrayList();
-            // The tolerance field is static, so a new group resets the shared value, which also
-            // serves as an angle tolerance in radians inside IsInAngle.
-            tolerance = 0.01;
+            // The tolerance field is static, so it is shared by every group; it also serves as an
+            // angle tolerance in radians inside IsInAngle.
         }
 
         /// <summary>
