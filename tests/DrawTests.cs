@@ -93,6 +93,15 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void RectangleByAreaTakesTheTypedWidth()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Rect", "0,0", "a", "100", "w", "5");
+            vdPolyline rect = Assert.Single(Cad.Figures<vdPolyline>());
+            Near(new double[] { 0, 0, 20, 5 }, rect.GetBoundingBox());
+        }
+
+        [Fact]
         public void HexagonOfRadiusFiftyRefusesAFractionalSideCount()
         {
             Cad.NewDrawing();
