@@ -133,6 +133,20 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void ClearSuperposeMergesOverlappingArcs()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Layers.Add("梁");
+            Cad.VDraw.ActiveDocument.ActiveLayer = "梁";
+            Cad.Type("Arc", "c", "0,0", "20,0", "-20,0");
+            Cad.Type("Arc", "c", "0,0", "0,20", "0,-20");
+            Cad.Type("XCHLX");
+            vdArc arc = Assert.Single(Cad.Figures<vdArc>("梁"));
+            Assert.Equal(0, arc.StartAngle, 6);
+            Assert.Equal(1.5 * Math.PI, arc.EndAngle, 6);
+        }
+
+        [Fact]
         public void ShiftLineTypeMovesABorderToTheDashedLayerAndBack()
         {
             Cad.NewDrawing();
