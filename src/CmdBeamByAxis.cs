@@ -879,8 +879,8 @@ namespace BELSAZO.CAD.Command
 		}
 
 		/// <summary>
-		/// Lines match on start X and end Y, either as given or with the ends swapped. Arcs need
-		/// exactly equal centre, radius, start angle and end angle. A line never matches an arc.
+		/// Lines match on both ends, either as given or with the ends swapped. Arcs need exactly
+		/// equal centre, radius, start angle and end angle. A line never matches an arc.
 		/// </summary>
 		public static bool IsFigureEquals(VDrawI5.vdFigure fig1, VDrawI5.vdFigure fig2)
 		{
@@ -890,9 +890,11 @@ namespace BELSAZO.CAD.Command
 			VDrawI5.vdArc arc2 = fig2 as VDrawI5.vdArc;
 
 			if(line1 != null && line2 != null && ((double[])line1.StartPoint)[0] == ((double[])line2.StartPoint)[0]
+				&& ((double[])line1.StartPoint)[1] == ((double[])line2.StartPoint)[1] && ((double[])line1.EndPoint)[0] == ((double[])line2.EndPoint)[0]
 				&& ((double[])line1.EndPoint)[1] == ((double[])line2.EndPoint)[1])
 				return true;
 			if(line1 != null &&line2 != null && ((double[])line1.StartPoint)[0] == ((double[])line2.EndPoint)[0]
+				&& ((double[])line1.StartPoint)[1] == ((double[])line2.EndPoint)[1] && ((double[])line1.EndPoint)[0] == ((double[])line2.StartPoint)[0]
 				&& ((double[])line1.EndPoint)[1] == ((double[])line2.StartPoint)[1])
 				return true;
 			
