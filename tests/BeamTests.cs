@@ -81,6 +81,16 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void PolyBeamCentreArcEndsAtThePickedDirection()
+        {
+            Cad.NewDrawing();
+            Cad.TypeThenClick("0,0", "HZHXL", "50,50", "a", "c", "50,0");
+            List<vdArc> arcs = Cad.Figures<vdArc>("梁");
+            Assert.Equal(2, arcs.Count);
+            Assert.All(arcs, arc => Assert.Equal(Math.PI, arc.EndAngle, 6));
+        }
+
+        [Fact]
         public void CopyBorderTakesTheOppositeBorderAlong()
         {
             Cad.NewDrawing();
@@ -110,6 +120,21 @@ namespace BELSAZO.Tests
             Cad.Type("LJLX", "-20,0", "5,0", "20,10");
             Assert.Contains(Cad.Text("${res:CMD.Prompt.CmdBeamJoinBorder.invalid entity,re-select}"), Cad.History.ToString());
             Assert.Equal(Cad.Sorted("0,0 20,0", "20,0 20,20"), Cad.Lines("梁"));
+        }
+
+        [Fact]
+        public void JoinBorderLeavesConcentricBordersOfDifferentRadius()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Layers.Add("梁");
+            Cad.VDraw.ActiveDocument.ActiveLayer = "梁";
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 20, 0, Math.PI / 2);
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 30, Math.PI / 4, 3 * Math.PI / 4);
+            Cad.VDraw.ActiveDocument.ActiveLayer = "0";
+            Cad.Type("LJLX", "0,20", "0,30");
+            List<vdArc> arcs = Cad.Figures<vdArc>("梁");
+            Assert.Equal(2, arcs.Count);
+            Assert.Equal(Math.PI / 4, arcs[1].StartAngle, 6);
         }
 
         [Fact]
@@ -177,6 +202,16 @@ namespace BELSAZO.Tests
             Line("梁", "-1.25,-20", "-1.25,20");
             Cad.Type("LDJ", "-10,1.25", "-10,-1.25", "1.25,10", "-1.25,10", "", "s", "0,10");
             Assert.Equal(new double[] { -0.833, -2.917, 0.833, 2.917 }, StirrupBox());
+        }
+
+        [Fact]
+        public void DJStirrupOnABeamWithoutCrossingAddsNothing()
+        {
+            Cad.NewDrawing();
+            Beam();
+            Cad.Type("LDJ", "30,1.25", "30,-1.25", "", "30,10");
+            Assert.Empty(Cad.Figures<vdPolyline>());
+            Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
         }
 
         /// <summary>
