@@ -50,6 +50,39 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void WallsAlongAnArcGridFollowItsArcs()
+        {
+            // The first grid runs across angle zero; in the second the radial axes meet the arcs
+            // at their start points.
+            foreach (string strStart in new[] { "-30", "25" })
+            {
+                Cad.NewDrawing();
+                Cad.AnswerDialog<BELSAZO.CAD.Gui.Axis.AddArcAxisDlg>(dlg => Cad.Field<System.Windows.Forms.TextBox>(dlg, "textBoxStartAngle").Text = strStart);
+                Cad.Type("YHZHW", "0,0");
+                Cad.Type("ZHXBQ", "-200,-200", "200,200", "");
+                List<vdArc> arcs = Cad.Figures<vdArc>("墙");
+                Assert.Equal(18, arcs.Count);
+                // No wall arc goes round the far side of the 60-degree grid.
+                Assert.All(arcs, a => Assert.True((a.EndAngle - a.StartAngle + 4 * Math.PI) % (2 * Math.PI) < Math.PI / 2));
+            }
+        }
+
+        [Fact]
+        public void CrossingArcWallsOpenBothFacesAtEachOther()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 0, 0 }, 50, 0, Math.PI).LayerName = "轴线";
+            Cad.VDraw.ActiveDocument.Entities.AddArc(new double[] { 0, 70, 0 }, 50, Math.PI, 0).LayerName = "轴线";
+            Line("轴线", -60, 0, 60, 0);
+            Line("轴线", -60, 70, 60, 70);
+            Cad.Type("ZHXBQ", "-100,-100", "100,150", "");
+            // Each face of the lower wall opens between the two faces of the upper one.
+            List<string> lower = Cad.Figures<vdArc>("墙").FindAll(a => ((double[])a.CenterPoint)[1] == 0).ConvertAll(
+                a => string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1:0.##} {2:0.##}", a.Radius, a.StartAngle * 180 / Math.PI, a.EndAngle * 180 / Math.PI));
+            Assert.Equal(Cad.Sorted("51 -1.12 43.34", "51 45.58 134.42", "51 136.66 181.12", "49 1.17 43.25", "49 45.58 134.42", "49 136.75 178.83"), Cad.Sorted(lower.ToArray()));
+        }
+
+        [Fact]
         public void PolylineWallTakesAnArcAndMeetsItAtTheCorner()
         {
             Cad.NewDrawing();
