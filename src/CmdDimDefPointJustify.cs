@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using BELSAZO.Common;
 using BELSAZO.Common.Geometry2D;
@@ -19,7 +20,10 @@ namespace BELSAZO.CAD.Command
         }
         protected void SelectFilter(vdSelection selection)
         {
+            List<vdFigure> figures = new List<vdFigure>();
             foreach (vdFigure f in selection)
+                figures.Add(f);
+            foreach (vdFigure f in figures)
             {
                 // Only linear and aligned dimensions stay in the selection. The rest are
                 // un-highlighted and redrawn.
