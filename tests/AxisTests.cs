@@ -54,6 +54,28 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void AngleOnlyArcGridDrawsRadialsThatOvershootTheArc()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<BELSAZO.CAD.Gui.Axis.AddArcAxisDlg>(dlg => Cad.Field<System.Windows.Forms.DataGridView>(dlg, "gridLength").Rows.Clear());
+            Cad.Type("YHZHW", "0,0");
+            // The arc of radius 60 over 60 degrees is 62.83 long; the radials overshoot it by a fifth of that.
+            Assert.Contains("47.434,0 72.566,0", Cad.Lines());
+        }
+
+        [Fact]
+        public void ClockwiseArcGridWithoutAnglesDrawsShortArcs()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<BELSAZO.CAD.Gui.Axis.AddArcAxisDlg>(dlg => { Cad.Field<System.Windows.Forms.DataGridView>(dlg, "gridAngle").Rows.Clear(); Cad.Field<System.Windows.Forms.CheckBox>(dlg, "checkBoxDeasil").Checked = true; });
+            Cad.Type("YHZHW", "0,0");
+            List<vdArc> arcs = Cad.Figures<vdArc>();
+            Assert.Equal(3, arcs.Count);
+            // Each arc is a short stub from the start angle, not nearly a full circle.
+            Assert.All(arcs, a => Assert.True((a.EndAngle - a.StartAngle + 2 * Math.PI) % (2 * Math.PI) < 0.5));
+        }
+
+        [Fact]
         public void DeleteErasesPickedAxesOnly()
         {
             Cad.NewDrawing();
