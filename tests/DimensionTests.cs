@@ -153,6 +153,17 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void AngularDimensionIsNotDivided()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "100,0", "");
+            Cad.Type("Line", "0,0", "0,100", "");
+            Cad.Type("JDBZH", "50,0", "0,50", "30,30");
+            Cad.Type("BZHDK", "30,30", "");
+            Assert.Equal(VdConstDimType.vdAngularDimension, Assert.Single(Cad.Figures<vdDimension>()).dimType);
+        }
+
+        [Fact]
         public void PickingALineWhereADimensionIsWantedIsRefused()
         {
             Cad.NewDrawing();
