@@ -124,6 +124,14 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void DoubleLineGoingOnStraightKeepsBothPairs()
+        {
+            Cad.NewDrawing();
+            Cad.Type("DoubleLine", "w", "10", "0,0", "100,0", "200,0", "");
+            Assert.Equal(Cad.Sorted("0,-5 100,-5", "0,5 100,5", "100,-5 200,-5", "100,5 200,5"), Cad.Lines());
+        }
+
+        [Fact]
         public void PolyLineWithAnArcSegmentRefusesText()
         {
             Cad.NewDrawing();
@@ -200,6 +208,19 @@ namespace BELSAZO.Tests
             Assert.Equal("B1", insert.BlockName);
             Near(new double[] { 180, 100, 200, 120 }, insert.GetBoundingBox());
             Assert.Equal(2, Cad.Figures<vdLine>().Count);
+        }
+
+        [Fact]
+        public void InsertBlockWithSeparateScalesCancelledAtItsPointInsertsNothing()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Line", "0,0", "10,0", "");
+            Cad.Type("Select", "5,0", "");
+            Cad.AnswerDialog<MakeBlockDialog>(d => Cad.Field<TextBox>(d, "textBoxBlockName").Text = "B5");
+            Cad.Type("MakeBlock");
+            Cad.AnswerDialog<InsertBlockDialog>(d => { Cad.Field<CheckBox>(d, "checkBoxPickScale").Checked = true; Cad.Field<CheckBox>(d, "checkBoxSameRate").Checked = false; });
+            Cad.Type("InsertBlock", "");
+            Assert.Empty(Cad.Figures<vdInsert>());
         }
 
         [Fact]

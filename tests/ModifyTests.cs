@@ -240,5 +240,14 @@ namespace BELSAZO.Tests
             Cad.Type("Move", "0,0", "5,5");
             Assert.Equal(new double[] { 5, 5, 15, 5 }, Ends(Assert.Single(Cad.Figures())));
         }
+
+        [Fact]
+        public void EraseLastOnAnEmptyDrawingTakesNothing()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Erase", "l", "");
+            Cad.Type("Line", "0,0", "10,0", "");
+            Assert.Equal(new double[] { 0, 0, 10, 0 }, Ends(Assert.Single(Cad.Figures())));
+        }
     }
 }
