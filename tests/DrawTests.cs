@@ -300,5 +300,14 @@ namespace BELSAZO.Tests
             Assert.Equal(3.5, texts[0].Height, 9);
             Near(new double[] { 0, 100 - 2 * 5.25 }, Cad.XY(texts[2].InsertionPoint));
         }
+
+        [Fact]
+        public void MultiInputWithALimitOfNoCharactersKeepsEachLineWhole()
+        {
+            Cad.NewDrawing();
+            Cad.AnswerDialog<CmdTextMultiInputDlg>(d => { d.richTextBox_Content.Text = "first\nsecond"; d.textBox_MaxWords.Text = "0"; });
+            Cad.Type("DHSHR", "0,100");
+            Assert.Equal(new[] { "first", "second" }, Cad.Figures<vdText>().ConvertAll(t => t.TextString));
+        }
     }
 }
