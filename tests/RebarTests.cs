@@ -132,6 +132,21 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void DotRebarRowWithASpacingOfNoughtPlacesNothing()
+        {
+            Cad.NewDrawing();
+            Cad.FillModeless<DotRebarDlg>(delegate(DotRebarDlg dialog)
+            {
+                Find<CheckBox>(dialog).Checked = true;
+                Find<ComboBox>(dialog).SelectedIndex = 1;
+                Cad.Field<TextBox>(dialog, "textBoxDotDis").Text = "0";
+            });
+            Cad.Type("HDGJ", "0,0", "0,0", "8,0");
+            Assert.Empty(Cad.Figures());
+            Assert.Null(BELSAZO.CAD.Gui.CmdMgr.CurCmd);
+        }
+
+        [Fact]
         public void FreehandRebarIsDrawnAlongTheTypedPointsAndArc()
         {
             Cad.NewDrawing();
