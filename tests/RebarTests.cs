@@ -158,6 +158,16 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void FreehandRebarArcByCentreIsAddedAndInputGoesOn()
+        {
+            Cad.NewDrawing();
+            Cad.Type("TSHHJ", "0,0", "10,0", "a", "c", "10,5", "15,5", "l", "15,10", "");
+            vdPolyline bar = (vdPolyline)Assert.Single(Cad.Figures());
+            Assert.Equal(new double[] { 0, 0, 10, 0, 15, 5, 15, 10 }, Points(bar));
+            Assert.Equal(new double[] { 0, 0.414214, 0, 0 }, Array.ConvertAll((double[])bar.BulgeList, delegate(double b) { return Math.Round(b, 6); }));
+        }
+
+        [Fact]
         public void VerticalHookGoesOnTheNearerEndAndTurnsToTheDirectionPoint()
         {
             Cad.NewDrawing();
