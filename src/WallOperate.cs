@@ -482,8 +482,8 @@ namespace BELSAZO.CAD.Command
         }
 
         /// <summary>
-        /// Lines count as equal when only the start X and the end Y match, either as given or
-        /// reversed. Arcs must match exactly in centre, radius and both angles.
+        /// Lines count as equal when both end points match, either as given or reversed. Arcs
+        /// must match exactly in centre, radius and both angles.
         /// </summary>
         public static bool IsFigureEquals(vdFigure fig1, vdFigure fig2)
         {
@@ -491,11 +491,13 @@ namespace BELSAZO.CAD.Command
             vdArc fig1_arc = fig1 as vdArc ;
             vdLine fig2_line = fig2 as vdLine;
             vdArc fig2_arc = fig2 as vdArc;
-            if (fig1_line != null && fig2_line != null && (((double[])fig1_line.StartPoint)[0] == ((double[])fig2_line.StartPoint)[0]) && (((double[])fig1_line.EndPoint)[1] == ((double[])fig2_line.EndPoint)[1]))
+            if (fig1_line != null && fig2_line != null && (((double[])fig1_line.StartPoint)[0] == ((double[])fig2_line.StartPoint)[0]) && (((double[])fig1_line.StartPoint)[1] == ((double[])fig2_line.StartPoint)[1])
+                && (((double[])fig1_line.EndPoint)[0] == ((double[])fig2_line.EndPoint)[0]) && (((double[])fig1_line.EndPoint)[1] == ((double[])fig2_line.EndPoint)[1]))
             {
                 return true;
             }
-            if (fig1_line != null && fig2_line != null && (((double[])fig1_line.StartPoint)[0] == ((double[])fig2_line.EndPoint)[0]) && (((double[])fig1_line.EndPoint)[1] == ((double[])fig2_line.StartPoint)[1]))
+            if (fig1_line != null && fig2_line != null && (((double[])fig1_line.StartPoint)[0] == ((double[])fig2_line.EndPoint)[0]) && (((double[])fig1_line.StartPoint)[1] == ((double[])fig2_line.EndPoint)[1])
+                && (((double[])fig1_line.EndPoint)[0] == ((double[])fig2_line.StartPoint)[0]) && (((double[])fig1_line.EndPoint)[1] == ((double[])fig2_line.StartPoint)[1]))
             {
                 return true;
             }
