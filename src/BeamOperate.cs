@@ -197,8 +197,8 @@ namespace BELSAZO.CAD.Command
             {
                 vdArc arc = Border1 as vdArc;
 
-                // The arc's direction decides whether a positive distance shrinks or grows the
-                // radius, so the offset keeps the same side as for lines. Equal angles leave the
+                // Arcs run anticlockwise, so a positive distance shrinks the radius whether or not
+                // the arc crosses angle zero, the same side as for lines. Equal angles leave the
                 // radius unchanged.
                 if (arc.EndAngle > arc.StartAngle)
                 {
@@ -206,7 +206,7 @@ namespace BELSAZO.CAD.Command
                 }
                 else if (arc.EndAngle < arc.StartAngle)
                 {
-                    arc.Radius += distance;
+                    arc.Radius -= distance;
                 }
                 arc.Invalidate();
             }
@@ -258,15 +258,15 @@ namespace BELSAZO.CAD.Command
 
                 double Radius;
 
-                // Unlike the overload above, equal angles fall into the else branch and grow the
-                // radius.
+                // Unlike the overload above, equal angles fall into the else branch and shrink the
+                // radius too.
                 if (arc.EndAngle > arc.StartAngle)
                 {
                     Radius = arc.Radius - distance;
                 }
                 else
                 {
-                    Radius = arc.Radius + distance;
+                    Radius = arc.Radius - distance;
                 }
 
                 if (DeleOld)
