@@ -510,8 +510,9 @@ namespace BELSAZO.CAD.Command
                             case Start_Center_Angle:
                                 {
                                     axvdpro.Prompt("EndAngle of Arc or[Clock Anticlock]:");
-                                    // GetAngle gives the sweep measured around the centre held in
-                                    // MidPoint. It is cast to double below.
+                                    // GetAngle measures around the centre held in MidPoint. A picked
+                                    // value gives the end direction, as in the preview. A typed value
+                                    // is the sweep. It is cast to double below.
                                     endAnglePoint = axvdpro.Utility.GetAngle(MidPoint);
 
                                     if (AfterWaitInput())
@@ -519,7 +520,8 @@ namespace BELSAZO.CAD.Command
 
                                     if (endAnglePoint != null)
                                     {
-                                        tmparc = CenterPointArc(MidPoint, LastPoint, (double)endAnglePoint, bIsClockWise);
+                                        tmparc = IsAngleByComLine ? CenterPointArc(MidPoint, LastPoint, (double)endAnglePoint, bIsClockWise)
+                                            : CenterPointArc(MidPoint, LastPoint, new double[3] { ((double[])MidPoint)[0] + Math.Cos((double)endAnglePoint), ((double[])MidPoint)[1] + Math.Sin((double)endAnglePoint), 0 }, bIsClockWise);
                                     }
 
                                     if (endAnglePoint != null && tmparc != null)
