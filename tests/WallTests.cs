@@ -114,6 +114,16 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void PolylineWallCentreArcEndsAtThePickedDirection()
+        {
+            Cad.NewDrawing();
+            Cad.TypeThenClick("0,0", "HZHXQ", "50,50", "a", "c", "50,0");
+            List<vdArc> arcs = Cad.Figures<vdArc>("墙");
+            Assert.Equal(2, arcs.Count);
+            Assert.All(arcs, arc => Assert.Equal(Math.PI, arc.EndAngle, 6));
+        }
+
+        [Fact]
         public void JoinBorderRefusesAnAxisThenMeetsTwoBordersAtTheirCrossing()
         {
             Cad.NewDrawing();
