@@ -326,11 +326,16 @@ namespace BELSAZO.CAD.Command
             double[] ptOringin={0,0,0};
             blockTemp=axvdpro.ActiveDocument.Blocks.Add(blockName,ptOringin);
 
-            // Removing items while iterating the same block may not be allowed, depending on how
-            // the collection enumerates.
+            // The old figures are listed first and removed afterwards, so the block is not
+            // changed while it is iterated.
             if(blockTemp.Count>0)
             {
+                System.Collections.Generic.List<vdFigure> oldFigs=new System.Collections.Generic.List<vdFigure>();
                 foreach(vdFigure fig in blockTemp)
+                {
+                    oldFigs.Add(fig);
+                }
+                foreach(vdFigure fig in oldFigs)
                 {
                     blockTemp.RemoveItem(fig);
                 }
