@@ -649,7 +649,7 @@ namespace BELSAZO.CAD.Command
                             {
                                 if (preSel.FindName(tmpFigure.Handle) == null)
                                 {
-                                    tmpFigure.HighLight = VdConstHighLight.VdHighLightReset; ;
+                                    tmpFigure.HighLight = VdConstHighLight.VdHighLightReset;
                                     tmpFigure.Invalidate();
                                 }
                             }
