@@ -101,7 +101,7 @@ namespace BELSAZO.CAD.Command
                             // The text angle follows the polyline segment nearest the click. If
                             // several segments are equally close, the first one is kept because
                             // the comparison is strict.
-                            double[,] polyvertex = ((vdPolyline)entity).VertexList as double[,]; ;
+                            double[,] polyvertex = ((vdPolyline)entity).VertexList as double[,];
                             int len = polyvertex.GetLength(0);
                             double dis1, dis2;
                             Point2D basePoint = new Point2D(bp[0], bp[1]);
