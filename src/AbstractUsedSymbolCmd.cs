@@ -112,38 +112,26 @@ namespace BELSAZO.CAD.Command
 				dDist=Common.dUsedSymbolLarge*4;
 			}
 
-			double[] dist_center=new double[3];
-
 			// The circle's center sits one radius back from the leader end, so the circle touches
 			// p2.
-			dist_center=(double[])axvdpro.Utility.geomPolar(p1,dAngle,(dDist-Common.dUsedSymbolLarge));
+			double[] dist_center=(double[])axvdpro.Utility.geomPolar(p1,dAngle,(dDist-Common.dUsedSymbolLarge));
 
-			double[] text_center=new double[3];
-			
 			// This point lies two radii back from the end, which is the circle's near edge.
-			text_center=(double[])axvdpro.Utility.geomPolar(p1,dAngle,(dDist-Common.dUsedSymbolLarge*2));
+			double[] text_center=(double[])axvdpro.Utility.geomPolar(p1,dAngle,(dDist-Common.dUsedSymbolLarge*2));
 
 			//序号文字的插入点
-			double[] indexinsert=new double[3];
-
 			// All text points step 0.1 text height further along the leader, and the index and
 			// base-sheet texts share one point. Top versus baseline justification splits them.
-			indexinsert=(double[])axvdpro.Utility.geomPolar(text_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
+			double[] indexinsert=(double[])axvdpro.Utility.geomPolar(text_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
 
 			//文字的插入点
-			double[] textinsert=new double[3];
-			
-			textinsert=(double[])axvdpro.Utility.geomPolar(dist_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
+			double[] textinsert=(double[])axvdpro.Utility.geomPolar(dist_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
 
 			//底图图号插入点
-			double[] dytuinsert=new double[3];
-			
-			dytuinsert=(double[])axvdpro.Utility.geomPolar(text_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
+			double[] dytuinsert=(double[])axvdpro.Utility.geomPolar(text_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
 
 			//图纸插入点
-			double[] dyinsert=new double[3];
-			
-			dyinsert=(double[])axvdpro.Utility.geomPolar(dist_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
+			double[] dyinsert=(double[])axvdpro.Utility.geomPolar(dist_center,dAngle,0.1*Common.dUsedSymbolTextHeight);
 
 
 			//画圆
