@@ -873,9 +873,7 @@ namespace BELSAZO.CAD.Command
 
             double[] centerPoint = { 0, 0, 0 };
 
-            double[] tempPoint = new double[6];
-
-            tempPoint = (double[])figure.GetBoundingBox();
+            double[] tempPoint = (double[])figure.GetBoundingBox();
 
             // Chooses the pick points for the four dimensions around the column, and the centre to
             // scale about, from the polyline's vertex layout. Circles and other figures use
@@ -1228,9 +1226,7 @@ namespace BELSAZO.CAD.Command
             double[] point3 = null; double[] point4 = null;
             double[] centerPoint = { 0, 0, 0 };
 
-            double[] tempPoint1 = new double[6];
-
-            tempPoint1 = (double[])figure.GetBoundingBox();
+            double[] tempPoint1 = (double[])figure.GetBoundingBox();
 
             // Number of crossing rows returned by IntersectWith.
             int point = tempPoint.GetLength(0);
@@ -1525,9 +1521,7 @@ namespace BELSAZO.CAD.Command
             double[] point3 = null;
             double[] centerPoint = { 0, 0, 0 };
 
-            double[] tempPoint1 = new double[6];
-
-            tempPoint1 = (double[])figure.GetBoundingBox();
+            double[] tempPoint1 = (double[])figure.GetBoundingBox();
 
             if (figure is VDrawI5.vdPolyline)
             {
