@@ -97,8 +97,7 @@ namespace BELSAZO.CAD.Command
                     planBarList.Add((PlanRebar)otherPlanRebar[i]);
                 }
 
-                PlanRebar[] planBar = (PlanRebar[])planBarList.ToArray(typeof(PlanRebar));
-                return planBar;
+                return (PlanRebar[])planBarList.ToArray(typeof(PlanRebar));
             }
         }
 
@@ -134,8 +133,7 @@ namespace BELSAZO.CAD.Command
                 }
 
                 //返回点筋数组
-                DotRebar[] dotBar = (DotRebar[])dotBarList.ToArray(typeof(DotRebar));
-                return dotBar;
+                return (DotRebar[])dotBarList.ToArray(typeof(DotRebar));
             }
         }
 
