@@ -70,8 +70,8 @@ namespace BELSAZO.CAD.Command
         /// </summary>
         private void InitialScale()
         {
-            BeamWidth = (double)ApplyScale((double)BeamWidth);
-            Eccent = (double)ApplyScale((double)Eccent);
+            BeamWidth = ApplyScale(BeamWidth);
+            Eccent = ApplyScale(Eccent);
         }
         /// <summary>
         /// Called before every preview frame and every committed beam, so edits made in the
@@ -175,8 +175,8 @@ namespace BELSAZO.CAD.Command
             {
                 Point2D SP;
                 Point2D EP;
-                SP = new Point2D((double)((double[])line.StartPoint)[0], (double)((double[])line.StartPoint)[1]);
-                EP = new Point2D((double)((double[])line.EndPoint)[0], (double)((double[])line.EndPoint)[1]);
+                SP = new Point2D(((double[])line.StartPoint)[0], ((double[])line.StartPoint)[1]);
+                EP = new Point2D(((double[])line.EndPoint)[0], ((double[])line.EndPoint)[1]);
                 // LineOffset moves SP and EP in place. The second call below therefore starts from
                 // the already shifted edge, not from the axis.
                 GeometryEngine2D.LineOffset(ref SP, ref EP, BeamWidth / 2 + Eccent, BeamWidth / 2 + Eccent);
@@ -238,7 +238,7 @@ namespace BELSAZO.CAD.Command
             // points are being picked.
             addbeambyaxis.Show();
             vdLayer ly = axvdpro.ActiveDocument.ActiveLayer;
-            BELSAZO.CAD.Property.Settings.Instance.InitializeLayer((LayerEnum)LayerEnum.Beam, DrawArea);
+            BELSAZO.CAD.Property.Settings.Instance.InitializeLayer(LayerEnum.Beam, DrawArea);
             // New beams are placed on the beam layer, which InitializeLayer prepares on the line
             // above.
             DrawArea.SetActiveLayer2("梁");
