@@ -501,9 +501,9 @@ namespace BELSAZO.CAD.Command
                 dbetaSec = dSecondAng;
             if (dbetaSec > dalphEnd)
             {
-                double ttttt = dStartAng;
+                double dTemp = dStartAng;
                 dStartAng = dEndAng;
-                dEndAng = ttttt;
+                dEndAng = dTemp;
             }
 
         }
