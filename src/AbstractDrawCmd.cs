@@ -366,7 +366,7 @@ namespace BELSAZO.CAD.Command
 
             if (removeMode)
             {
-                curSel.RemoveItem((vdFigure)tmpFigure);
+                curSel.RemoveItem(tmpFigure);
                 tmpFigure.HighLight = VdConstHighLight.VdHighLightReset;
                 tmpFigure.Invalidate();
             }
@@ -534,7 +534,7 @@ namespace BELSAZO.CAD.Command
 
                         if (bRemoveMode || Common.bShiftKeyDown)
                         {	// 移除模式
-                            preSel.RemoveItem((vdFigure)selFig);
+                            preSel.RemoveItem(selFig);
                         }
                         else
                         {	// 添加模式
@@ -607,7 +607,7 @@ namespace BELSAZO.CAD.Command
 
                         if (bRemoveMode || Common.bShiftKeyDown)
                         {	// 移除模式
-                            preSel.RemoveItem((vdFigure)selFig);
+                            preSel.RemoveItem(selFig);
                         }
                         else
                         {
@@ -679,7 +679,7 @@ namespace BELSAZO.CAD.Command
 
                         if (bRemoveMode || Common.bShiftKeyDown)
                         {	// 移除模式
-                            preSel.RemoveItem((vdFigure)selFig);
+                            preSel.RemoveItem(selFig);
                         }
                         else
                         {	// 添加模式
