@@ -517,18 +517,18 @@ namespace BELSAZO.CAD.Command
             {
                 if (isMaxCountOdd)
                 {
-                    colIndex = (int)maxColumnCount / 2;
+                    colIndex = maxColumnCount / 2;
                 }
                 else
                 {
-                    colIndex = (int)maxColumnCount / 2 - 1;
+                    colIndex = maxColumnCount / 2 - 1;
                 }
             }
             else
             {
                 //先/2 - 1会出现错误,因此选小的
-                colIndex = Math.Min((int)upperRow0Count / 2 - 1,
-                                    (int)lowerRow0Count / 2 - 1);
+                colIndex = Math.Min(upperRow0Count / 2 - 1,
+                                    lowerRow0Count / 2 - 1);
 
             }
             // colIndex 0 would coincide with the outer hoop's leg and is rejected.
