@@ -97,7 +97,7 @@ namespace BELSAZO.CAD.Command
                     double[] relation = RelationOfParallels((vdFigure)BeamBorders[i], (vdFigure)BeamBorders[j]);
                     if (relation[0] > 0 && relation[1] > 0 && relation[0] < SmallestWidth)
                     {
-                        SmallestWidth = (double)relation[0];
+                        SmallestWidth = relation[0];
                     }
                 }
 
