@@ -205,8 +205,8 @@ namespace BELSAZO.CAD.Command
                     }
                     if (!check[ipt])
                     {
-                        xValue = (double)point[ipt].x;
-                        yValue = (double)point[ipt].y;
+                        xValue = point[ipt].x;
+                        yValue = point[ipt].y;
 
                         AddRectColDraw(xValue, yValue);
                     }
