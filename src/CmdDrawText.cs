@@ -352,7 +352,7 @@ namespace BELSAZO.CAD.Command
         /// </summary>
         public override void InputDispose(string strIn)
         {
-            string mode = string.Empty; ;
+            string mode = string.Empty;
             int nc = 0;
 
             switch (nStep)
