@@ -28,7 +28,7 @@ namespace BELSAZO.CAD.Command
         /// 2 (justify F) asks for a second point and then a height. In modes 1 and 2 the second
         /// point becomes the alignment point.
         /// </summary>
-        int bJustifyMode;   //-0,1,2  0:默认; 1Justify A; 2Justify F, 则需按对齐方式重画
+        int nJustifyMode;   //-0,1,2  0:默认; 1Justify A; 2Justify F, 则需按对齐方式重画
         public CmdDrawText()
         {
             ptText = null;
@@ -40,7 +40,7 @@ namespace BELSAZO.CAD.Command
 
             this.textHorJustify = VdConstHorJust.vdAlignLeft;
             this.textVerJustify = VdConstVerJust.vdAlignTextBottom;
-            this.bJustifyMode = 0;
+            this.nJustifyMode = 0;
             this.strID = "Text";
         }
 
@@ -54,7 +54,7 @@ namespace BELSAZO.CAD.Command
             this.dTextAngle = 0.0;
             obtext = null;
             strText = string.Empty;
-            this.bJustifyMode = 0;
+            this.nJustifyMode = 0;
             base.Initialize();
         }
 
@@ -86,7 +86,7 @@ namespace BELSAZO.CAD.Command
 
             object ptSecond = null;
             object ptThird = null;
-            if (0 == bJustifyMode)
+            if (0 == nJustifyMode)
             {
                 // The previous height is shown in angle brackets; an empty answer in InputDispose
                 // reuses it.
@@ -124,7 +124,7 @@ namespace BELSAZO.CAD.Command
 
                 nStep++;
             }
-            else if (1 == bJustifyMode)
+            else if (1 == nJustifyMode)
             {
                 // Mode 1 skips the height step and goes straight to step 2, so the prompt asks for
                 // a second point.
@@ -147,7 +147,7 @@ namespace BELSAZO.CAD.Command
 
                 nStep++;
             }
-            else if (2 == bJustifyMode)
+            else if (2 == nJustifyMode)
             {
                 // Mode 2 asks for the second point first (step 2) and then the height (step 1), so
                 // nStep is set directly rather than incremented.
@@ -207,7 +207,7 @@ namespace BELSAZO.CAD.Command
             obtext.VerJustify = textVerJustify;
             obtext.HorJustify = textHorJustify;
 
-            if (bJustifyMode != 0)
+            if (nJustifyMode != 0)
             {
                 // ptSecond is only set in these modes. Fit and Align justification need the second
                 // point to fix the text span.
@@ -229,7 +229,7 @@ namespace BELSAZO.CAD.Command
             switch (nStepNo)
             {
                 case 0:
-                    if (bJustifyMode == 0)
+                    if (nJustifyMode == 0)
                     {
                         sPrompt = stringParserService.Parse("${res:CMD.Prompt.Text.InsertionPoint}");
                     }
@@ -242,7 +242,7 @@ namespace BELSAZO.CAD.Command
                     sPrompt = stringParserService.Parse("${res:CMD.Prompt.Text.TextHeight}");
                     break;
                 case 2:
-                    if (bJustifyMode == 0)
+                    if (nJustifyMode == 0)
                     {
                         sPrompt = stringParserService.Parse("${res:CMD.Prompt.Text.TextAngle}");
                     }
@@ -377,7 +377,7 @@ namespace BELSAZO.CAD.Command
                     nc = CheckRegEx(strIn, mode);
                     if (nc < 1)
                     {
-                        if (bJustifyMode == 0)
+                        if (nJustifyMode == 0)
                         {
                             Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.Need Point Or Parameter}") + "\n");
                         }
@@ -440,7 +440,7 @@ namespace BELSAZO.CAD.Command
                             nc = CheckRegEx(strIn, mode);
                             if (nc < 1)
                             {
-                                if (bJustifyMode == 0)
+                                if (nJustifyMode == 0)
                                 {
                                     Msg.msgDisplayHistoricalInfo.OnDisplayHistoricalInfo(stringParserService.Parse("${res:CMD.Prompt.Need Angle Or The Second Point}") + "\n");
                                 }
@@ -473,11 +473,11 @@ namespace BELSAZO.CAD.Command
                         // 0. Mode is not reset to 0 here if it was set earlier.
                         if (strIn.ToUpper() == "A")
                         {
-                            this.bJustifyMode = 1;
+                            this.nJustifyMode = 1;
                         }
                         else if (strIn.ToUpper() == "F")
                         {
-                            this.bJustifyMode = 2;
+                            this.nJustifyMode = 2;
                         }
                         this.SetJustify(strIn.ToUpper());
                         this.nStep = 0;
