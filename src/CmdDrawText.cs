@@ -188,11 +188,11 @@ namespace BELSAZO.CAD.Command
             Msg.msgPromptChange.OnPromptChange(GetPrompt(this.nStep));
             // Only Enter finishes the text string, so spaces can be typed into it. The usual
             // Enter/Space set is restored right after.
-            Common.astrFinishInputSymbol = new int[] { (int)Keys.Enter };
+            Common.aiFinishInputSymbol = new int[] { (int)Keys.Enter };
             axvdpro.Utility.GetString(ref strText);
             if (AfterWaitInput())
                 return false;
-            Common.astrFinishInputSymbol = new int[] { (int)Keys.Enter, (int)Keys.Space };
+            Common.aiFinishInputSymbol = new int[] { (int)Keys.Enter, (int)Keys.Space };
             if (null == strText)
                 return false;
 

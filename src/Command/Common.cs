@@ -25,7 +25,7 @@ namespace BELSAZO.CAD.Command
         /// <summary>
         /// Key codes that end a line typed at the command line.
         /// </summary>
-        public static int[] astrFinishInputSymbol = new int[] { (int)Keys.Enter, (int)Keys.Space };
+        public static int[] aiFinishInputSymbol = new int[] { (int)Keys.Enter, (int)Keys.Space };
         public static VdConstPen DynamicDrawPen = VdConstPen.vdPenDash;
         public static int nDynamicDrawColor = 3;
         /// <summary>

@@ -219,7 +219,7 @@ namespace BELSAZO.CAD.Gui
                 CmdMgr.Instance.DefaultVDrawCmd("Esc");
                 e.Handled = true;
             }
-            else if (Array.IndexOf(BELSAZO.CAD.Command.Common.astrFinishInputSymbol, (int)e.KeyCode) >= 0)
+            else if (Array.IndexOf(BELSAZO.CAD.Command.Common.aiFinishInputSymbol, (int)e.KeyCode) >= 0)
             {
                 string strLine = textInput.Text;
                 textInput.Clear();
