@@ -30,7 +30,7 @@ namespace BELSAZO.CAD.Command
             if (!axvdpro.CommandAction.CmdClipPaste(obj))
                 return false;
             figure = axvdpro.ActiveDocument.Entities.Last;
-            double[] d = (double[])(object)figure.GetBoundingBox();
+            double[] d = (double[])figure.GetBoundingBox();
             dDx = d[2] - d[0];
             dDy = d[3] - d[1];
 
@@ -41,7 +41,7 @@ namespace BELSAZO.CAD.Command
 
             axvdpro.Prompt("Insertion point:");
 
-            double[] InPoint = (double[])((object)axvdpro.Utility.GetPoint());
+            double[] InPoint = (double[])axvdpro.Utility.GetPoint();
             if (AfterWaitInput()) return false;
 
             // On cancel, the pasted entity (the last one added) is erased, so no stray copy stays
