@@ -96,11 +96,8 @@ namespace BELSAZO.CAD.Command
                         select.StartSelectAtWindow(point1, false);
 
 
-                        vdPolyline[] polylineArray = new vdPolyline[select.Count];
-                        vdCircle[] circleArray = new vdCircle[select.Count];
-
-                        polylineArray = GetPolyLine(select);
-                        circleArray = GetCircle(select);
+                        vdPolyline[] polylineArray = GetPolyLine(select);
+                        vdCircle[] circleArray = GetCircle(select);
                         for (int i = 0; i < polylineArray.Length; i++)
                         {
                             if (null != polylineArray[i] && "柱" == polylineArray[i].LayerName)
@@ -216,8 +213,7 @@ namespace BELSAZO.CAD.Command
             else if (figure is vdCircle)
             {
                 double[] centerPoint = (double[])((vdCircle)figure).CenterPoint;
-                double[] temp = new double[6];
-                temp = (double[])figure.GetBoundingBox();
+                double[] temp = (double[])figure.GetBoundingBox();
 
                 // For a circle the start is the rightmost point: bounding-box max X at the
                 // centre's Y.
@@ -247,8 +243,7 @@ namespace BELSAZO.CAD.Command
             // then matches that width.
             vdText text = axvdpro.ActiveDocument.Entities.AddText(wordContent, pt3, wordHeight);
 
-            double[] temp1 = new double[6];
-            temp1 = (double[])text.GetBoundingBox();
+            double[] temp1 = (double[])text.GetBoundingBox();
             double difference = temp1[2] - temp1[0];
             text.Invalidate();
 
