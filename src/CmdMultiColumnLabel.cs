@@ -136,8 +136,8 @@ namespace BELSAZO.CAD.Command
                 // length is the vertex count minus one, so a closed rectangle with 5 vertices
                 // gives 4.
                 int length = polylineArray.GetLength(0) - 1;
-                bool Arraytemp = isSquareColumniation(polylineArray, length + 1);
-                if (Arraytemp)
+                bool isSquareColumns = isSquareColumniation(polylineArray, length + 1);
+                if (isSquareColumns)
                 {
                     double[] centerPoint = new double[3];
                     int insertPoint = 0;
