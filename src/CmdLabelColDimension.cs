@@ -379,7 +379,7 @@ namespace BELSAZO.CAD.Command
                 {
                     double x1, y1, ux1, uy1;
                     double radians;
-                    double x1mCORRESPONDx2 = 0, y1mCORRESPONDy2 = 0;
+                    double ux2 = 0, uy2 = 0;
 
                     x1 = array[1, 0] - array[0, 0];
                     y1 = array[1, 1] - array[0, 1];
@@ -389,8 +389,8 @@ namespace BELSAZO.CAD.Command
 
                     ux1 = 0;
                     uy1 = 0;
-                    x1mCORRESPONDx2 = 0;
-                    y1mCORRESPONDy2 = 0;
+                    ux2 = 0;
+                    uy2 = 0;
                     point4 = new double[3];
                     point5 = new double[3];
 
@@ -428,8 +428,8 @@ namespace BELSAZO.CAD.Command
                         // getLabelPoint offsets them outward to place the two dimension lines.
                         ux1 = array[0, 0];
                         uy1 = array[0, 1];
-                        x1mCORRESPONDx2 = array[1, 0];
-                        y1mCORRESPONDy2 = array[1, 1];
+                        ux2 = array[1, 0];
+                        uy2 = array[1, 1];
                     }
 
                     else if (count == 7)//7个图元矩形柱多段线
@@ -457,8 +457,8 @@ namespace BELSAZO.CAD.Command
 
                         ux1 = array[0, 0];
                         uy1 = array[0, 1];
-                        x1mCORRESPONDx2 = array[1, 0];
-                        y1mCORRESPONDy2 = array[1, 1];
+                        ux2 = array[1, 0];
+                        uy2 = array[1, 1];
                     }
 
                     else if (count == 9)//9个图元矩形柱多段线
@@ -494,8 +494,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[1, 0];
-                            y1mCORRESPONDy2 = array[1, 1];
+                            ux2 = array[1, 0];
+                            uy2 = array[1, 1];
                         }
                         else
                         {
@@ -524,8 +524,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[3, 0];
-                            y1mCORRESPONDy2 = array[3, 1];
+                            ux2 = array[3, 0];
+                            uy2 = array[3, 1];
                         }
                     }
                     else if (count == 13)//13个图元矩形柱多段线
@@ -560,8 +560,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[1, 0];
-                            y1mCORRESPONDy2 = array[1, 1];
+                            ux2 = array[1, 0];
+                            uy2 = array[1, 1];
                         }
                         else
                         {
@@ -585,13 +585,13 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[1, 0];
-                            y1mCORRESPONDy2 = array[1, 1];
+                            ux2 = array[1, 0];
+                            uy2 = array[1, 1];
                         }
                     }
                     // Returns the two offset anchors for the dimension lines: [0],[1] for the
                     // first side and [2],[3] for the second.
-                    desPoint = getLabelPoint(ux1, uy1, x1mCORRESPONDx2, y1mCORRESPONDy2, radians, x1);
+                    desPoint = getLabelPoint(ux1, uy1, ux2, uy2, radians, x1);
                 }
                 else//矩形柱多段线坐标矩阵错误：普通标注
                 {
@@ -709,7 +709,7 @@ namespace BELSAZO.CAD.Command
                 {
                     double x1, y1, ux1, uy1;
                     double radians;
-                    double x1mCORRESPONDx2 = 0, y1mCORRESPONDy2 = 0;
+                    double ux2 = 0, uy2 = 0;
 
                     x1 = array[1, 0] - array[0, 0];
                     y1 = array[1, 1] - array[0, 1];
@@ -717,8 +717,8 @@ namespace BELSAZO.CAD.Command
 
                     ux1 = 0;
                     uy1 = 0;
-                    x1mCORRESPONDx2 = 0;
-                    y1mCORRESPONDy2 = 0;
+                    ux2 = 0;
+                    uy2 = 0;
 
                     if (count == 5)//5个图元矩形柱多段线
                     {
@@ -728,8 +728,8 @@ namespace BELSAZO.CAD.Command
 
                         ux1 = array[0, 0];
                         uy1 = array[0, 1];
-                        x1mCORRESPONDx2 = array[1, 0];
-                        y1mCORRESPONDy2 = array[1, 1];
+                        ux2 = array[1, 0];
+                        uy2 = array[1, 1];
                     }
 
                     else if (count == 7)//7个图元矩形柱多段线
@@ -740,8 +740,8 @@ namespace BELSAZO.CAD.Command
 
                         ux1 = array[0, 0];
                         uy1 = array[0, 1];
-                        x1mCORRESPONDx2 = array[1, 0];
-                        y1mCORRESPONDy2 = array[1, 1];
+                        ux2 = array[1, 0];
+                        uy2 = array[1, 1];
                     }
 
                     else if (count == 9)//9个图元矩形柱多段线
@@ -760,8 +760,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[1, 0];
-                            y1mCORRESPONDy2 = array[1, 1];
+                            ux2 = array[1, 0];
+                            uy2 = array[1, 1];
                         }
                         else
                         {
@@ -771,8 +771,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[3, 0];
-                            y1mCORRESPONDy2 = array[3, 1];
+                            ux2 = array[3, 0];
+                            uy2 = array[3, 1];
                         }
                     }
                     else if (count == 13)//13个图元矩形柱多段线
@@ -791,8 +791,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[1, 0];
-                            y1mCORRESPONDy2 = array[1, 1];
+                            ux2 = array[1, 0];
+                            uy2 = array[1, 1];
                         }
                         else
                         {
@@ -802,11 +802,11 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[3, 0];
-                            y1mCORRESPONDy2 = array[3, 1];
+                            ux2 = array[3, 0];
+                            uy2 = array[3, 1];
                         }
                     }
-                    desPoint = getLabelPoint(ux1, uy1, x1mCORRESPONDx2, y1mCORRESPONDy2, radians, x1);
+                    desPoint = getLabelPoint(ux1, uy1, ux2, uy2, radians, x1);
                 }
                 else//矩形柱多段线坐标矩阵错误：普通标注
                 {
@@ -974,7 +974,7 @@ namespace BELSAZO.CAD.Command
                 {
                     double x1, y1, ux1, uy1;
                     double radians;
-                    double x1mCORRESPONDx2 = 0, y1mCORRESPONDy2 = 0;
+                    double ux2 = 0, uy2 = 0;
 
                     x1 = array[1, 0] - array[0, 0];
                     y1 = array[1, 1] - array[0, 1];
@@ -984,8 +984,8 @@ namespace BELSAZO.CAD.Command
 
                     ux1 = 0;
                     uy1 = 0;
-                    x1mCORRESPONDx2 = 0;
-                    y1mCORRESPONDy2 = 0;
+                    ux2 = 0;
+                    uy2 = 0;
 
                     if (count == 5)//5个图元矩形柱多段线
                     {
@@ -995,8 +995,8 @@ namespace BELSAZO.CAD.Command
 
                         ux1 = array[0, 0];
                         uy1 = array[0, 1];
-                        x1mCORRESPONDx2 = array[1, 0];
-                        y1mCORRESPONDy2 = array[1, 1];
+                        ux2 = array[1, 0];
+                        uy2 = array[1, 1];
                     }
 
                     else if (count == 7)//7个图元矩形柱多段线
@@ -1007,8 +1007,8 @@ namespace BELSAZO.CAD.Command
 
                         ux1 = array[0, 0];
                         uy1 = array[0, 1];
-                        x1mCORRESPONDx2 = array[1, 0];
-                        y1mCORRESPONDy2 = array[1, 1];
+                        ux2 = array[1, 0];
+                        uy2 = array[1, 1];
                     }
 
                     else if (count == 9)//9个图元矩形柱多段线
@@ -1027,8 +1027,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[1, 0];
-                            y1mCORRESPONDy2 = array[1, 1];
+                            ux2 = array[1, 0];
+                            uy2 = array[1, 1];
                         }
                         else
                         {
@@ -1038,8 +1038,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[3, 0];
-                            y1mCORRESPONDy2 = array[3, 1];
+                            ux2 = array[3, 0];
+                            uy2 = array[3, 1];
                         }
                     }
                     else if (count == 13)//13个图元矩形柱多段线
@@ -1058,8 +1058,8 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[1, 0];
-                            y1mCORRESPONDy2 = array[1, 1];
+                            ux2 = array[1, 0];
+                            uy2 = array[1, 1];
                         }
                         else
                         {
@@ -1069,11 +1069,11 @@ namespace BELSAZO.CAD.Command
 
                             ux1 = array[0, 0];
                             uy1 = array[0, 1];
-                            x1mCORRESPONDx2 = array[3, 0];
-                            y1mCORRESPONDy2 = array[3, 1];
+                            ux2 = array[3, 0];
+                            uy2 = array[3, 1];
                         }
                     }
-                    desPoint = getLabelPoint(ux1, uy1, x1mCORRESPONDx2, y1mCORRESPONDy2, radians, x1);
+                    desPoint = getLabelPoint(ux1, uy1, ux2, uy2, radians, x1);
                 }
                 else//矩形柱多段线坐标矩阵错误：普通标注
                 {
