@@ -74,12 +74,9 @@ namespace BELSAZO.CAD.Command
             // Every entity in the document goes into "select", so axis lines and arcs are searched
             // across the whole drawing, not only inside the pick window.
             select.Select("ALL", vEnd, vrPMode);
-            vdLine[] vdline = new vdLine[select.Count];
-            vdArc[] vdarc = new vdArc[select.Count];
+            vdLine[] vdline = GetAxisLine(select);//得到辅助轴线
+            vdArc[] vdarc = GetAxisArc(select);//得到弧形辅助轴线
             vdFigure figure = null;
-
-            vdline = GetAxisLine(select);//得到辅助轴线
-            vdarc = GetAxisArc(select);//得到弧形辅助轴线
 
             axvdpro.Prompt("Choose object or first point:");
             vStart = axvdpro.Utility.GetPoint();
@@ -108,10 +105,8 @@ namespace BELSAZO.CAD.Command
                 {
                     axvdpro.Prompt("Window select:");
                     select_cmd.StartSelectAtWindow(vStart, false);
-                    vdPolyline[] SelectPolyLine = new vdPolyline[select_cmd.Count];
-                    vdCircle[] SelectCircle = new vdCircle[select_cmd.Count];
-                    SelectPolyLine = GetPolyLine(select_cmd);//选择框选中的PolyLine对象
-                    SelectCircle = GetCircle(select_cmd);//选择框选中的Circle对象
+                    vdPolyline[] SelectPolyLine = GetPolyLine(select_cmd);//选择框选中的PolyLine对象
+                    vdCircle[] SelectCircle = GetCircle(select_cmd);//选择框选中的Circle对象
 
                     for (int i = 0; i < SelectPolyLine.Length; i++)
                     {
@@ -265,16 +260,11 @@ namespace BELSAZO.CAD.Command
             // Finds where two axis segments cross and appends the point to the shared buffer.
             // Nothing is recorded for parallel segments or when the crossing lies off either
             // segment.
-            double[] start1 = new double[3];
-            double[] start2 = new double[3];
-            double[] end1 = new double[3];
-            double[] end2 = new double[3];
+            double[] start1 = (Double[])line1.StartPoint;
+            double[] start2 = (Double[])line2.StartPoint;
+            double[] end1 = (Double[])line1.EndPoint;
+            double[] end2 = (Double[])line2.EndPoint;
             Point2D intersectPoint = new Point2D();//解析交点
-
-            start1 = (Double[])line1.StartPoint;
-            start2 = (Double[])line2.StartPoint;
-            end1 = (Double[])line1.EndPoint;
-            end2 = (Double[])line2.EndPoint;
 
             Point2D begin1 = new Point2D(start1[0], start1[1]);
             Point2D finish1 = new Point2D(end1[0], end1[1]);
@@ -315,14 +305,10 @@ namespace BELSAZO.CAD.Command
             // Appends the 0, 1 or 2 crossings of an axis arc and an axis line segment to the
             // shared buffer.
             int count;
-            double[] start = new double[3];
-            double[] end = new double[3];
-            double[] center = new double[3];
+            double[] start = (Double[])line.StartPoint;
+            double[] end = (Double[])line.EndPoint;
+            double[] center = (Double[])arc.CenterPoint;
             Point2D[] intersectPoint = new Point2D[2];//解析交点
-
-            start = (Double[])line.StartPoint;
-            end = (Double[])line.EndPoint;
-            center = (Double[])arc.CenterPoint;
 
             Point2D pStart = new Point2D(start[0], start[1]);
             Point2D pEnd = new Point2D(end[0], end[1]);
@@ -1239,10 +1225,8 @@ namespace BELSAZO.CAD.Command
             // Same result format as CrossSegLine: {x, y, 0} when the arc's first crossing lies on
             // the segment, else {0, 0, 1}.
             double[] tempPoint = new double[] { 0, 0, 1 };
-            double[] center = new double[3];
+            double[] center = (Double[])arc.CenterPoint;
             Point2D[] intersectPoint = new Point2D[2];//解析交点
-
-            center = (Double[])arc.CenterPoint;
 
             Point2D pStart = new Point2D(dStart[0], dStart[1]);
             Point2D pEnd = new Point2D(dEnd[0], dEnd[1]);
