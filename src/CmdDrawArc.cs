@@ -355,14 +355,14 @@ namespace BELSAZO.CAD.Command
     /// </summary>
     private void JudgeStartAng(ref double dStartAng, ref double dSecondAng, ref double dEndAng)
     {
-      double dStart;
+      double dEnd;
       if (dEndAng < dStartAng)
       {
-        dStart = dEndAng + 2 * Math.PI;
+        dEnd = dEndAng + 2 * Math.PI;
       }
       else
       {
-        dStart = dEndAng;
+        dEnd = dEndAng;
       }
 
 
@@ -375,7 +375,7 @@ namespace BELSAZO.CAD.Command
       {
         dSecond = dSecondAng;
       }
-      if (dSecond > dStart) 
+      if (dSecond > dEnd) 
       {
         double dSTemp = dStartAng;
         dStartAng = dEndAng;
