@@ -702,9 +702,9 @@ namespace BELSAZO.CAD.Command
                 return null;
             if (arc.Radius < m_dTolerance || Math.Abs(dis) < m_dTolerance)
                 return null;
-            double delText = Math.Abs(dis) / arc.Radius;
+            double perAng = Math.Abs(dis) / arc.Radius;
             if (arc.SweepAng < 0)
-                delText = -delText;
+                perAng = -perAng;
             ArrayList list = new ArrayList();
             double total = 0;
             while (Math.Abs(total) < Math.Abs(arc.SweepAng))
@@ -713,7 +713,7 @@ namespace BELSAZO.CAD.Command
                 Vector2D v = Vector2D.GetVector(ang);
                 Point2D pt = arc.Center + v.Normalize() * arc.Radius;
                 list.Add(pt);
-                total += delText;
+                total += perAng;
             }
             if (list.Count <= 1)
                 return null;
