@@ -521,8 +521,8 @@ namespace BELSAZO.CAD.Command
                 arcRebarLine = BELSAZO.CAD.Command.RebarDraw.AddHook(arcRebarLine, this.dArcHookLength, this.dArcHookDiameter / 2, rubberRebarEndHookType,
                                  rubberRebarEndHookDir, false);
 
-                VDrawI5.vdPolyline day = BELSAZO.CAD.Command.RebarDraw.CreatePolyine(axvdpro, arcRebarLine);
-                e.render.DrawEntity((VDrawI5.vdFigure)day);
+                VDrawI5.vdPolyline pl = BELSAZO.CAD.Command.RebarDraw.CreatePolyine(axvdpro, arcRebarLine);
+                e.render.DrawEntity((VDrawI5.vdFigure)pl);
             }
             else
             if (nStep == StepArcEndAngle2)
@@ -552,8 +552,8 @@ namespace BELSAZO.CAD.Command
                 arcRebarLine = BELSAZO.CAD.Command.RebarDraw.AddHook(arcRebarLine, this.dArcHookLength, this.dArcHookDiameter / 2, rubberRebarEndHookType,
                                  rubberRebarEndHookDir, false);
 
-                VDrawI5.vdPolyline day = BELSAZO.CAD.Command.RebarDraw.CreatePolyine(axvdpro, arcRebarLine);
-                e.render.DrawEntity((VDrawI5.vdFigure)day);
+                VDrawI5.vdPolyline pl = BELSAZO.CAD.Command.RebarDraw.CreatePolyine(axvdpro, arcRebarLine);
+                e.render.DrawEntity((VDrawI5.vdFigure)pl);
             }
             else
             if (nStep == StepArcMidPoint)
