@@ -60,13 +60,13 @@ namespace BELSAZO.CAD.Command
                     }
                     if (makeBlockDialog.SelectedObject.Count != 0)
                     {
-                        vdFigure elet ;
-                        foreach (vdFigure ment in makeBlockDialog.SelectedObject)
+                        vdFigure figCopy ;
+                        foreach (vdFigure fig in makeBlockDialog.SelectedObject)
                         {
                                 // Copies are added to the block, so the picked entities remain in
                                 // the drawing unless delete or convert is chosen.
-                                elet = (vdFigure)ment.Copy();
-                                block.AddItem(elet);
+                                figCopy = (vdFigure)fig.Copy();
+                                block.AddItem(figCopy);
                         }
                         if (makeBlockDialog.IsDelete||makeBlockDialog.IsConvert)
                         {
