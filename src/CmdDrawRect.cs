@@ -853,7 +853,7 @@ namespace BELSAZO.CAD.Command
                 double d = Math.Sqrt(Math.Pow(ptPoint[0] - bsPoint[0], 2) + Math.Pow(ptPoint[1] - bsPoint[1], 2));
                 if (d != 0)
                 {
-                    double rota = (double)axvdpro.Utility.geomAngle(bsPoint, ptPoint);
+                    double rota = axvdpro.Utility.geomAngle(bsPoint, ptPoint);
                     // The new position adds rad to the current angle and keeps the same distance.
                     // This keeps the point on its circle around the base.
                     retPoint[0] = bsPoint[0] + d * Math.Cos(rad + rota);
