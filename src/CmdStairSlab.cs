@@ -498,7 +498,7 @@ namespace BELSAZO.CAD.Command
 
             // GeometryEngine2D.Degree gives degrees, so the angle is converted to radians for
             // Math.Cos and Math.Sin.
-            double dAngle = GeometryEngine2D.Degree(new Point2D(dUx, dUy), new Point2D(dDx, dDy)) * System.Math.PI / 180.0; ;
+            double dAngle = GeometryEngine2D.Degree(new Point2D(dUx, dUy), new Point2D(dDx, dDy)) * System.Math.PI / 180.0;
 
             double dUpArrowPtX = dUx + dL * System.Math.Cos(dAngle + System.Math.PI);
             double dUpArrowPtY = dUy + dL * System.Math.Sin(dAngle + System.Math.PI);
