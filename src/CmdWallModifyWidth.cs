@@ -19,7 +19,7 @@ namespace BELSAZO.CAD.Command
     private bool IsDefaultWidth = true;
     private void InitialScale()
     {
-      NewWallWidth = (double)ApplyScale(NewWallWidth);
+      NewWallWidth = ApplyScale(NewWallWidth);
     }
     
 
@@ -50,8 +50,7 @@ namespace BELSAZO.CAD.Command
             alIndex.Add(fig);
         }        
       }
-      System.Collections.ArrayList alParallels = new System.Collections.ArrayList();
-      alParallels = WallOperate.SearchWallWidth(alIndex);
+      System.Collections.ArrayList alParallels = WallOperate.SearchWallWidth(alIndex);
 
       axvdpro.Prompt("Input New Wall Width:");
       //Get new width
@@ -210,8 +209,8 @@ namespace BELSAZO.CAD.Command
     {
       double[] CenterP = (double[])arc.CenterPoint;
       double len = Math.Sqrt(
-                ((double)SidePoint[0] - (double)CenterP[0]) * ((double)SidePoint[0] - (double)CenterP[0]) +
-                ((double)SidePoint[1] - (double)CenterP[1]) * ((double)SidePoint[1] - (double)CenterP[1]));
+                (SidePoint[0] - CenterP[0]) * (SidePoint[0] - CenterP[0]) +
+                (SidePoint[1] - CenterP[1]) * (SidePoint[1] - CenterP[1]));
       // If the other border lies outside this arc, the radius grows. If it lies inside, the radius
       // shrinks, so a positive distance always moves the arc toward the other border.
       if (len > arc.Radius)
