@@ -303,7 +303,7 @@ namespace BELSAZO.CAD.Command
                             double dif1 = Math.Abs((((double[])HitLine[i])[0] - WallWidth) / WallWidth);
                             // For lines the overlap is normalised by the candidate's length. For
                             // arcs it is normalised by Border1's sweep angle.
-                            double diflen = Math.Abs((double)(chkBorderLine.Length - ((double[])HitLine[i])[1]) / chkBorderLine.Length);
+                            double diflen = Math.Abs((chkBorderLine.Length - ((double[])HitLine[i])[1]) / chkBorderLine.Length);
                             double NewMatchScale = Math.Sqrt((dif1 * dif1) + (diflen * diflen));
                             if (NewMatchScale < MinMatchScale)
                             {
@@ -314,9 +314,9 @@ namespace BELSAZO.CAD.Command
                         }
                         if ((borderArc != null && chkBorderArc != null) && borderArc.EndAngle != borderArc.StartAngle)
                         {
-                            double borderAngle = Math.Abs((double)(borderArc.EndAngle - borderArc.StartAngle));
+                            double borderAngle = Math.Abs(borderArc.EndAngle - borderArc.StartAngle);
                             double dif1 = Math.Abs((((double[])HitLine[i])[0] - WallWidth) / WallWidth);
-                            double diflen = Math.Abs((double)(borderAngle - ((double[])HitLine[i])[1]) / borderAngle);
+                            double diflen = Math.Abs((borderAngle - ((double[])HitLine[i])[1]) / borderAngle);
                             double NewMatchScale = Math.Sqrt((dif1 * dif1) + (diflen * diflen));
                             if (NewMatchScale < MinMatchScale)
                             {
@@ -330,7 +330,7 @@ namespace BELSAZO.CAD.Command
                     if (borderLine != null && chkBorderLine != null && chkBorderLine.Length != 0.0)
                     {
                         double dif1 = Math.Abs(((double[])HitLine[i])[0]);
-                        double diflen = Math.Abs((double)(chkBorderLine.Length - ((double[])HitLine[i])[1]) / chkBorderLine.Length);
+                        double diflen = Math.Abs((chkBorderLine.Length - ((double[])HitLine[i])[1]) / chkBorderLine.Length);
                         double NewMatchScale = Math.Sqrt((dif1 * dif1) + (diflen * diflen));
                         if (NewMatchScale < MinMatchScale)
                         {
@@ -341,9 +341,9 @@ namespace BELSAZO.CAD.Command
                     }
                     if ((borderArc != null && chkBorderArc != null) && borderArc.EndAngle != borderArc.StartAngle)
                     {
-                        double borderAngle = Math.Abs((double)(borderArc.EndAngle - borderArc.StartAngle));
+                        double borderAngle = Math.Abs(borderArc.EndAngle - borderArc.StartAngle);
                         double dif1 = Math.Abs(((double[])HitLine[i])[0]);
-                        double diflen = Math.Abs((double)(borderAngle - ((double[])HitLine[i])[1]) / borderAngle);
+                        double diflen = Math.Abs((borderAngle - ((double[])HitLine[i])[1]) / borderAngle);
                         double NewMatchScale = Math.Sqrt((dif1 * dif1) + (diflen * diflen));
                         if (NewMatchScale < MinMatchScale)
                         {
@@ -409,17 +409,17 @@ namespace BELSAZO.CAD.Command
                 double len_half_dif = WallOperate.Distance(midpoint, hitpoint2);
                 // Each half of Border1 around the foot point is clipped by half of Border2.
                 // Example: lengths 10 and 6 with an offset of 1 give min(4,3)+min(6,3)=6.
-                retspace[1] = (Math.Min((double)((borderLine1.Length / 2.0) - len_half_dif), borderLine2.Length / 2.0) + Math.Min((double)((borderLine1.Length / 2.0) + len_half_dif), borderLine2.Length / 2.0));
+                retspace[1] = (Math.Min((borderLine1.Length / 2.0) - len_half_dif, borderLine2.Length / 2.0) + Math.Min((borderLine1.Length / 2.0) + len_half_dif, borderLine2.Length / 2.0));
             }
             else if (((borderArc1 != null && borderArc2 != null) && (((double[])borderArc1.CenterPoint)[0] == ((double[])borderArc2.CenterPoint)[0])) && (((double[])borderArc1.CenterPoint)[1] == ((double[])borderArc2.CenterPoint)[1]))
             {
-                retspace[0] = Math.Abs((double)(borderArc1.Radius - borderArc2.Radius));
-                double hitPoint1 = (double)((borderArc1.StartAngle + borderArc1.EndAngle) / 2.0);
-                double hitPoint2 = (double)((borderArc2.StartAngle + borderArc2.EndAngle) / 2.0);
-                double borderAngle1 = Math.Abs((double)(borderArc1.EndAngle - borderArc1.StartAngle));
-                double borderAngle2 = Math.Abs((double)(borderArc2.EndAngle - borderArc2.StartAngle));
-                double len_half_dif = Math.Abs((double)(hitPoint2 - hitPoint1));
-                retspace[1] = (Math.Min((double)(borderAngle1 / 2.0 - len_half_dif), borderAngle2 / 2.0) + Math.Min((double)(borderAngle1 / 2.0) + len_half_dif, borderAngle2 / 2.0));
+                retspace[0] = Math.Abs(borderArc1.Radius - borderArc2.Radius);
+                double hitPoint1 = (borderArc1.StartAngle + borderArc1.EndAngle) / 2.0;
+                double hitPoint2 = (borderArc2.StartAngle + borderArc2.EndAngle) / 2.0;
+                double borderAngle1 = Math.Abs(borderArc1.EndAngle - borderArc1.StartAngle);
+                double borderAngle2 = Math.Abs(borderArc2.EndAngle - borderArc2.StartAngle);
+                double len_half_dif = Math.Abs(hitPoint2 - hitPoint1);
+                retspace[1] = (Math.Min(borderAngle1 / 2.0 - len_half_dif, borderAngle2 / 2.0) + Math.Min((borderAngle1 / 2.0) + len_half_dif, borderAngle2 / 2.0));
             }
             return retspace;
         }
@@ -457,9 +457,9 @@ namespace BELSAZO.CAD.Command
             }
             else if (axisArc != null)
             {
-                vdArc newArc = axvdpro.ActiveDocument.Entities.AddArc(axisArc.CenterPoint, axisArc.Radius - WallWidth / 2.0 + Eccent, (double)axisArc.StartAngle, (double)axisArc.EndAngle) as vdArc;
+                vdArc newArc = axvdpro.ActiveDocument.Entities.AddArc(axisArc.CenterPoint, axisArc.Radius - WallWidth / 2.0 + Eccent, axisArc.StartAngle, axisArc.EndAngle) as vdArc;
                 newArc.Invalidate();
-                newArc = axvdpro.ActiveDocument.Entities.AddArc(axisArc.CenterPoint, axisArc.Radius + WallWidth / 2.0 + Eccent, (double)axisArc.StartAngle, (double)axisArc.EndAngle) as vdArc;
+                newArc = axvdpro.ActiveDocument.Entities.AddArc(axisArc.CenterPoint, axisArc.Radius + WallWidth / 2.0 + Eccent, axisArc.StartAngle, axisArc.EndAngle) as vdArc;
                 newArc.Invalidate();
             }
             return true;
@@ -534,7 +534,7 @@ namespace BELSAZO.CAD.Command
                 {
                     for (int m = dtemp.GetLowerBound(1); (m <= upper1) && (i <= 3); m++)
                     {
-                        double dval = (double)dtemp[n, m];
+                        double dval = dtemp[n, m];
                         p1[i] = dval;
                         i++;
                     }
@@ -552,7 +552,7 @@ namespace BELSAZO.CAD.Command
                 {
                     for (int m = dtemp.GetLowerBound(1); (m <= upper1) && (i <= 3); m++)
                     {
-                        double dval = (double)dtemp[n, m];
+                        double dval = dtemp[n, m];
                         p2[i] = dval;
                         i++;
                     }
@@ -561,13 +561,13 @@ namespace BELSAZO.CAD.Command
             int len = p1.Length;
             if ((len == 2) && (p2.Length == 2))
             {
-                retDis = Math.Sqrt((double)(((p2[0] - p1[0]) * (p2[0] - p1[0])) + ((p2[1] - p1[1]) * (p2[1] - p1[1]))));
+                retDis = Math.Sqrt(((p2[0] - p1[0]) * (p2[0] - p1[0])) + ((p2[1] - p1[1]) * (p2[1] - p1[1])));
             }
             else
             {
                 if ((p1.Length == 3) && (p2.Length == 3))
                 {
-                    retDis = Math.Sqrt((double)(((p2[0] - p1[0]) * (p2[0] - p1[0])) + ((p2[1] - p1[1]) * (p2[1] - p1[1])) + ((p2[2] - p1[2]) * (p2[2] - p1[2]))));
+                    retDis = Math.Sqrt(((p2[0] - p1[0]) * (p2[0] - p1[0])) + ((p2[1] - p1[1]) * (p2[1] - p1[1])) + ((p2[2] - p1[2]) * (p2[2] - p1[2])));
                 }
             }
             return retDis;
@@ -591,7 +591,7 @@ namespace BELSAZO.CAD.Command
                 {
                     for (int m = dtemp.GetLowerBound(1); (m <= upper1) && (i <= 3); m++)
                     {
-                        double dval = (double)dtemp[n, m];
+                        double dval = dtemp[n, m];
                         p1[i] = dval;
                         i++;
                     }
@@ -609,7 +609,7 @@ namespace BELSAZO.CAD.Command
                 {
                     for (int m = dtemp.GetLowerBound(1); (m <= upper1) && (i <= 3); m++)
                     {
-                        double dval = (double)dtemp[n, m];
+                        double dval = dtemp[n, m];
                         p2[i] = dval;
                         i++;
                     }
