@@ -235,8 +235,7 @@ namespace BELSAZO.CAD.Command
             }
             else if (arc != null)
             {
-                double[] pCenter = new double[3];
-                pCenter = (arc.CenterPoint as double[]);
+                double[] pCenter = (arc.CenterPoint as double[]);
 
                 // Both arcs carry the eccentricity with the same sign, so the two faces stay the
                 // full width apart. Example: radius 1000, width 200 and eccentricity 50 give radii
@@ -665,8 +664,7 @@ namespace BELSAZO.CAD.Command
         private VDrawI5.vdArc CenterPointArc(
                object Center, object StartPoint, object EndPoint)
         {
-            double[] dCenterPoint = new double[3];
-            dCenterPoint = (double[])Center;
+            double[] dCenterPoint = (double[])Center;
             double dRadius = axvdpro.Utility.geomDistance(Center, StartPoint);
             double dStartAng = axvdpro.Utility.geomAngle(Center, StartPoint);
             double dEndAng = axvdpro.Utility.geomAngle(Center, EndPoint);
@@ -695,8 +693,7 @@ namespace BELSAZO.CAD.Command
         private VDrawI5.vdArc CenterPointArc(
                 object Center, object StartPoint, object EndPoint, bool IsClockWise)
         {
-            double[] dCenterPoint = new double[3];
-            dCenterPoint = (double[])Center;
+            double[] dCenterPoint = (double[])Center;
             double dRadius = axvdpro.Utility.geomDistance(Center, StartPoint);
             double dStartAng = axvdpro.Utility.geomAngle(Center, StartPoint);
             double dEndAng = axvdpro.Utility.geomAngle(Center, EndPoint);
@@ -724,8 +721,7 @@ namespace BELSAZO.CAD.Command
         /// </summary>
         private VDrawI5.vdArc CenterPointArc(object Center, object StartPoint, double SweepAngle, bool IsClockWise)
         {
-            double[] dCenterPoint = new double[3];
-            dCenterPoint = (double[])Center;
+            double[] dCenterPoint = (double[])Center;
             double dRadius = axvdpro.Utility.geomDistance(Center, StartPoint);
             double dStartAng = axvdpro.Utility.geomAngle(Center, StartPoint);
             double dEndAng;
