@@ -308,8 +308,7 @@ namespace BELSAZO.CAD.Command
             //查询轴线交点
             for (int i = 0; i < SelAxis.Count; i++)
             {
-                Point2D_List crossNodeByAxis = new Point2D_List();
-                crossNodeByAxis = SearchAxisCrossNodeByAxis(SelAxis[i], SelAxis);
+                Point2D_List crossNodeByAxis = SearchAxisCrossNodeByAxis(SelAxis[i], SelAxis);
                 crossNodeByAxis = WhichInRange(crossNodeByAxis, Range);
 
                 vdLine curLine = SelAxis[i] as vdLine;
