@@ -52,8 +52,7 @@ namespace BELSAZO.CAD.Command
                     }
                 }
             }
-            System.Collections.ArrayList wallWidth = new System.Collections.ArrayList();
-            wallWidth = WallOperate.SearchWallWidth(figureList);//搜索墙体中线宽度
+            System.Collections.ArrayList wallWidth = WallOperate.SearchWallWidth(figureList);//搜索墙体中线宽度
             vdSelection preSelectSet = axvdpro.ActiveDocument.Selections.FindName("VDRAW_PREVIOUS_SELSET");
             // Drops entities that are not wall borders from the previous selection; j is stepped
             // back after each removal so the item that moves into the freed slot is still checked.
