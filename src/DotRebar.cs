@@ -101,8 +101,7 @@ namespace BELSAZO.CAD.Command
         /// <returns></returns>
         public DotRebar Copy()
         {
-            DotRebar newDotrebar = new DotRebar(new Point2D(this.x, this.y), this.index, this.rebarClass, this.diameter);
-            return newDotrebar;
+            return new DotRebar(new Point2D(this.x, this.y), this.index, this.rebarClass, this.diameter);
         }
         #endregion
     }
