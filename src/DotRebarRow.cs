@@ -47,8 +47,7 @@ namespace BELSAZO.CAD.Command
         {
             get
             {
-                DotRebar[] rebarlist = (DotRebar[])this.sectionRebar.ToArray(typeof(DotRebar));
-                return rebarlist;
+                return (DotRebar[])this.sectionRebar.ToArray(typeof(DotRebar));
             }
         }
 
