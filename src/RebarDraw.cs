@@ -537,8 +537,7 @@ namespace BELSAZO.CAD.Command
             {
                 // Returns a copy, so changing the returned array does not change the stored
                 // options.
-                string[] copyStr = this.options.ToArray(typeof(string)) as string[];
-                return copyStr;
+                return this.options.ToArray(typeof(string)) as string[];
             }
             set
             {
@@ -558,8 +557,7 @@ namespace BELSAZO.CAD.Command
         {
             get
             {
-                string[] copyStr = this.optionKeys.ToArray(typeof(string)) as string[];
-                return copyStr;
+                return this.optionKeys.ToArray(typeof(string)) as string[];
             }
             set
             {
