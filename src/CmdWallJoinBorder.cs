@@ -69,9 +69,7 @@ namespace BELSAZO.CAD.Command
 			}
 			
 			// The pick points returned by GetEntity are used as the "keep" side for each entity.
-			bool ifSucceed = this.JoinFigFig( this.f1, ( double[] )oPoint1, this.f2, ( double[] )oPoint2 );
-			
-			return ifSucceed;
+			return this.JoinFigFig( this.f1, ( double[] )oPoint1, this.f2, ( double[] )oPoint2 );
 		}
 		public override void AfterExecute()
 		{
