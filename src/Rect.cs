@@ -177,13 +177,13 @@ namespace BELSAZO.CAD.Command
             {
                 double[] cor1 = corner1 as double[];
                 double[] cor2 = corner2 as double[];
-                double[] ttt = new double[2];
+                double[] topLeft = new double[2];
                 // The min and max are taken on world coordinates, so this is the corner of the
                 // axis-aligned bounding box. It is a true corner only when the rotation is zero.
                 // It throws if either corner is missing.
-                ttt[0] = Math.Min(cor1[0] , cor2[0]);
-                ttt[1] = Math.Max(cor1[1],cor2[1]);
-                return ttt;
+                topLeft[0] = Math.Min(cor1[0] , cor2[0]);
+                topLeft[1] = Math.Max(cor1[1],cor2[1]);
+                return topLeft;
             }
         }
 
