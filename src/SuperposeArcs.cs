@@ -137,8 +137,8 @@ namespace BELSAZO.CAD.Command
 
                             // Any arc off the reference circle beyond the tolerance makes the
                             // whole merge fail.
-                            double pt = GeometryEngine2D.Dist2P((Point2D)centerPoint, (Point2D)((double[])arcArr[j].CenterPoint));
-                            if (pt > tolerance || System.Math.Abs(radius - arcArr[j].Radius) > tolerance){
+                            double dCenterDist = GeometryEngine2D.Dist2P((Point2D)centerPoint, (Point2D)((double[])arcArr[j].CenterPoint));
+                            if (dCenterDist > tolerance || System.Math.Abs(radius - arcArr[j].Radius) > tolerance){
                                 return false;
                             }
                         }
@@ -391,8 +391,8 @@ namespace BELSAZO.CAD.Command
         /// ÊÇ·ñÍ¬Ïß»¯
         /// </summary>
         private bool IsSuperposeArcs(vdArc arc1, vdArc arc2){
-            double pt = GeometryEngine2D.Dist2P((Point2D)((double[])arc1.CenterPoint), (Point2D)((double[])arc2.CenterPoint));
-            if (pt > tolerance || System.Math.Abs(arc1.Radius - arc2.Radius) > tolerance){
+            double dCenterDist = GeometryEngine2D.Dist2P((Point2D)((double[])arc1.CenterPoint), (Point2D)((double[])arc2.CenterPoint));
+            if (dCenterDist > tolerance || System.Math.Abs(arc1.Radius - arc2.Radius) > tolerance){
                 return false;
             }
 
@@ -463,8 +463,8 @@ namespace BELSAZO.CAD.Command
         private static bool IsOnSameCircle(vdArc arc1, vdArc arc2){
             // Only the center and radius are compared, so the angles play no part in this
             // grouping.
-            double pt = GeometryEngine2D.Dist2P((Point2D)((double[])arc1.CenterPoint), (Point2D)((double[])arc2.CenterPoint));
-            if (pt > tolerance || System.Math.Abs(arc1.Radius - arc2.Radius) > tolerance){
+            double dCenterDist = GeometryEngine2D.Dist2P((Point2D)((double[])arc1.CenterPoint), (Point2D)((double[])arc2.CenterPoint));
+            if (dCenterDist > tolerance || System.Math.Abs(arc1.Radius - arc2.Radius) > tolerance){
                 return false;
             }
 
