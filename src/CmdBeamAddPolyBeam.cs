@@ -441,7 +441,7 @@ namespace BELSAZO.CAD.Command
                                 if (endAnglePoint != null)
                                     arc = IsAngleByComLine ? CenterPointArc(MidPoint, LastPoint, (double)endAnglePoint, bIsClockWise)
                                         : CenterPointArc(MidPoint, LastPoint, new double[3] { ((double[])MidPoint)[0] + Math.Cos((double)endAnglePoint), ((double[])MidPoint)[1] + Math.Sin((double)endAnglePoint), 0 }, bIsClockWise);  //起点,Center第二点
-                                if (arc != null)
+                                if (endAnglePoint != null && arc != null)
                                 {
                                     double[] tmp = (double[])arc.CenterPoint;
                                     double[] End = new double[3] { tmp[0] + arc.Radius * Math.Cos(arc.EndAngle), tmp[1] + arc.Radius * Math.Sin(arc.EndAngle), 0 };
