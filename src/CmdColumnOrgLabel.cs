@@ -113,22 +113,12 @@ namespace BELSAZO.CAD.Command
                             // Segments i to i+1, then the closing edge from the last vertex back
                             // to the first when the polyline is flagged as closed and does not
                             // repeat its first vertex.
-                            for (int i = 1; i < len - 1; i++)
+                            bool closingEdge = ((vdPolyline)entity).flag == VdConstPlineFlag.VdPLINE_Closed
+                                && (polyvertex[len - 1, 0] != polyvertex[0, 0] || polyvertex[len - 1, 1] != polyvertex[0, 1]);
+                            for (int i = 1; i < (closingEdge ? len : len - 1); i++)
                             {
                                 linePoint1 = new Point2D(polyvertex[i, 0], polyvertex[i, 1]);
-                                linePoint2 = new Point2D(polyvertex[i + 1, 0], polyvertex[i + 1, 1]);
-                                dis2 = GeometryEngine2D.DistPL(basePoint, new Line2D(linePoint1, linePoint2));
-                                if (dis1 > dis2)
-                                {
-                                    dis1 = dis2;
-                                    angle = GeometryEngine2D.Degree(linePoint1, linePoint2);
-                                }
-                            }
-                            if (((vdPolyline)entity).flag == VdConstPlineFlag.VdPLINE_Closed
-                                && (polyvertex[len - 1, 0] != polyvertex[0, 0] || polyvertex[len - 1, 1] != polyvertex[0, 1]))
-                            {
-                                linePoint1 = new Point2D(polyvertex[len - 1, 0], polyvertex[len - 1, 1]);
-                                linePoint2 = new Point2D(polyvertex[0, 0], polyvertex[0, 1]);
+                                linePoint2 = new Point2D(polyvertex[(i + 1) % len, 0], polyvertex[(i + 1) % len, 1]);
                                 dis2 = GeometryEngine2D.DistPL(basePoint, new Line2D(linePoint1, linePoint2));
                                 if (dis1 > dis2)
                                 {
