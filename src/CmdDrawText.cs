@@ -54,6 +54,13 @@ namespace BELSAZO.CAD.Command
             this.dTextAngle = 0.0;
             obtext = null;
             strText = string.Empty;
+            // Align and Fit need the second point that only their own run asks for, so the next
+            // run goes back to the default justification with mode 0.
+            if (this.nJustifyMode != 0)
+            {
+                this.textHorJustify = VdConstHorJust.vdAlignLeft;
+                this.textVerJustify = VdConstVerJust.vdAlignTextBottom;
+            }
             this.nJustifyMode = 0;
             base.Initialize();
         }
@@ -272,7 +279,7 @@ namespace BELSAZO.CAD.Command
             if (textJust == "A")
             {
                 this.textVerJustify = VdConstVerJust.vdAlignTextBaseline;
-                this.textHorJustify = VdConstHorJust.vdAlignFit;
+                this.textHorJustify = VdConstHorJust.vdAlignAlign;
             }
             else if (textJust == "L")
             {
@@ -282,7 +289,7 @@ namespace BELSAZO.CAD.Command
             else if (textJust == "F")
             {
                 this.textVerJustify = VdConstVerJust.vdAlignTextBaseline;
-                this.textHorJustify = VdConstHorJust.vdAlignAlign;
+                this.textHorJustify = VdConstHorJust.vdAlignFit;
             }
             else if (textJust == "C")
             {
