@@ -86,7 +86,11 @@ namespace BELSAZO.CAD.Command
             }
            
             if (nMode == 1)
-                ThreePointCircle(p1, p2, p3);
+            {
+                // Three points on one line give no circle, so nothing is added.
+                if (!ThreePointCircle(p1, p2, p3))
+                    return false;
+            }
             else if (nMode == 2)
             {
                 // Diameter mode: the center is the midpoint of the two picks, with z forced to 0.
@@ -102,8 +106,7 @@ namespace BELSAZO.CAD.Command
             }
             else if (nMode == 3)
                 CenterPointCircle(p1, p2);
-            // Uses adCenter and dRadius left by the helper above. If ThreePointCircle returned
-            // early for collinear points, these keep whatever values were there before.
+            // Uses adCenter and dRadius left by the helper above.
             CreateCircle();
             return true;
         }
@@ -150,9 +153,10 @@ namespace BELSAZO.CAD.Command
                 p3 = new double[3] { e.currentPoint.x, e.currentPoint.y, e.currentPoint.z };////====动态点
                 if (nMode == 1)//3点绘制
                 {
-                    ThreePointCircle(p1, p2, p3);
+                    bool bCircle = ThreePointCircle(p1, p2, p3);
                     e.render.Select_Pen(Common.DynamicDrawPen, Common.nDynamicDrawColor, 0.0);
-                    e.render.Drawcircle(adCenter[0], adCenter[1], adCenter[2], dRadius);
+                    if (bCircle)
+                        e.render.Drawcircle(adCenter[0], adCenter[1], adCenter[2], dRadius);
                     double[] pd1 = null;
                     double[] pd2 = null;
                     double[] pd3 = null;
@@ -360,7 +364,7 @@ namespace BELSAZO.CAD.Command
         /// <param name="point1">第一点的三维坐标数组指针</param>
         /// <param name="point2">第二点的三维坐标数组指针</param>
         /// <param name="point3">第三点的三维坐标数组指针</param>
-        private void ThreePointCircle(object point1, object point2, object point3)
+        private bool ThreePointCircle(object point1, object point2, object point3)
         {////通过三点计算出中心坐标和半径
             BELSAZO.Common.Geometry2D.Point2D pt1 = new BELSAZO.Common.Geometry2D.Point2D();
             BELSAZO.Common.Geometry2D.Point2D pt2 = new BELSAZO.Common.Geometry2D.Point2D();
@@ -377,11 +381,11 @@ namespace BELSAZO.CAD.Command
             pt3.y = pts[1];
             BELSAZO.Common.Geometry2D.Point2D center = new BELSAZO.Common.Geometry2D.Point2D();
             // CenterOfCircle reports failure, for example for collinear points, and the fields are
-            // then left unchanged.
+            // then left unchanged and false is returned.
             bool bL = BELSAZO.Common.Geometry2D.GeometryEngine2D.CenterOfCircle(pt1, pt2, pt3, ref center);
             if (!bL)
             {
-                return;
+                return false;
             }
             adCenter = new double[3] { 0, 0, 0 };
             adCenter[0] = center.x;
@@ -390,6 +394,7 @@ namespace BELSAZO.CAD.Command
             // Any of the three points is equidistant from the center, so measuring to the first
             // gives the radius.
             dRadius = BELSAZO.Common.Geometry2D.GeometryEngine2D.Dist2P(pt1, center);
+            return true;
         }
         #endregion
 
