@@ -266,16 +266,10 @@ namespace BELSAZO.CAD.Command
                 }
 
                 // Read again after the switch so that every case, including those that never set
-                // tempInsert, reaches the explode and attribute steps.
+                // tempInsert, reaches the attribute and explode steps.
                 tempInsert = axvdpro.ActiveDocument.Entities.Last as vdInsert;
                 if (tempInsert != null && (object)tempInsert != lastBeforeInsert)
                 {
-                    // Explode is called before the attribute values are asked for.
-                    if (insertBlockdialog.IsExplode)
-                    {
-                        tempInsert.Explode(false);
-                    }
-
                     // For each attribute of the insert, every vdAttrib in the block definition is
                     // prompted, so each definition attribute is asked once per insert attribute.
                     if (tempInsert.GetNumOfAttributes() != 0)
@@ -313,6 +307,12 @@ namespace BELSAZO.CAD.Command
                                 }
                             }
                         }
+                    }
+
+                    // Explode comes after the attribute values are set, so the pieces carry them.
+                    if (insertBlockdialog.IsExplode)
+                    {
+                        tempInsert.Explode(false);
                     }
                 }
             }
