@@ -219,14 +219,22 @@ namespace BELSAZO.CAD.Command
                         }
 
                         //计算完柱交点坐标之后进行柱标尺标注
-                        AddDimensionDoubleLine(point[0], figure);
+                        // Axes that do not cross within their segments leave Num at 0, and the
+                        // column then gets the plain side dimensions.
+                        if (Num > 0)
+                            AddDimensionDoubleLine(point[0], figure);
+                        else
+                            AddDimensionNoneLine(figure);
                     }
                     else if (lineCount == 1 && arcCount == 1)
                     {
                         // The crossing of the one arc and the one line that both touch the column
                         // becomes point[0].
                         crossLineArc(tempArc[0], tempLine[0]);
-                        AddDimensionDoubleLine(point[0], figure);
+                        if (Num > 0)
+                            AddDimensionDoubleLine(point[0], figure);
+                        else
+                            AddDimensionNoneLine(figure);
                     }
                     else if (lineCount == 1)
                     {
