@@ -89,8 +89,8 @@ namespace BELSAZO.CAD.Command
             {
                 return false;
             }
-            // The picked point is tested against the previous selection set, not the whole
-            // drawing, so a figure outside that set counts as a miss and drops to picked angles.
+            // SelectAtPoint picks the figure under the point from the whole drawing and adds it to
+            // the previous selection set; a miss drops to picked angles.
             vdSelection selection = axvdpro.ActiveDocument.Selections.FindName("VDRAW_PREVIOUS_SELSET");
             vdFigure figure = selection.SelectAtPoint(point);            
             if (figure != null)
