@@ -121,6 +121,23 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void DimensionOfAColumnBetweenTwoParallelAxesGivesItsSides()
+        {
+            Cad.NewDrawing();
+            Cad.VDraw.ActiveDocument.Layers.Add("轴线");
+            Cad.VDraw.ActiveDocument.ActiveLayer = "轴线";
+            Cad.Type("Line", "-2,-20", "-2,20", "");
+            Cad.Type("Line", "2,-20", "2,20", "");
+            Cad.VDraw.ActiveDocument.Layers.Add("柱");
+            Cad.VDraw.ActiveDocument.ActiveLayer = "柱";
+            Cad.VDraw.ActiveDocument.Entities.AddCircle(new double[] { 0, 0, 0 }, 2.5);
+            Cad.Type("BZHCHC", "0,2.5");
+            List<vdDimension> dims = Cad.Figures<vdDimension>();
+            Assert.Equal(2, dims.Count);
+            Assert.All(dims, d => Assert.Equal("500", d.dimText));
+        }
+
+        [Fact]
         public void MagnifyScalesTheColumnWithItsDimensions()
         {
             GridWithColumns();

@@ -73,6 +73,16 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void CircleThroughThreePointsAndNoneThroughThreeOnALine()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Circle", "3p", "0,0", "10,0", "0,10");
+            Cad.Type("Circle", "3p", "0,0", "10,0", "20,0");
+            vdCircle circle = Assert.Single(Cad.Figures<vdCircle>());
+            Assert.Equal(new double[] { 5, 5 }, Cad.XY(circle.CenterPoint));
+        }
+
+        [Fact]
         public void EllipseByAxisEndsAndTypedMinorHalfAxis()
         {
             Cad.NewDrawing();
@@ -186,6 +196,19 @@ namespace BELSAZO.Tests
         }
 
         [Fact]
+        public void TextJustifiedAAlignsFFitsAndTheNextTextStartsAtItsPoint()
+        {
+            Cad.NewDrawing();
+            Cad.Type("Text", "j", "a", "0,0", "50,0", "Aligned");
+            Cad.Type("Text", "j", "f", "0,10", "50,10", "5", "Fitted");
+            Cad.Type("Text", "0,20", "5", "0", "Plain");
+            List<vdText> texts = Cad.Figures<vdText>();
+            Assert.Equal(VdConstHorJust.vdAlignAlign, texts[0].HorJustify);
+            Assert.Equal(VdConstHorJust.vdAlignFit, texts[1].HorJustify);
+            Assert.Equal(VdConstHorJust.vdAlignLeft, texts[2].HorJustify);
+        }
+
+        [Fact]
         public void SecondTextCommandByClassNameWithATypedAngle()
         {
             Cad.NewDrawing();
@@ -241,6 +264,9 @@ namespace BELSAZO.Tests
             Assert.Equal("Beam1", shown.TextString);
             Assert.Equal(Math.PI / 2, shown.Rotation, 9);
             Near(new double[] { 105, 5 }, Cad.XY(shown.InsertionPoint));
+            Cad.AnswerDialog<InsertBlockDialog>(d => Cad.Field<CheckBox>(d, "checkBoxExplode").Checked = true);
+            Cad.Type("InsertBlock", "200,0", "Col2");
+            Assert.Contains(Cad.Figures<vdText>(), t => t.TextString == "Col2");
         }
 
         [Fact]
